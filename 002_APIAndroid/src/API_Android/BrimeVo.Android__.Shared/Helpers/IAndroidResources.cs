@@ -1,0 +1,10 @@
+using System;
+using Android.Runtime;
+
+namespace BrimeVo.Droid.Shared.Helpers
+{
+    public interface IAndroidResources
+    {
+        Type StringType { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using BrimeVo.Models;
+
+namespace BrimeVo.Data
+{
+    public class FahrzeugkategorieRepository : RepositoryBase<Fahrzeugkategorie>
+    {
+        public FahrzeugkategorieRepository() : base(SystemDatabase.Instance)
+        {
+        }
+    }
+}

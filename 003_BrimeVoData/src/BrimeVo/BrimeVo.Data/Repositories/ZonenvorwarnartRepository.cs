@@ -1,0 +1,8 @@
+using BrimeVo.Models.Interfaces;
+using BrimeVo.Models;
+
+namespace BrimeVo.Data {
+	public class ZonenvorwarnartRepository : RepositoryBase<BrimeVo.Models.Zonenvorwarnart> {
+		public ZonenvorwarnartRepository () : base (SystemDatabase.Instance) { }
+	}
+}

@@ -1,0 +1,15 @@
+namespace BriroRo.Droid {
+	
+	
+	public partial class Resource {
+		
+		public partial class Style {
+			static Style() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+	}
+}
