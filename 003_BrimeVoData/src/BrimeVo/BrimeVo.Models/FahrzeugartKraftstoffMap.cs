@@ -1,0 +1,8 @@
+namespace BrimeVo.Models
+{
+    public class FahrzeugartKraftstoffMap : DatabaseObject
+    {
+        public int FahrzeugartId { get; set; }
+        public int KraftstoffId { get; set; }
+    }
+}

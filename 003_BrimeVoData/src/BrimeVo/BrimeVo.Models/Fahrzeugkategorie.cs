@@ -1,0 +1,6 @@
+namespace BrimeVo.Models
+{
+    public class Fahrzeugkategorie : DatabaseObject
+    {
+    }
+}

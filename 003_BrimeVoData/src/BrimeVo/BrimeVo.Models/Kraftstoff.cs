@@ -1,0 +1,7 @@
+namespace BrimeVo.Models
+{
+    public class Kraftstoff : DatabaseObject
+    {
+        public string Bild { get; set; }
+    }
+}

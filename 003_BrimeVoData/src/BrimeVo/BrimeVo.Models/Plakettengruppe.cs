@@ -1,0 +1,7 @@
+namespace BrimeVo.Models
+{
+    public class Plakettengruppe : DatabaseObject
+    {
+        public int LandId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BrimeVo.Models
+{
+    public class Registrierung : DatabaseObject
+    {
+        public int LandId { get; set; }
+    }
+}

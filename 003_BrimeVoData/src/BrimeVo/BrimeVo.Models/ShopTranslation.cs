@@ -1,0 +1,8 @@
+namespace BrimeVo.Models
+{
+    public class ShopTranslation : DatabaseObject
+    {
+        public int ShopId { get; set; }
+        public int SpracheId { get; set; }
+    }
+}
