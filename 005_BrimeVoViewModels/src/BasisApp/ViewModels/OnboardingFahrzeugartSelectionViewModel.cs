@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using BrimeVo.Data;
+using BrimeVo.Data.Translation;
+using CommonServiceLocator;
 
 namespace BrimeVo.ViewModels
 {
@@ -9,6 +11,14 @@ namespace BrimeVo.ViewModels
     /// </summary>
     public class OnboardingFahrzeugartSelectionViewModel : ISingleSelectionSource<FahrzeugartViewModel>
     {
+        private readonly LanguageManager languageManager = ServiceLocator.Current.GetInstance<LanguageManager>();
+
+        public string Title => this.languageManager.GetTranslatedString("statusapp.onboarding.fahrzeugart.titel");
+
+        public string CancelText => this.languageManager.GetTranslatedString("statusapp.abbrechen");
+
+        public string DoneText => this.languageManager.GetTranslatedString("statusapp.fertig");
+
         /// <summary>
         /// The user selected item.
         /// </summary>

@@ -58,6 +58,8 @@ namespace BrimeVo.ViewModels
 			}
 		}
 
+		public string Title => this.languageManager.GetTranslatedString("statusapp.plaketten");
+
 		public string CancelText => this.languageManager.GetTranslatedString("statusapp.abbrechen");
 
 		public string DoneText => this.languageManager.GetTranslatedString("statusapp.fertig");

@@ -221,7 +221,7 @@ namespace BrimeVo.ViewModels
                 ZusatzButtonText = string.Empty;
                 ZusatzButtonMode = EinfahrstatusDetailButtonMode.Hidden;
                 Status = einfahrstatusResult.Einfahrstatus;
-                FehlendeEigenschaften = Fahrzeugeigenschaft.Nothing;
+                FehlendeEigenschaften = (Fahrzeugeigenschaft)0;
 
                 if (einfahrstatusResult.Einfahrstatus == Einfahrstatus.Einfahrstatus.Erlaubt)
                 {

@@ -93,7 +93,7 @@ namespace BrimeVo.Services
          * \param subscriptionTier If != null and string not empty, the tier must match the specified tier.
          * \returns Indication if the specified subscription status would result in a valid subscription.
          */
-        protected bool IsSubscribed(SubscriptionStatus status, string subscriptionTier)
+        protected bool IsSubscribed(SubscriptionStatus status, string subscriptionTier = null)
         {
             // Not subscribed if there is no subscription.
             if (status == null) return false;

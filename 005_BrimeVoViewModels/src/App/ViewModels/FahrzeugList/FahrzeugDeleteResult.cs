@@ -1,0 +1,10 @@
+namespace BrimeVo.ViewModels
+{
+    public enum FahrzeugDeleteResult
+    {
+        Success,
+        SuccessLastInSection,
+        Reload,
+        Replaced
+    }
+}

@@ -1,0 +1,8 @@
+namespace BrimeVo.ViewModels
+{
+    public enum OnboardingFahrzeugtyp
+    {
+        Motorisiert,
+        Unmotorisiert
+    }
+}

@@ -1,0 +1,7 @@
+namespace BrimeVo.Helpers
+{
+    public interface IIdentifiable
+    {
+        int Id { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BrimeVo.Helpers
+{
+    /// <summary>
+    /// Kann ungespeicherte Änderungen verwerfen.
+    /// </summary>
+    public interface IResettable
+    {
+        void ResetChanges();
+    }
+}

@@ -1,0 +1,8 @@
+namespace BrimeVo.ViewModels
+{
+	public enum UpgradeResult
+	{
+		Ok,
+		FahrzeugNurInFlottenapp
+	}
+}
