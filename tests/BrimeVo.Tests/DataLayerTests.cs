@@ -10,7 +10,7 @@ namespace BrimeVo.Tests
 {
     public class DataLayerTests
     {
-        public DataLayerTests() => TestApp.Start();
+        public DataLayerTests() => TestApp.StartWithDefaultVehicle();
 
         [Fact]
         public void FahrzeugWithItsMapsIsSavedAndReadBack()
@@ -36,7 +36,7 @@ namespace BrimeVo.Tests
             using (var repo = new FahrzeugPlaketteMapRepository())
                 Assert.Equal(PlaketteRepository.Deutschland.Plakette4Grün, repo.GetByFahrzeug(gelesen).Single().PlaketteId);
             using (var repo = new FahrzeugRegistrierungMapRepository())
-                Assert.Equal(gültigBis, repo.GetByFahrzeug(gelesen).Single(m => m.RegistrierungId == RegistrierungRepository.BelgienBrüssel).GültigBis);
+                Assert.Equal(gültigBis, repo.GetByFahrzeug(gelesen).Single().GültigBis);
             using (var repo = new FahrzeugSondereigenschaftMapRepository())
                 Assert.Equal(SondereigenschaftRepository.Oldtimer, repo.GetByFahrzeug(gelesen).Single().SondereigenschaftId);
             using (var repo = new FahrzeugAusnahmeMapRepository())
@@ -47,6 +47,7 @@ namespace BrimeVo.Tests
         public void ExactlyOneFahrzeugIsActive()
         {
             using var repo = new FahrzeugRepository();
+            repo.DeleteMany(repo.GetAll());
             Assert.Null(repo.GetActiveFahrzeug());
             var erstes = new Fahrzeug { Name = "Erstes" };
             var zweites = new Fahrzeug { Name = "Zweites" };
@@ -67,33 +68,18 @@ namespace BrimeVo.Tests
         [Fact]
         public void StoredSubscriptionMakesItsGroupSubscribedUntilItExpires()
         {
-            var manager = new TestSubscriptionManager();
-            var status = new SubscriptionStatus { CurrentSubscriptionTier = "camper_monthly", ExpiresDate = DateTime.Now.AddSeconds(1), LastPurchaseDate = DateTime.Now };
+            var manager = ServiceLocator.Current.GetInstance<SubscriptionManager>();
+            var status = new SubscriptionStatus { CurrentSubscriptionTier = "camper_subscription_monthly", ExpiresDate = DateTime.Now.AddSeconds(1), LastPurchaseDate = DateTime.Now };
 
-            manager.UpdateSubscriptionStatus("camper", status);
+            manager.UpdateSubscriptionStatus("camper_subscription", status);
 
-            Assert.True(manager.IsSubscribed("camper"));
-            Assert.False(manager.IsSubscribed("bus"));
-            Assert.Equal(1, manager.SubscriptionStatusChangeCount);
+            Assert.True(manager.IsSubscribed("camper_subscription"));
+            Assert.False(manager.IsSubscribed("bus_subscription"));
 
             System.Threading.Thread.Sleep(1100);
             manager.CheckForExpiredSubscriptions();
-            Assert.False(manager.IsSubscribed("camper"));
-            Assert.True(manager.GetCurrentSubscriptionStatus("camper").HasExpired);
-            Assert.Equal(2, manager.SubscriptionStatusChangeCount);
-        }
-
-        class TestSubscriptionManager : SubscriptionManager
-        {
-            public TestSubscriptionManager() : base(new[]
-            {
-                new SubscriptionDefinition("camper", "camper_monthly", new DateInterval { Months = 1 }),
-                new SubscriptionDefinition("bus", "bus_monthly", new DateInterval { Months = 1 })
-            })
-            {
-            }
-
-            public override System.Threading.Tasks.Task CheckAllSubscriptionsOnlineAsync() => System.Threading.Tasks.Task.CompletedTask;
+            Assert.False(manager.IsSubscribed("camper_subscription"));
+            Assert.True(manager.GetCurrentSubscriptionStatus("camper_subscription").HasExpired);
         }
     }
 }

@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Threading.Tasks;
+using Android.App;
 using BrimeVo.Data;
-using BrimeVo.Data.Translation;
-using BrimeVo.Helpers;
-using BrimeVo.Services;
+using BriroRo.Droid.Activities;
 using CommonServiceLocator;
 using Xunit;
 
@@ -13,53 +10,33 @@ using Xunit;
 
 namespace BrimeVo.Tests
 {
-    // Until the app's start exists, the tests register what the data layer resolves themselves,
-    // on a fresh storage folder for each test.
+    // Starts the app as the program does: MainActivity on the stand-in host, with a fresh storage folder.
     public static class TestApp
     {
-        public static BridaRel Start()
+        public static AndroidHost Start(string language = "de")
         {
-            SystemDatabaseReset();
+            EndPreviousApp();
             var folder = Path.Combine(Path.GetTempPath(), "brimevo-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            var locator = new BridaRel();
-            locator.RegisterInstanceAs<IFileHelper>(new FolderFileHelper(folder));
-            locator.RegisterInstanceAs<LanguageManager>(new KeyLanguageManager());
-            locator.RegisterInstanceAs<SecureSettingsManager>(new MemorySettings());
-            ServiceLocator.SetLocatorProvider(() => locator);
-            return locator;
+            var host = new AndroidHost(folder, language);
+            host.Start(typeof(MainActivity));
+            return host;
         }
 
-        static void SystemDatabaseReset()
+        // First start: the onboarding is left with back, so the main screen creates the default vehicle.
+        public static AndroidHost StartWithDefaultVehicle(string language = "de")
+        {
+            var host = Start(language);
+            host.Execute("back");
+            return host;
+        }
+
+        // Android gives every app a process of its own; the tests share one, so the previous app's databases are closed here.
+        static void EndPreviousApp()
         {
             if (!ServiceLocator.IsLocationProviderSet)
                 return;
             UserDatabase.DeleteDatabase();
             SystemDatabase.DeleteDatabase();
-        }
-
-        class FolderFileHelper : IFileHelper
-        {
-            readonly string folder;
-            public FolderFileHelper(string folder) { this.folder = folder; }
-            public string GetPathForFilename(string filename) => Path.Combine(folder, filename);
-            public string GetStorageFolderPath() => folder;
-            public Stream GetAssetsStream(string filename) => null;
-            public Stream GetDatabaseStream(string databaseFilename) => null;
-        }
-
-        class KeyLanguageManager : LanguageManager
-        {
-            public override Language CurrentLanguage => FallbackLanguage;
-            public override string GetTranslatedString(string key) => key;
-        }
-
-        class MemorySettings : SecureSettingsManager
-        {
-            readonly Dictionary<string, string> values = new Dictionary<string, string>();
-            public override string GetSetting(string name) => values.TryGetValue(name, out var v) ? v : null;
-            public override bool SaveSetting(string name, string value) { values[name] = value; return true; }
-            public override bool DeleteSetting(string name) => values.Remove(name);
         }
     }
 }

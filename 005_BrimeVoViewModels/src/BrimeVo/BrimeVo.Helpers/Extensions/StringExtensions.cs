@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Globalization;
+using BrimeVo.Globals;
 
 namespace BrimeVo.Helpers.Extensions
 {
@@ -8,7 +9,7 @@ namespace BrimeVo.Helpers.Extensions
         /// <summary>
         /// Liest eine Farbe "#RGB", "#RRGGBB" oder "#AARRGGBB" (das # ist freigestellt); null, wenn es keine ist.
         /// </summary>
-        public static Color? TryParseHexString(this string hex)
+        public static DynamicColor? TryParseHexString(this string hex)
         {
             var digits = hex?.Trim().TrimStart('#');
             if (digits?.Length == 3)
@@ -17,7 +18,7 @@ namespace BrimeVo.Helpers.Extensions
                 digits = "FF" + digits;
             if (digits?.Length != 8 || !uint.TryParse(digits, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var argb))
                 return null;
-            return Color.FromArgb(unchecked((int)argb));
+            return new DynamicColor(Color.FromArgb(unchecked((int)argb)));
         }
     }
 }

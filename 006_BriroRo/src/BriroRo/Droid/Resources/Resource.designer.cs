@@ -1503,11 +1503,344 @@ namespace BriroRo.Droid {
 			// aapt resource value: 0x7f0801f7
 			public const int ZugmaschinenT1 = 2131165687;
 			
+			// aapt resource value: 0x7f0701f8
+			public const int Zone_Platzhalter = 2131165688;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Drawable() {
+			}
+		}
+		
+		public class Id {
+			
+			// aapt resource value: 0x7f0a0100
+			public const int aktuellesFahrzeugImageView = 2131362048;
+			
+			// aapt resource value: 0x7f0a0101
+			public const int aktuellesFahrzeugTextView = 2131362049;
+			
+			// aapt resource value: 0x7f0a0102
+			public const int button_aktivesfahrzeug = 2131362050;
+			
+			// aapt resource value: 0x7f0a0103
+			public const int button_fahrzeugart = 2131362051;
+			
+			// aapt resource value: 0x7f0a0104
+			public const int button_fahrzeugart_auswaehlen = 2131362052;
+			
+			// aapt resource value: 0x7f0a0105
+			public const int button_fertig = 2131362053;
+			
+			// aapt resource value: 0x7f0a0106
+			public const int button_frueher = 2131362054;
+			
+			// aapt resource value: 0x7f0a0107
+			public const int button_motorisiert = 2131362055;
+			
+			// aapt resource value: 0x7f0a0108
+			public const int button_sondereigenschaften = 2131362056;
+			
+			// aapt resource value: 0x7f0a0109
+			public const int button_spaeter = 2131362057;
+			
+			// aapt resource value: 0x7f0a010a
+			public const int button_unmotorisiert = 2131362058;
+			
+			// aapt resource value: 0x7f0a010b
+			public const int button_zulassungsland = 2131362059;
+			
+			// aapt resource value: 0x7f0a010c
+			public const int edit_fahrzeugname = 2131362060;
+			
+			// aapt resource value: 0x7f0a010d
+			public const int edit_kennzeichen = 2131362061;
+			
+			// aapt resource value: 0x7f0a010e
+			public const int fahrzeugeContainer = 2131362062;
+			
+			// aapt resource value: 0x7f0a010f
+			public const int fahrzeugeListView = 2131362063;
+			
+			// aapt resource value: 0x7f0a0110
+			public const int floatingActionButton = 2131362064;
+			
+			// aapt resource value: 0x7f0a0111
+			public const int hinweisTextView = 2131362065;
+			
+			// aapt resource value: 0x7f0a0112
+			public const int image_fahrzeug = 2131362066;
+			
+			// aapt resource value: 0x7f0a0113
+			public const int image_title = 2131362067;
+			
+			// aapt resource value: 0x7f0a0114
+			public const int imageView = 2131362068;
+			
+			// aapt resource value: 0x7f0a0115
+			public const int initialRegionButton = 2131362069;
+			
+			// aapt resource value: 0x7f0a0116
+			public const int karteContainer = 2131362070;
+			
+			// aapt resource value: 0x7f0a0117
+			public const int landTitel = 2131362071;
+			
+			// aapt resource value: 0x7f0a0118
+			public const int landTitelLocal = 2131362072;
+			
+			// aapt resource value: 0x7f0a0119
+			public const int layout_details = 2131362073;
+			
+			// aapt resource value: 0x7f0a011a
+			public const int layout_loading = 2131362074;
+			
+			// aapt resource value: 0x7f0a011b
+			public const int layout_onboarding_fahrzeugart = 2131362075;
+			
+			// aapt resource value: 0x7f0a011c
+			public const int layout_onboarding_name = 2131362076;
+			
+			// aapt resource value: 0x7f0a011d
+			public const int layout_onboarding_start = 2131362077;
+			
+			// aapt resource value: 0x7f0a011e
+			public const int lblSondereigenschaften = 2131362078;
+			
+			// aapt resource value: 0x7f0a011f
+			public const int lblTextItem = 2131362079;
+			
+			// aapt resource value: 0x7f0a0120
+			public const int list_einfahrstatus = 2131362080;
+			
+			// aapt resource value: 0x7f0a0121
+			public const int list_fahrzeugart = 2131362081;
+			
+			// aapt resource value: 0x7f0a0122
+			public const int listView = 2131362082;
+			
+			// aapt resource value: 0x7f0a0123
+			public const int listview_auswahl = 2131362083;
+			
+			// aapt resource value: 0x7f0a0124
+			public const int listview_editor_zulassungsland = 2131362084;
+			
+			// aapt resource value: 0x7f0a0125
+			public const int locationButton = 2131362085;
+			
+			// aapt resource value: 0x7f0a0126
+			public const int map = 2131362086;
+			
+			// aapt resource value: 0x7f0a0127
+			public const int menu_bearbeiten = 2131362087;
+			
+			// aapt resource value: 0x7f0a0128
+			public const int menu_favorit = 2131362088;
+			
+			// aapt resource value: 0x7f0a0129
+			public const int menu_loeschen = 2131362089;
+			
+			// aapt resource value: 0x7f0a012a
+			public const int menu_speichern = 2131362090;
+			
+			// aapt resource value: 0x7f0a012b
+			public const int menu_sprache = 2131362091;
+			
+			// aapt resource value: 0x7f0a012c
+			public const int menu_zulassungsland_cancel = 2131362092;
+			
+			// aapt resource value: 0x7f0a012d
+			public const int menu_zulassungsland_done = 2131362093;
+			
+			// aapt resource value: 0x7f0a012e
+			public const int overlay = 2131362094;
+			
+			// aapt resource value: 0x7f0a012f
+			public const int overlayBackground = 2131362095;
+			
+			// aapt resource value: 0x7f0a0130
+			public const int overlayHeaderTextView = 2131362096;
+			
+			// aapt resource value: 0x7f0a0131
+			public const int overlayListView = 2131362097;
+			
+			// aapt resource value: 0x7f0a0132
+			public const int radioButton = 2131362098;
+			
+			// aapt resource value: 0x7f0a0133
+			public const int search_close_btn = 2131362099;
+			
+			// aapt resource value: 0x7f0a0134
+			public const int searchview = 2131362100;
+			
+			// aapt resource value: 0x7f0a0135
+			public const int searchView = 2131362101;
+			
+			// aapt resource value: 0x7f0a0136
+			public const int statusCircleView = 2131362102;
+			
+			// aapt resource value: 0x7f0a0137
+			public const int switchSondereigenschaften = 2131362103;
+			
+			// aapt resource value: 0x7f0a0138
+			public const int text_aktivesfahrzeug_hinweis = 2131362104;
+			
+			// aapt resource value: 0x7f0a0139
+			public const int text_datum = 2131362105;
+			
+			// aapt resource value: 0x7f0a013a
+			public const int text_einfahrstatus_titel = 2131362106;
+			
+			// aapt resource value: 0x7f0a013b
+			public const int text_fahrzeug = 2131362107;
+			
+			// aapt resource value: 0x7f0a013c
+			public const int text_fahrzeugart_titel = 2131362108;
+			
+			// aapt resource value: 0x7f0a013d
+			public const int text_fahrzeugdetail = 2131362109;
+			
+			// aapt resource value: 0x7f0a013e
+			public const int text_fahrzeughasse = 2131362110;
+			
+			// aapt resource value: 0x7f0a013f
+			public const int text_fahrzeugname = 2131362111;
+			
+			// aapt resource value: 0x7f0a0140
+			public const int text_header = 2131362112;
+			
+			// aapt resource value: 0x7f0a0141
+			public const int text_name_titel = 2131362113;
+			
+			// aapt resource value: 0x7f0a0142
+			public const int text_onboarding_titel = 2131362114;
+			
+			// aapt resource value: 0x7f0a0143
+			public const int text_onboarding_untertitel = 2131362115;
+			
+			// aapt resource value: 0x7f0a0144
+			public const int text_status = 2131362116;
+			
+			// aapt resource value: 0x7f0a0145
+			public const int text_status_erklaerung = 2131362117;
+			
+			// aapt resource value: 0x7f0a0146
+			public const int text_title = 2131362118;
+			
+			// aapt resource value: 0x7f0a0147
+			public const int text_zone_erklaerung = 2131362119;
+			
+			// aapt resource value: 0x7f0a0148
+			public const int text_zone_land = 2131362120;
+			
+			// aapt resource value: 0x7f0a0149
+			public const int text_zusatz = 2131362121;
+			
+			// aapt resource value: 0x7f0a014a
+			public const int textView = 2131362122;
+			
+			// aapt resource value: 0x7f0a014b
+			public const int toolbar = 2131362123;
+			
+			static Id() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id() {
+			}
+		}
+		
+		public class Layout {
+			
+			// aapt resource value: 0x7f0c0100
+			public const int activity_fahrzeug_detail = 2131493120;
+			
+			// aapt resource value: 0x7f0c0101
+			public const int activity_fahrzeug_edit = 2131493121;
+			
+			// aapt resource value: 0x7f0c0102
+			public const int activity_main = 2131493122;
+			
+			// aapt resource value: 0x7f0c0103
+			public const int activity_onboarding = 2131493123;
+			
+			// aapt resource value: 0x7f0c0104
+			public const int activity_zone_detail = 2131493124;
+			
+			// aapt resource value: 0x7f0c0105
+			public const int dialog_auswahl = 2131493125;
+			
+			// aapt resource value: 0x7f0c0106
+			public const int dialog_spracheauswahl = 2131493126;
+			
+			// aapt resource value: 0x7f0c0107
+			public const int dialog_zulassungsland = 2131493127;
+			
+			// aapt resource value: 0x7f0c0108
+			public const int fragment_fahrzeugliste = 2131493128;
+			
+			// aapt resource value: 0x7f0c0109
+			public const int karte = 2131493129;
+			
+			// aapt resource value: 0x7f0c010a
+			public const int listheader_common = 2131493130;
+			
+			// aapt resource value: 0x7f0c010b
+			public const int listitem_sondereigenschaften = 2131493131;
+			
+			// aapt resource value: 0x7f0c010c
+			public const int listitem_zulassungsland = 2131493132;
+			
+			// aapt resource value: 0x7f0c010d
+			public const int map_zone_row = 2131493133;
+			
+			// aapt resource value: 0x7f0c010e
+			public const int row_einfahrstatus = 2131493134;
+			
+			// aapt resource value: 0x7f0c010f
+			public const int row_fahrzeug = 2131493135;
+			
+			// aapt resource value: 0x7f0c0110
+			public const int row_fahrzeugart = 2131493136;
+			
+			// aapt resource value: 0x7f0c0111
+			public const int row_fahrzeugart_bis_tc8 = 2131493137;
+			
+			// aapt resource value: 0x7f0c0112
+			public const int row_kategorie = 2131493138;
+			
+			static Layout() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout() {
+			}
+		}
+		
+		public class Menu {
+			
+			// aapt resource value: 0x7f0e0000
+			public const int menu_editor_zulassungsland = 2131623936;
+			
+			// aapt resource value: 0x7f0e0001
+			public const int menu_fahrzeug_detail = 2131623937;
+			
+			// aapt resource value: 0x7f0e0002
+			public const int menu_fahrzeug_edit = 2131623938;
+			
+			// aapt resource value: 0x7f0e0003
+			public const int menu_main = 2131623939;
+			
+			// aapt resource value: 0x7f0e0004
+			public const int menu_zone_detail = 2131623940;
+			
+			static Menu() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Menu() {
 			}
 		}
 	}

@@ -1,0 +1,116 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using AndroidX.AppCompat.App;
+using BrimeVo.Data.Translation;
+using BrimeVo.Droid.Helpers;
+using BrimeVo.Droid.Services;
+using BrimeVo.Droid.Shared.Helpers;
+using BrimeVo.Helpers;
+using BrimeVo.Helpers.Security;
+using BrimeVo.Services;
+using BrimeVo.ViewModels;
+using BriroRo.Droid.Fragments;
+using BriroRo.Droid.Services;
+using CommonServiceLocator;
+using Plugin.InAppBilling;
+
+namespace BriroRo.Droid.Activities
+{
+    /// <summary>
+    /// Der Start der App: meldet die Dienste an, bringt die Daten auf den Stand der Version
+    /// und zeigt die Karte und die Fahrzeugliste; beim ersten Start zuerst das Onboarding.
+    /// </summary>
+    public class MainActivity : AppCompatActivity, IRechtlicherHinweisDelegate
+    {
+        private const int OnboardingRequestCode = 10;
+
+        FahrzeugeListViewFragment fahrzeugeListViewFragment;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            RegisterServices();
+            new UpgradeManager().HandleAppUpgrade();
+
+            SetContentView(Resource.Layout.activity_main);
+            Title = ServiceLocator.Current.GetInstance<LanguageManager>().GetTranslatedString("statusapp.appTitel.basic");
+
+            if (new FahrzeugeListViewModel().HasData())
+                ShowMainScreen();
+            else
+                StartActivityForResult(new Intent(this, typeof(OnboardingActivity)), OnboardingRequestCode);
+        }
+
+        private void RegisterServices()
+        {
+            var locator = new BridaRel();
+            ServiceLocator.SetLocatorProvider(() => locator);
+
+            var settings = new AndroidSecureSettingsManager(this);
+            locator.RegisterInstanceAs<SecureSettingsManager>(settings);
+            locator.RegisterInstanceAs<IVersionHelper>(new VersionHelper(this));
+            locator.RegisterInstanceAs<ICrashLog>(new CrashLog());
+            locator.RegisterInstanceAs<ICryptoCipherFactory>(new AesCryptoCipherFactory());
+            locator.RegisterInstanceAs<IAndroidResources>(new SpecificResources());
+            locator.RegisterInstanceAs<LanguageManager>(new AndroidLanguageManager(this));
+            locator.RegisterInstanceAs<IFileHelper>(new AndroidFileHelper(this));
+
+            var produkte = new AndroidInAppProductsDefinition();
+            locator.RegisterInstanceAs<InAppProductsDefinition>(produkte);
+            locator.RegisterInstanceAs<SubscriptionManager>(new AndroidSubscriptionManager(produkte.GetSubscriptionDefinitions()));
+            locator.RegisterInstanceAs<IInAppBillingVerifyPurchase>(new AndroidPurchaseVerifier());
+            locator.RegisterInstanceAs<LoginService>(new LoginService(Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId)));
+            locator.RegisterInstanceAs<FilterViewModel>(new FilterViewModel());
+        }
+
+        private void ShowMainScreen()
+        {
+            fahrzeugeListViewFragment = new FahrzeugeListViewFragment();
+            SupportFragmentManager.BeginTransaction()
+                .Add(Resource.Id.karteContainer, new KartenViewFragment())
+                .Add(Resource.Id.fahrzeugeContainer, fahrzeugeListViewFragment)
+                .Commit();
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            if (requestCode == OnboardingRequestCode)
+                ShowMainScreen();
+            else
+                base.OnActivityResult(requestCode, resultCode, data);
+        }
+
+        public override bool OnCreateOptionsMenu(IMenu menu)
+        {
+            MenuInflater.Inflate(Resource.Menu.menu_main, menu);
+            menu.FindItem(Resource.Id.menu_sprache).SetTitle(ServiceLocator.Current.GetInstance<LanguageManager>().GetTranslatedString("statusapp.sprachewaehlen"));
+            return true;
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId != Resource.Id.menu_sprache)
+                return base.OnOptionsItemSelected(item);
+
+            new Dialog_SprachauswahlFragment().Show(SupportFragmentManager, nameof(Dialog_SprachauswahlFragment));
+            return true;
+        }
+
+        public void RefreshFahrzeugeList()
+        {
+            fahrzeugeListViewFragment?.RefreshList();
+        }
+
+        public void ShowDialogOnMap()
+        {
+            var legal = new LegalViewModel();
+            new AlertDialog.Builder(this)
+                .SetTitle(legal.PageTitle)
+                .SetMessage(legal.LegalText)
+                .SetPositiveButton(legal.DoneText, (IDialogInterfaceOnClickListener)null)
+                .Show();
+        }
+    }
+}
