@@ -81,7 +81,7 @@ namespace BrimeVo.ViewModels
         {
             get
             {
-                return fahrzeug.LegacyCamper;
+                return fahrzeug?.LegacyCamper ?? false;
             }
         }
 
