@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Android.App;
 using BrimeVo.Data;
 using BriroRo.Droid.Activities;
@@ -28,6 +29,15 @@ namespace BrimeVo.Tests
             var host = Start(language);
             host.Execute("back");
             return host;
+        }
+
+        // The number of the first row of the list that shows the text.
+        public static int Row(this AndroidHost host, string list, string text)
+        {
+            var lines = host.Screen.Split('\n');
+            var start = Array.FindIndex(lines, l => l.StartsWith("[" + list + "]"));
+            var row = lines.Skip(start + 1).TakeWhile(l => l.StartsWith("  ")).First(l => l.Contains(text));
+            return int.Parse(row.Trim().Split(':')[0]);
         }
 
         // Android gives every app a process of its own; the tests share one, so the previous app's databases are closed here.

@@ -244,18 +244,21 @@ namespace Android.Gms.Maps
             Shapes.Clear();
         }
 
-        // A tap at view pixel (x, y): the topmost marker within 25 px, else the topmost clickable shape there, else the map.
+        // A tap at view pixel (x, y): the nearest marker within 25 px, else the topmost clickable shape there, else the map.
         internal void HandleTap(float x, float y)
         {
             var projection = Projection;
-            foreach (var m in Enumerable.Reverse(Markers).Where(m => m.Visible))
+            var hit = Markers.Where(m => m.Visible)
+                .Select(m => (Marker: m, Screen: projection.ToScreen(m.Position)))
+                .Select(m => (m.Marker, Distance: Math.Sqrt((m.Screen.Item1 - x) * (m.Screen.Item1 - x) + (m.Screen.Item2 - y) * (m.Screen.Item2 - y))))
+                .Where(m => m.Distance <= 25)
+                .OrderBy(m => m.Distance)
+                .Select(m => m.Marker)
+                .FirstOrDefault();
+            if (hit != null)
             {
-                var (mx, my) = projection.ToScreen(m.Position);
-                if (Math.Sqrt((mx - x) * (mx - x) + (my - y) * (my - y)) <= 25)
-                {
-                    MarkerClick?.Invoke(this, new MarkerClickEventArgs(true, m));
-                    return;
-                }
+                MarkerClick?.Invoke(this, new MarkerClickEventArgs(true, hit));
+                return;
             }
             var point = projection.FromScreen(x, y);
             foreach (var shape in Enumerable.Reverse(Shapes))

@@ -1,0 +1,106 @@
+using BrimeVo.Data;
+using BrimeVo.Services;
+using CommonServiceLocator;
+using Xunit;
+
+namespace BrimeVo.Tests
+{
+    public class ScreenTests
+    {
+        [Fact]
+        public void OnboardingCreatesTheFirstFahrzeug()
+        {
+            var host = TestApp.Start();
+
+            host.Execute("tap button_motorisiert");
+            host.Execute($"item list_fahrzeugart {host.Row("list_fahrzeugart", "\"PKW\"")}");
+            host.Execute("type edit_fahrzeugname Golf");
+            host.Execute("tap button_fertig");
+
+            Assert.Contains("1: image=PKW | \"Golf\" | \"Aktives Fahrzeug\"", host.Screen);
+            using var repository = new FahrzeugRepository();
+            Assert.Single(repository.GetAll());
+        }
+
+        [Fact]
+        public void EditedFahrzeugShowsInTheListAndItsDetails()
+        {
+            var host = TestApp.StartWithDefaultVehicle();
+            host.Execute("item fahrzeugeListView 1");
+            host.Execute("menu menu_bearbeiten");
+
+            host.Execute("type edit_fahrzeugname Taxi");
+            host.Execute("tap button_fahrzeugart");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Geländewagen\"")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("tap button_zulassungsland");
+            host.Execute($"item listview_editor_zulassungsland {host.Row("listview_editor_zulassungsland", "\"Deutschland\"")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("tap button_sondereigenschaften");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Taxi\"")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("menu menu_speichern");
+
+            Assert.Contains("== FahrzeugDetailActivity \"Taxi\"", host.Screen);
+            Assert.Contains("\"Fahrzeugart: Geländewagen\"", host.Screen);
+            Assert.Contains("\"Zulassungsland: Deutschland\"", host.Screen);
+            Assert.Contains("\"Sondereigenschaften: Taxi\"", host.Screen);
+            host.Execute("back");
+            Assert.Contains("1: image=Gelaendewagen | \"Taxi\" | \"Aktives Fahrzeug\"", host.Screen);
+        }
+
+        [Fact]
+        public void CamperOnTheUnpaidAppNeedsASubscriptionAndKeepsTheFahrzeugart()
+        {
+            var host = TestApp.StartWithDefaultVehicle();
+            host.Execute("item fahrzeugeListView 1");
+            host.Execute("menu menu_bearbeiten");
+            host.Execute("tap button_fahrzeugart");
+
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "Wohnmobil (bis 3,5 t)")}");
+            Assert.Contains("Abonnement", host.Screen.Substring(host.Screen.IndexOf("-- alert")));
+            host.Execute("back");
+            host.Execute("menu menu_zulassungsland_done");
+
+            Assert.Contains("\"Fahrzeugart: PKW\"", host.Screen);
+        }
+
+        [Fact]
+        public void PurchasedSecondFahrzeugIsCreatedAndSetActive()
+        {
+            var host = TestApp.StartWithDefaultVehicle();
+            SettingsManager.SetInAppPurchaseStatus(ServiceLocator.Current.GetInstance<InAppProductsDefinition>().AdditionalVehicle1, true);
+
+            host.Execute("tap floatingActionButton");
+            host.Execute("type edit_fahrzeugname Zweitwagen");
+            host.Execute("menu menu_speichern");
+            Assert.Contains("\"Zweitwagen\"", host.Screen);
+
+            host.Execute($"item fahrzeugeListView {host.Row("fahrzeugeListView", "Zweitwagen")}");
+            host.Execute("tap button_aktivesfahrzeug");
+            host.Execute("back");
+
+            Assert.Contains("\"Zweitwagen\" | \"Aktives Fahrzeug\"", host.Screen);
+            Assert.DoesNotContain("\"Mein Fahrzeug\" | \"Aktives Fahrzeug\"", host.Screen);
+        }
+
+        [Fact]
+        public void ZoneDetailStatusChangesOnceTheMissingPropertyIsFilledIn()
+        {
+            var host = TestApp.StartWithDefaultVehicle();
+            host.Execute("map 50.8395 4.3625");
+            host.Execute("item overlayListView 0");
+            Assert.Contains("== ZoneDetailActivity \"Brüssel LEZ\"", host.Screen);
+            Assert.Contains("\"Fahrzeug bearbeiten\"", host.Screen);
+
+            host.Execute("item list_einfahrstatus 0");
+            host.Execute("tap button_zulassungsland");
+            host.Execute($"item listview_editor_zulassungsland {host.Row("listview_editor_zulassungsland", "\"Deutschland\"")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("menu menu_speichern");
+
+            Assert.Contains("\"Mein Fahrzeug\" | \"Einfahrt verboten\"", host.Screen);
+            Assert.Contains("\"Registrierung bestellen\"", host.Screen);
+        }
+    }
+}
