@@ -86,6 +86,7 @@ namespace Android.App
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
         protected internal virtual void OnStart() { }
         protected internal virtual void OnRestart() { }
+        protected internal virtual void OnNewIntent(Intent intent) { }
         protected internal virtual void OnResume() { }
         protected internal virtual void OnPause() { }
         protected internal virtual void OnStop() { }

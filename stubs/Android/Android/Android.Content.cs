@@ -42,7 +42,7 @@ namespace Android.Content
             }
         }
 
-        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
+        public virtual Permission CheckSelfPermission(string permission) => AndroidHost.PermissionOf(permission);
 
         public virtual Context CreateConfigurationContext(Configuration overrideConfiguration) =>
             new ConfigurationContext(this, new Resources(Host.Files, new Configuration(overrideConfiguration), Resources.DisplayMetrics));

@@ -245,6 +245,18 @@ namespace Android.App
                     Destroy(a);
                 }
             }
+            // ClearTop: the activities above a running instance finish; with SingleTop that instance gets the intent.
+            var running = intent.Flags.HasFlag(ActivityFlags.ClearTop) ? stack.LastOrDefault(a => a.GetType() == intent.ActivityType) : null;
+            if (running != null)
+            {
+                foreach (var a in Enumerable.Reverse(stack).TakeWhile(a => a != running).ToList()) Finish(a);
+                if (intent.Flags.HasFlag(ActivityFlags.SingleTop))
+                {
+                    running.Intent = intent;
+                    running.OnNewIntent(intent);
+                    return;
+                }
+            }
             Activity activity;
             try { activity = (Activity)Activator.CreateInstance(intent.ActivityType); }
             catch (TargetInvocationException e)
@@ -376,9 +388,13 @@ namespace Android.App
             if (pendingLaunches.Count > 0) Post(LaunchPending);
         }
 
+        // The device has no location fix (no location provider), so it does not grant location permissions.
+        internal static Permission PermissionOf(string permission) =>
+            permission.Contains("LOCATION") ? Permission.Denied : Permission.Granted;
+
         internal void RequestPermissions(Activity activity, Fragment fragment, string[] permissions, int requestCode)
         {
-            var granted = permissions.Select(_ => Permission.Granted).ToArray();
+            var granted = permissions.Select(PermissionOf).ToArray();
             Post(() =>
             {
                 if (fragment != null) fragment.OnRequestPermissionsResult(requestCode, permissions, granted);

@@ -27,6 +27,7 @@ namespace BriroRo.Droid.Activities
         private const int OnboardingRequestCode = 10;
 
         FahrzeugeListViewFragment fahrzeugeListViewFragment;
+        KartenViewFragment kartenViewFragment;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -68,8 +69,9 @@ namespace BriroRo.Droid.Activities
         private void ShowMainScreen()
         {
             fahrzeugeListViewFragment = new FahrzeugeListViewFragment();
+            kartenViewFragment = new KartenViewFragment();
             SupportFragmentManager.BeginTransaction()
-                .Add(Resource.Id.karteContainer, new KartenViewFragment())
+                .Add(Resource.Id.karteContainer, kartenViewFragment)
                 .Add(Resource.Id.fahrzeugeContainer, fahrzeugeListViewFragment)
                 .Commit();
         }
@@ -80,6 +82,14 @@ namespace BriroRo.Droid.Activities
                 ShowMainScreen();
             else
                 base.OnActivityResult(requestCode, resultCode, data);
+        }
+
+        // "Auf Karte zeigen" in den Zonendetails
+        protected override void OnNewIntent(Intent intent)
+        {
+            var zoneId = intent.GetIntExtra(IntentManager.ZoneId, 0);
+            if (zoneId != 0)
+                kartenViewFragment?.SetZoneToZoom(zoneId);
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

@@ -102,11 +102,22 @@ namespace BriroRo.Droid.Activities
         {
             MenuInflater.Inflate(Resource.Menu.menu_zone_detail, menu);
             menu.FindItem(Resource.Id.menu_favorit).SetTitle(zone.IsUserFavorite ? zone.FavoritEntfernenText : zone.FavoritHinzufügenText);
+            menu.FindItem(Resource.Id.menu_auf_karte).SetTitle(zone.AufKarteZeigenText).SetVisible(zone.ShowOnMapEnabled);
             return true;
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
+            if (item.ItemId == Resource.Id.menu_auf_karte)
+            {
+                // zurück zur Karte, die auf die Zone zoomt
+                var intent = new Intent(this, typeof(MainActivity));
+                intent.PutExtra(IntentManager.ZoneId, zone.Id);
+                intent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                StartActivity(intent);
+                return true;
+            }
+
             if (item.ItemId != Resource.Id.menu_favorit)
                 return base.OnOptionsItemSelected(item);
 

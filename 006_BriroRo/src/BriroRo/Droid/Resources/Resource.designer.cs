@@ -1744,6 +1744,9 @@ namespace BriroRo.Droid {
 			// aapt resource value: 0x7f0a014b
 			public const int toolbar = 2131362123;
 			
+			// aapt resource value: 0x7f0a014c
+			public const int menu_auf_karte = 2131362124;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
