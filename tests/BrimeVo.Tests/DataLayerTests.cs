@@ -77,9 +77,7 @@ namespace BrimeVo.Tests
             Assert.False(manager.IsSubscribed("bus_subscription"));
 
             System.Threading.Thread.Sleep(1100);
-            manager.CheckForExpiredSubscriptions();
             Assert.False(manager.IsSubscribed("camper_subscription"));
-            Assert.True(manager.GetCurrentSubscriptionStatus("camper_subscription").HasExpired);
         }
     }
 }

@@ -14,9 +14,14 @@ namespace BrimeVo.Tests
     // Starts the app as the program does: MainActivity on the stand-in host, with a fresh storage folder.
     public static class TestApp
     {
+        // Tests never reach a real host: unless a test answers itself, the app's requests go to a closed port.
+        public const string ClosedServer = "http://127.0.0.1:9";
+
         public static AndroidHost Start(string language = "de")
         {
             EndPreviousApp();
+            if (Environment.GetEnvironmentVariable("BRIMEVO_SERVER") == null)
+                Environment.SetEnvironmentVariable("BRIMEVO_SERVER", ClosedServer);
             var folder = Path.Combine(Path.GetTempPath(), "brimevo-tests", Guid.NewGuid().ToString("N"));
             var host = new AndroidHost(folder, language);
             host.Start(typeof(MainActivity));

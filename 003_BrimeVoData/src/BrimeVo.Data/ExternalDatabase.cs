@@ -19,7 +19,7 @@ namespace BrimeVo.Data
             try
             {
                 using (HttpClient externalHttpClient = new HttpClient(new NativeMessageHandler()))
-                    await externalHttpClient.GetAsync(@"https://www.zonenstatus.example/index.php?id=2744");
+                    await externalHttpClient.GetAsync(ServerUrl.Of(@"https://www.zonenstatus.example/index.php?id=2744"));
             }
             catch (Exception)
             {
@@ -173,7 +173,7 @@ namespace BrimeVo.Data
             })
             {
                 using (
-                var response = await client.PostAsync(url,parameters)
+                var response = await client.PostAsync(ServerUrl.Of(url),parameters)
                     )
                 {
                     if (response.StatusCode == HttpStatusCode.InternalServerError)

@@ -37,7 +37,7 @@ namespace BrimeVo.Data
             using (HttpClient client = new HttpClient())
             using (
                 var response =
-                    await client.GetAsync(
+                    await client.GetAsync(Helpers.ServerUrl.Of(
                         @"https://www.zonenstatus.example/index.php?id=777"
                         + @"&tx_dradevel_statusapp[action]=jsonOutput"
                         + @"&tx_dradevel_statusapp[controller]=StatusApp"
@@ -48,7 +48,7 @@ namespace BrimeVo.Data
                         + @"&tx_dradevel_statusapp[output]=json"
                         + @"&tx_dradevel_statusapp[actionOrg]=allesHash"
                         + @"&tx_dradevel_statusapp[sprache4hash]=2"
-                        )
+                        ))
                     )
             {
                 if (response.StatusCode == HttpStatusCode.InternalServerError)

@@ -36,6 +36,23 @@ namespace Android.App
             Settle();
         }
 
+        // A test's own call into the app: runs the work on the UI thread and lets the app settle until it is done.
+        public T Call<T>(Func<System.Threading.Tasks.Task<T>> work)
+        {
+            if (!started) throw new InvalidOperationException("Start the app first.");
+            current = this;
+            System.Threading.Tasks.Task<T> task = null;
+            Post(() => task = work());
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            do
+            {
+                Settle();
+                if (clock.Elapsed > IdleTimeout) throw new TimeoutException("The call did not end.");
+            }
+            while (!task.IsCompleted);
+            return task.GetAwaiter().GetResult();
+        }
+
         // Prints the screen, then for every input line the command and the screen after it, until `quit` or the end
         // of the input. A failed command prints its error; an exception of the app prints it and ends the run.
         public void Run(TextReader input, TextWriter output)

@@ -361,7 +361,7 @@ namespace BrimeVo.Droid.Services
             try
             {
                 using (var client = new HttpClient(new NativeMessageHandler()))
-                using (var response = await client.PostAsync($"https://www.purchase-check.example/index.php?id=99&platform=android&sku={purchase.Skus.FirstOrDefault()}", content))
+                using (var response = await client.PostAsync(ServerUrl.Of($"https://www.purchase-check.example/index.php?id=99&platform=android&sku={purchase.Skus.FirstOrDefault()}"), content))
                 {
                     string responseString = await response.Content.ReadAsStringAsync();
 

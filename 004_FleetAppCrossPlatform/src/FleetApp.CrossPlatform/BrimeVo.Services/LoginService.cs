@@ -169,7 +169,7 @@ namespace BrimeVo.Services
                 using (var client = new HttpClient(new ModernHttpClient.NativeMessageHandler()))
                 {
                     FormUrlEncodedContent content = new FormUrlEncodedContent(parameters);
-                    using (HttpResponseMessage response = await client.PostAsync(url, content))
+                    using (HttpResponseMessage response = await client.PostAsync(BrimeVo.Helpers.ServerUrl.Of(url), content))
                     {
                         if (response.StatusCode >= System.Net.HttpStatusCode.InternalServerError)
                         {

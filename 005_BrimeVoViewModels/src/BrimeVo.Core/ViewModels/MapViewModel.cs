@@ -348,7 +348,7 @@ namespace BrimeVo.ViewModels
             {
 
                 using (var httpClient = new HttpClient(new NativeMessageHandler()))
-                using (var httpContent = (await httpClient.GetAsync(requestUrl))
+                using (var httpContent = (await httpClient.GetAsync(ServerUrl.Of(requestUrl)))
                                                           .Content)
                 {
                     responseStr = await httpContent.ReadAsStringAsync();

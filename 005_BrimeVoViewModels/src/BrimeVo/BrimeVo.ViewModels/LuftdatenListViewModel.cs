@@ -66,7 +66,7 @@ namespace BrimeVo.ViewModels
             try
             {
                 using (var client = new HttpClient(new ModernHttpClient.NativeMessageHandler()))
-                using (var response = await client.PostAsync(apiUrl, content))
+                using (var response = await client.PostAsync(Helpers.ServerUrl.Of(apiUrl), content))
                 {
                     if(response.StatusCode == HttpStatusCode.InternalServerError)
                     {

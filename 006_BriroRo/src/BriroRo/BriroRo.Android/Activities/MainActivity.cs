@@ -1,8 +1,10 @@
+using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
 using AndroidX.AppCompat.App;
+using BrimeVo.Data;
 using BrimeVo.Data.Translation;
 using BrimeVo.Droid.Helpers;
 using BrimeVo.Droid.Services;
@@ -34,6 +36,7 @@ namespace BriroRo.Droid.Activities
             base.OnCreate(savedInstanceState);
             RegisterServices();
             new UpgradeManager().HandleAppUpgrade();
+            AktualisiereAsync();
 
             SetContentView(Resource.Layout.activity_main);
             Title = ServiceLocator.Current.GetInstance<LanguageManager>().GetTranslatedString("statusapp.appTitel.basic");
@@ -64,6 +67,36 @@ namespace BriroRo.Droid.Activities
             locator.RegisterInstanceAs<IInAppBillingVerifyPurchase>(new AndroidPurchaseVerifier());
             locator.RegisterInstanceAs<LoginService>(new LoginService(Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId)));
             locator.RegisterInstanceAs<FilterViewModel>(new FilterViewModel());
+        }
+
+        /// <summary>
+        /// Prüft die Abos und holt die zeitlichen Zonenmeldungen und Vorwarnungen, die neuer als die gespeicherten sind;
+        /// ist ein Server nicht erreichbar oder verweigert er die Daten, geht es ohne sie weiter.
+        /// </summary>
+        private async void AktualisiereAsync()
+        {
+            var abos = (AndroidSubscriptionManager)ServiceLocator.Current.GetInstance<SubscriptionManager>();
+            abos.CheckForExpiredSubscriptions();
+            if (await abos.ConnectAsync(this))
+                await abos.CheckAllSubscriptionsOnlineAsync();
+
+            try
+            {
+                using (var meldungen = new ZonenmeldungZeitlichRepository())
+                    meldungen.SaveMany(await new ZonenmeldungZeitlichExternalDatabase().FetchNewerThanAsync(meldungen.GetNewest()?.Typo3Id));
+                using (var vorwarnungen = new ZonenvorwarnungRepository())
+                    vorwarnungen.SaveMany(await new ZonenvorwarnungExternalDatabase().FetchNewerThanAsync(vorwarnungen.GetNewest()?.Typo3Id));
+            }
+            catch (Exception e)
+            {
+                ServiceLocator.Current.GetInstance<ICrashLog>().TrackError(e);
+            }
+        }
+
+        protected override void OnDestroy()
+        {
+            ((AndroidSubscriptionManager)ServiceLocator.Current.GetInstance<SubscriptionManager>()).Disconnect();
+            base.OnDestroy();
         }
 
         private void ShowMainScreen()

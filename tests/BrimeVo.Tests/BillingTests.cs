@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+using Android.BillingClient.Api;
+using BrimeVo.Droid.Helpers;
+using BrimeVo.Droid.Services;
+using BrimeVo.Services;
+using BrimeVo.ViewModels;
+using CommonServiceLocator;
+using Xunit;
+using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
+
+namespace BrimeVo.Tests
+{
+    public class BillingTests
+    {
+        const int Wohnmobil = 9;
+        readonly Android.App.AndroidHost host = TestApp.StartWithDefaultVehicle();
+        readonly AndroidSubscriptionManager abos = (AndroidSubscriptionManager)ServiceLocator.Current.GetInstance<SubscriptionManager>();
+
+        [Fact]
+        public async Task CamperOnTheUnpaidAppNeedsASubscription()
+        {
+            var camper = new FahrzeugViewModel { Name = "Camper", FahrzeugartId = Wohnmobil };
+            Assert.True(camper.NeedsSubscription);
+            Assert.Equal(FahrzeugartAvailability.NeedsSubscription, new FahrzeugartSelectionViewModel().IstFahrzeugartErlaubt(Wohnmobil));
+
+            var status = new EinfahrstatusViewModel(new ZoneViewModel(601), camper, DateTime.Today);
+            await status.DetermineEinfahrstatusAsync();
+            Assert.Equal(Einfahrstatus.NichtVerfügbar, status.Status);
+            Assert.Equal("Abonnement erforderlich", status.StatusBeschreibung);
+        }
+
+        [Fact]
+        public void SubscriptionPurchaseEndsUnpaidAndStoresNothing()
+        {
+            Assert.False(host.Call(() => abos.PurchaseSubscriptionAsync(host.CurrentActivity, "camper_subscription_monthly")));
+            Assert.Null(abos.GetCurrentSubscriptionStatus("camper_subscription"));
+        }
+
+        [Fact]
+        public void SubscriptionStatusMakesTheCamperAvailableUntilItLapses()
+        {
+            var camper = new FahrzeugViewModel { Name = "Camper", FahrzeugartId = Wohnmobil };
+            var änderungen = abos.SubscriptionStatusChangeCount;
+
+            abos.UpdateSubscriptionStatus("camper_subscription", new SubscriptionStatus { CurrentSubscriptionTier = "camper_subscription_monthly", LastPurchaseDate = DateTime.Now, ExpiresDate = DateTime.Now.AddMilliseconds(500) });
+            Assert.False(camper.NeedsSubscription);
+            Assert.Equal(FahrzeugartAvailability.Allowed, new FahrzeugartSelectionViewModel().IstFahrzeugartErlaubt(Wohnmobil));
+            Assert.Equal(änderungen + 1, abos.SubscriptionStatusChangeCount);
+
+            System.Threading.Thread.Sleep(600);
+            abos.CheckForExpiredSubscriptions();
+            Assert.True(abos.GetCurrentSubscriptionStatus("camper_subscription").HasExpired);
+            Assert.True(camper.NeedsSubscription);
+            Assert.Equal(änderungen + 2, abos.SubscriptionStatusChangeCount);
+        }
+
+        [Fact]
+        public void PurchaseCheckAnswerIsTrustedOnlyWithItsSignature()
+        {
+            var jetzt = DateTimeOffset.Now.ToUnixTimeMilliseconds();
+            var antwort = $"{{\"startTimeMillis\":{jetzt},\"expiryTimeMillis\":{jetzt + 30L * 86400000},\"requestTimeMillis\":{jetzt},\"autoRenewing\":true,\"signature\":\"YOUR_RECEIPT_SALT\"}}";
+            var signatur = Convert.ToHexString(SHA512.HashData(Encoding.UTF8.GetBytes(antwort)));
+            BillingStore.AddPurchase(new Purchase("{}", "", new[] { "camper_subscription_monthly" }, "token-1", jetzt, PurchaseState.Purchased, true), BillingClient.SkuType.Subs);
+            try
+            {
+                using (new OwnServer((request, body) => (200, antwort.Replace("YOUR_RECEIPT_SALT", "0" + signatur.Substring(1)))))
+                    host.Call(async () => { await abos.CheckAllSubscriptionsOnlineAsync(); return true; });
+                Assert.Null(abos.GetCurrentSubscriptionStatus("camper_subscription"));
+
+                using (new OwnServer((request, body) => (200, antwort.Replace("YOUR_RECEIPT_SALT", signatur))))
+                    host.Call(async () => { await abos.CheckAllSubscriptionsOnlineAsync(); return true; });
+                Assert.True(abos.IsSubscribed("camper_subscription"));
+            }
+            finally
+            {
+                BillingStore.Clear();
+            }
+        }
+
+        [Fact]
+        public async Task PurchaseVerifierRefusesDataWhoseSignatureDoesNotVerify()
+        {
+            var signatur = Convert.ToBase64String(new byte[256]);
+            Assert.False(await new AndroidPurchaseVerifier().VerifyPurchase("{\"productId\":\"address_search_001\"}", signatur, "address_search_001", "GPA.1"));
+        }
+
+        [Fact]
+        public void InAppProductsAreListedInTheirSectionsAndAPurchaseEndsUnpaid()
+        {
+            var liste = new InAppPurchasesListViewModel();
+            Assert.True(host.Call(() => liste.InitializeProductsAsync()));
+
+            Assert.Equal(4, liste.ProductGroups.Count);
+            Assert.Equal(3, liste.ProductGroups[0].Products.Count);
+            Assert.Equal("additional_vehicle_001", liste.ProductGroups[1].ProductsToDisplay.Cast<InAppProductViewModel>().Single().ProductId);
+
+            Assert.False(host.Call(() => liste.PurchaseProductAsync("address_search_001")));
+            Assert.False(SettingsManager.GetInAppPurchaseStatus("address_search_001"));
+            Assert.Equal(0, host.Call(() => liste.RestorePurchasesAsync()));
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using BrimeVo.Data;
+using BrimeVo.Services;
+using BrimeVo.ViewModels;
+using CommonServiceLocator;
+using Xunit;
+using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
+
+namespace BrimeVo.Tests
+{
+    public class ServerTests
+    {
+        const int Berlin = 601;
+        static readonly DateTime Meldetag = DateTime.Today.AddDays(-10);
+        static long Unix(DateTime tag) => new DateTimeOffset(tag).ToUnixTimeSeconds();
+
+        // The zone data service as a test answers it: a ban of green-sticker cars in Berlin, lifted five days later,
+        // a report that names no vehicle type, and a smog pre-warning for yesterday noon.
+        static (int, string) Zonendaten(System.Net.HttpListenerRequest request, string body) => request.QueryString["id"] switch
+        {
+            "2743" => (200, "{\"greenzones\":\"x\","
+                + $"\"11\":{{\"uid\":11,\"zone_id\":{Berlin},\"plakettenart_id\":1,\"zonenstatus_id\":2,\"fahrzeugart_ids\":\"8,13\",\"datum\":{Unix(Meldetag)},\"hebt_meldung_auf\":false}},"
+                + $"\"12\":{{\"uid\":12,\"zone_id\":{Berlin},\"plakettenart_id\":1,\"zonenstatus_id\":2,\"fahrzeugart_ids\":\"false\",\"datum\":{Unix(Meldetag)},\"hebt_meldung_auf\":false}},"
+                + $"\"13\":{{\"uid\":13,\"zone_id\":{Berlin},\"plakettenart_id\":1,\"zonenstatus_id\":1,\"fahrzeugart_ids\":\"8\",\"datum\":{Unix(Meldetag.AddDays(5))},\"hebt_meldung_auf\":true}}}}"),
+            "2744" => (200, $"{{\"greenzones\":\"x\",\"21\":{{\"uid\":21,\"zone_id\":{Berlin},\"zonenvorwarnart_id\":1,\"datum\":{Unix(DateTime.Today.AddDays(-1).AddHours(12))}}}}}"),
+            _ => (404, "")
+        };
+
+        static async Task<Einfahrstatus> StatusIn(int zoneId, FahrzeugViewModel fahrzeug, DateTime tag)
+        {
+            var status = new EinfahrstatusViewModel(new ZoneViewModel(zoneId), fahrzeug, tag);
+            await status.DetermineEinfahrstatusAsync();
+            return status.Status;
+        }
+
+        static FahrzeugViewModel PkwMitGrünerPlakette()
+        {
+            var fahrzeug = new FahrzeugViewModel { Name = "Golf", FahrzeugartId = FahrzeugartRepository.M1_PKW };
+            fahrzeug.SetPlakette(PlaketteRepository.Deutschland.Plakette4Grün);
+            return fahrzeug;
+        }
+
+        [Fact]
+        public async Task ReportsAreReadPerFahrzeugartAndPreWarningsAsTheyCome()
+        {
+            TestApp.StartWithDefaultVehicle();
+            using var server = new OwnServer(Zonendaten);
+
+            var meldungen = await new ZonenmeldungZeitlichExternalDatabase().FetchNewerThanAsync(10);
+            Assert.Equal(new[] { (11, 8), (11, 13), (13, 8) }, meldungen.Select(m => (m.Typo3Id, m.FahrzeugartId)));
+            Assert.Equal(Meldetag.ToUniversalTime(), meldungen[0].Timestamp);
+
+            var vorwarnung = (await new ZonenvorwarnungExternalDatabase().FetchNewerThanAsync(null)).Single();
+            Assert.Equal((21, Berlin, 1), (vorwarnung.Typo3Id, vorwarnung.ZoneId, vorwarnung.ZonenvorwarnartId));
+        }
+
+        [Fact]
+        public async Task RefusedUpdateYieldsNothingAndTheStartGoesOn()
+        {
+            using var server = new OwnServer((request, body) => (403, "Zugriff verweigert: keine gültige Lizenz."));
+            var host = TestApp.StartWithDefaultVehicle();
+
+            Assert.Contains("\"Mein Fahrzeug\" | \"Aktives Fahrzeug\"", host.Screen);
+            Assert.Empty(await new ZonenmeldungZeitlichExternalDatabase().FetchNewerThanAsync(null));
+            using var repository = new ZonenmeldungZeitlichRepository();
+            Assert.Null(repository.GetNewest());
+        }
+
+        [Fact]
+        public async Task StoredReportBansTheMatchingFahrzeugUntilItIsLifted()
+        {
+            using var server = new OwnServer(Zonendaten);
+            TestApp.StartWithDefaultVehicle();
+            var golf = PkwMitGrünerPlakette();
+            var motorrad = new FahrzeugViewModel { Name = "Motorrad", FahrzeugartId = FahrzeugartRepository.L3_Motorrad };
+
+            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, golf, Meldetag.AddDays(-1)));
+            Assert.Equal(Einfahrstatus.Verboten, await StatusIn(Berlin, golf, Meldetag.AddDays(1)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, motorrad, Meldetag.AddDays(1)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, golf, Meldetag.AddDays(6)));
+        }
+
+        [Fact]
+        public async Task PreWarningTurnsAnAllowedStatusIntoAWarning()
+        {
+            using var server = new OwnServer(Zonendaten);
+            TestApp.StartWithDefaultVehicle();
+
+            Assert.Equal(Einfahrstatus.Warnung, await StatusIn(Berlin, PkwMitGrünerPlakette(), DateTime.Today.AddDays(-1)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, PkwMitGrünerPlakette(), DateTime.Today.AddDays(-3)));
+        }
+
+        [Fact]
+        public async Task FleetLoginIsKeptOnlyWhenTheServerSaysOkAndUntilItExpires()
+        {
+            TestApp.StartWithDefaultVehicle();
+            var ablauf = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();
+            var antwort = "{\"code\":4}";
+            using var server = new OwnServer((request, body) => (200, antwort));
+
+            Assert.Equal(LoginResultCode.NotAGFleetUser1, await ServiceLocator.Current.GetInstance<LoginService>().LoginAsync("fahrer", "geheim"));
+            Assert.Null(ServiceLocator.Current.GetInstance<LoginService>().CurrentLogin);
+
+            antwort = $"{{\"code\":0,\"username\":\"fahrer\",\"geheimnis\":\"abc\",\"geheimnisAblauf\":{ablauf},\"anzahlNutzerFahrzeuge\":5,\"features\":\"bus,lkw\",\"zones\":[601]}}";
+            Assert.Equal(LoginResultCode.OK, await ServiceLocator.Current.GetInstance<LoginService>().LoginAsync("fahrer", "geheim"));
+            var neuGestartet = new LoginService("geraet");
+            neuGestartet.InitializeFromDisk();
+            Assert.Equal((5, true, 601), (neuGestartet.CurrentLogin.Value.AnzahlFahrzeuge, neuGestartet.CurrentLogin.Value.LkwErlaubt, neuGestartet.CurrentLogin.Value.ErlaubteZonen.Single()));
+
+            antwort = antwort.Replace(ablauf.ToString(), DateTimeOffset.UtcNow.AddDays(-1).ToUnixTimeSeconds().ToString());
+            await ServiceLocator.Current.GetInstance<LoginService>().LoginAsync("fahrer", "geheim");
+            neuGestartet.InitializeFromDisk();
+            Assert.Null(neuGestartet.CurrentLogin);
+        }
+
+        [Fact]
+        public async Task AirQualityIsReadAndAZoneWithoutMeasurementsHasNoData()
+        {
+            TestApp.StartWithDefaultVehicle();
+            using var server = new OwnServer((request, body) => (200, body.Contains("%5Bzone%5D=601")
+                ? $"[{{\"titel\":\"Stickstoffdioxid\",\"kurztitel\":\"NO<sub>2</sub>\",\"einheit\":\"µg/m³\",\"wert\":38.4,\"copyright\":\"UBA\",\"timestamp\":{Unix(DateTime.Today.AddHours(12))},\"status\":2}}]"
+                : "[]"));
+
+            var berlin = new LuftdatenListViewModel(Berlin);
+            Assert.Equal(FetchResult.Ok, await berlin.FetchLuftdatenAsync(DateTime.Today));
+            var messwert = berlin.Luftdaten.Single();
+            Assert.Equal(("NO2", "38.4 µg/m³", "Mäßig"), (messwert.Kurztitel.Text, messwert.Wert, messwert.StatusText));
+
+            Assert.Equal(FetchResult.NoData, await new LuftdatenListViewModel(3657).FetchLuftdatenAsync(DateTime.Today));
+        }
+
+        [Fact]
+        public async Task AddressSearchFindsKnownPlacesOnceItIsPurchased()
+        {
+            TestApp.StartWithDefaultVehicle();
+            SettingsManager.SetInAppPurchaseStatus(ServiceLocator.Current.GetInstance<InAppProductsDefinition>().AddressSearch, true);
+            using var server = new OwnServer((request, body) => (200, request.QueryString["q"] == "Marseille"
+                ? "{\"display_name\":\"Marseille, Frankreich\",\"lat\":43.2965,\"lng\":5.3698,\"viewport\":{\"northeast\":{\"lat\":43.391,\"lng\":5.5323},\"southwest\":{\"lat\":43.1696,\"lng\":5.2286}}}"
+                : "{}"));
+
+            var karte = new MapViewModel();
+            var ort = await karte.GeocodeAddressAsync("Marseille");
+            Assert.Equal(("Marseille, Frankreich", 43.2965, 5.3698), (ort.DisplayName, ort.Region.Center.Latitude, ort.Region.Center.Longitude));
+            Assert.Null(await karte.GeocodeAddressAsync("Nirgendwo"));
+        }
+    }
+}
