@@ -1,7 +1,7 @@
 using System;
 
 namespace BrimeVo.Data {
-	public struct SqlCountResult {
+	public class SqlCountResult {
 		public Int32 Count { get; set; }
 	}
 }
