@@ -67,7 +67,7 @@ namespace BrimeVo.Tests
             BillingStore.AddPurchase(new Purchase("{}", "", new[] { "camper_subscription_monthly" }, "token-1", jetzt, PurchaseState.Purchased, true), BillingClient.SkuType.Subs);
             try
             {
-                using (new OwnServer((request, body) => (200, antwort.Replace("YOUR_RECEIPT_SALT", "0" + signatur.Substring(1)))))
+                using (new OwnServer((request, body) => (200, antwort.Replace("YOUR_RECEIPT_SALT", (signatur[0] == '0' ? "1" : "0") + signatur.Substring(1)))))
                     host.Call(async () => { await abos.CheckAllSubscriptionsOnlineAsync(); return true; });
                 Assert.Null(abos.GetCurrentSubscriptionStatus("camper_subscription"));
 

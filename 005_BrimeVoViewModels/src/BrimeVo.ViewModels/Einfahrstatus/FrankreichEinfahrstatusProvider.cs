@@ -591,7 +591,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         {
             var hatPlakette = !KeinePlakette(f);
 
-            if (date <= new DateTime(2025, 1, 1))
+            if (date < new DateTime(2025, 1, 1))
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 
             new FahrzeugRequirementValidator(f).AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart);

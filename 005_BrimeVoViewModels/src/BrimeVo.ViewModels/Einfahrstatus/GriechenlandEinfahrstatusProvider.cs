@@ -70,11 +70,11 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }
 
-            if (date.Day % 2 == 0 && UngeradesKennzeichen(f))
+            if (date.Day % 2 == 0 && GeradesKennzeichen(f))
             {
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }
-            if (date.Day % 2 == 1 && GeradesKennzeichen(f))
+            if (date.Day % 2 == 1 && UngeradesKennzeichen(f))
             {
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }

@@ -4,6 +4,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
+using BrimeVo.Droid.Shared.Extensions;
 using BrimeVo.Droid.Shared.Helpers;
 using BrimeVo.ViewModels;
 using BrimeVo.ViewModels.Einfahrstatus;
@@ -53,6 +54,8 @@ namespace BriroRo.Droid.Activities
             sondereigenschaftenButton.Click += (s, e) => ShowSondereigenschaftenAuswahl();
             zulassungslandButton = FindViewById<TextView>(Resource.Id.button_zulassungsland);
             zulassungslandButton.Click += (s, e) => ShowZulassungslandAuswahl();
+            foreach (var zeile in new[] { fahrzeugartButton, sondereigenschaftenButton, zulassungslandButton })
+                zeile.MakeButton();
 
             RefreshTexts();
         }
