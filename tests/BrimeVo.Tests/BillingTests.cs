@@ -10,6 +10,7 @@ using BrimeVo.Services;
 using BrimeVo.ViewModels;
 using CommonServiceLocator;
 using Xunit;
+using static BrimeVo.Tests.EinfahrstatusJeLand.Stammdaten;
 using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
 
 namespace BrimeVo.Tests
@@ -27,8 +28,7 @@ namespace BrimeVo.Tests
             Assert.True(camper.NeedsSubscription);
             Assert.Equal(FahrzeugartAvailability.NeedsSubscription, new FahrzeugartSelectionViewModel().IstFahrzeugartErlaubt(Wohnmobil));
 
-            var status = new EinfahrstatusViewModel(new ZoneViewModel(601), camper, DateTime.Today);
-            await status.DetermineEinfahrstatusAsync();
+            var status = await camper.Prüfe(new ZoneViewModel(601), DateTime.Today);
             Assert.Equal(Einfahrstatus.NichtVerfügbar, status.Status);
             Assert.Equal("Abonnement erforderlich", status.StatusBeschreibung);
         }

@@ -6,6 +6,7 @@ using BrimeVo.Services;
 using BrimeVo.ViewModels;
 using CommonServiceLocator;
 using Xunit;
+using static BrimeVo.Tests.EinfahrstatusJeLand.Stammdaten;
 using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
 
 namespace BrimeVo.Tests
@@ -27,13 +28,6 @@ namespace BrimeVo.Tests
             "2744" => (200, $"{{\"greenzones\":\"x\",\"21\":{{\"uid\":21,\"zone_id\":{Berlin},\"zonenvorwarnart_id\":1,\"datum\":{Unix(DateTime.Today.AddDays(-1).AddHours(12))}}}}}"),
             _ => (404, "")
         };
-
-        static async Task<Einfahrstatus> StatusIn(int zoneId, FahrzeugViewModel fahrzeug, DateTime tag)
-        {
-            var status = new EinfahrstatusViewModel(new ZoneViewModel(zoneId), fahrzeug, tag);
-            await status.DetermineEinfahrstatusAsync();
-            return status.Status;
-        }
 
         static FahrzeugViewModel PkwMitGrünerPlakette()
         {
@@ -76,10 +70,10 @@ namespace BrimeVo.Tests
             var golf = PkwMitGrünerPlakette();
             var motorrad = new FahrzeugViewModel { Name = "Motorrad", FahrzeugartId = FahrzeugartRepository.L3_Motorrad };
 
-            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, golf, Meldetag.AddDays(-1)));
-            Assert.Equal(Einfahrstatus.Verboten, await StatusIn(Berlin, golf, Meldetag.AddDays(1)));
-            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, motorrad, Meldetag.AddDays(1)));
-            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, golf, Meldetag.AddDays(6)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await golf.In(new ZoneViewModel(Berlin), Meldetag.AddDays(-1)));
+            Assert.Equal(Einfahrstatus.Verboten, await golf.In(new ZoneViewModel(Berlin), Meldetag.AddDays(1)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await motorrad.In(new ZoneViewModel(Berlin), Meldetag.AddDays(1)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await golf.In(new ZoneViewModel(Berlin), Meldetag.AddDays(6)));
         }
 
         [Fact]
@@ -88,8 +82,8 @@ namespace BrimeVo.Tests
             using var server = new OwnServer(Zonendaten);
             TestApp.StartWithDefaultVehicle();
 
-            Assert.Equal(Einfahrstatus.Warnung, await StatusIn(Berlin, PkwMitGrünerPlakette(), DateTime.Today.AddDays(-1)));
-            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, PkwMitGrünerPlakette(), DateTime.Today.AddDays(-3)));
+            Assert.Equal(Einfahrstatus.Warnung, await PkwMitGrünerPlakette().In(new ZoneViewModel(Berlin), DateTime.Today.AddDays(-1)));
+            Assert.Equal(Einfahrstatus.Erlaubt, await PkwMitGrünerPlakette().In(new ZoneViewModel(Berlin), DateTime.Today.AddDays(-3)));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using BrimeVo.Services;
 using BrimeVo.ViewModels;
 using CommonServiceLocator;
 using Xunit;
+using static BrimeVo.Tests.EinfahrstatusJeLand.Stammdaten;
 using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
 
 namespace BrimeVo.Tests
@@ -24,24 +25,17 @@ namespace BrimeVo.Tests
             return fahrzeug;
         }
 
-        static async Task<Einfahrstatus> StatusIn(int zoneId, FahrzeugViewModel fahrzeug)
-        {
-            var status = new EinfahrstatusViewModel(new ZoneViewModel(zoneId), fahrzeug, DateTime.Today);
-            await status.DetermineEinfahrstatusAsync();
-            return status.Status;
-        }
-
         [Fact]
         public async Task GermanZoneAdmitsTheGreenStickerOnly()
         {
             var fahrzeug = new FahrzeugViewModel { Name = "Golf", FahrzeugartId = FahrzeugartRepository.M1_PKW };
-            Assert.Equal(Einfahrstatus.Verboten, await StatusIn(Berlin, fahrzeug));
+            Assert.Equal(Einfahrstatus.Verboten, await fahrzeug.In(new ZoneViewModel(Berlin), DateTime.Today));
 
             fahrzeug.SetPlakette(PlaketteRepository.Deutschland.Plakette4Grün);
-            Assert.Equal(Einfahrstatus.Erlaubt, await StatusIn(Berlin, fahrzeug));
+            Assert.Equal(Einfahrstatus.Erlaubt, await fahrzeug.In(new ZoneViewModel(Berlin), DateTime.Today));
 
             fahrzeug.FahrzeugartId = 0;
-            Assert.Equal(Einfahrstatus.FehlendeFahrzeugeigenschaften, await StatusIn(Berlin, fahrzeug));
+            Assert.Equal(Einfahrstatus.FehlendeFahrzeugeigenschaften, await fahrzeug.In(new ZoneViewModel(Berlin), DateTime.Today));
         }
 
         [Fact]
