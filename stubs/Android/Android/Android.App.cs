@@ -220,6 +220,7 @@ namespace Android.App
             public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
             public Builder SetMessage(string message) { dialog.SetMessage(message); return this; }
             public Builder SetMessage(Java.Lang.ICharSequence message) { dialog.SetMessage(message?.ToString()); return this; }
+            public Builder SetView(View view) { dialog.SetContentView(view); return this; }
             public Builder SetCancelable(bool cancelable) { dialog.SetCancelable(cancelable); return this; }
             public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { dialog.SetOnDismissListener(listener); return this; }
 

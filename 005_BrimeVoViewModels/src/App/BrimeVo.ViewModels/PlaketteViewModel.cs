@@ -3,12 +3,13 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using BrimeVo.Data;
+using BrimeVo.Helpers;
 using BrimeVo.Models;
 
 namespace BrimeVo.ViewModels
 {
     [DebuggerDisplay("Plakette {Id}: {Titel} ({Land.TitelLocal})")]
-    public class PlaketteViewModel
+    public class PlaketteViewModel : IIdentifiable
     {
         readonly Plakette plakette;
         Lazy<PlaketteTranslation> translation;

@@ -8,7 +8,8 @@ using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 namespace BriroRo.Droid.Fragments
 {
     /// <summary>
-    /// Auswahldialog für eine Liste (Fahrzeugart, Sondereigenschaften): Abbrechen oder Fertig in der Toolbar.
+    /// Auswahldialog für eine Liste (Fahrzeugart, Sondereigenschaften …): Abbrechen oder Fertig in der Toolbar,
+    /// darunter ggf. ein Kopf (z. B. die Nachrüstungen zur Euronorm).
     /// </summary>
     public class Dialog_AuswahlFragment : DialogFragment
     {
@@ -18,6 +19,8 @@ namespace BriroRo.Droid.Fragments
         public IListAdapter Adapter { get; set; }
         public Action<AdapterView.ItemClickEventArgs> ItemClick { get; set; }
         public Action Done { get; set; }
+        public View Kopf { get; set; }
+        public ChoiceMode ChoiceMode { get; set; } = ChoiceMode.Single;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -40,7 +43,11 @@ namespace BriroRo.Droid.Fragments
                 Dialog.Dismiss();
             };
 
+            if (Kopf != null)
+                ((ViewGroup)view).AddView(Kopf, 1);
+
             var listView = view.FindViewById<ListView>(Resource.Id.listview_auswahl);
+            listView.ChoiceMode = ChoiceMode;
             listView.Adapter = Adapter;
             listView.ItemClick += (s, e) => ItemClick?.Invoke(e);
         }
