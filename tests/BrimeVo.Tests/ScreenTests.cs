@@ -85,22 +85,60 @@ namespace BrimeVo.Tests
         }
 
         [Fact]
-        public void ZoneDetailStatusChangesOnceTheMissingPropertyIsFilledIn()
+        public void GreenStickerFromTheEditorAdmitsTheOnboardingCarToBerlin()
+        {
+            var host = TestApp.Start();
+            host.Execute("tap button_motorisiert");
+            host.Execute($"item list_fahrzeugart {host.Row("list_fahrzeugart", "\"PKW\"")}");
+            host.Execute("type edit_fahrzeugname Golf");
+            host.Execute("tap button_fertig");
+            Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FFD62828", host.Screen);
+
+            host.Execute("item fahrzeugeListView 1");
+            host.Execute("menu menu_bearbeiten");
+            host.Execute("tap button_plaketten");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "Umweltplakette:")}");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "Grüne Plakette")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("menu menu_speichern");
+            Assert.Contains("\"Plaketten: Umweltplakette Deutschland Grüne Plakette (4)\"", host.Screen);
+
+            host.Execute("back");
+            Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FF2E9E45", host.Screen);
+            host.Execute("map 52.5082 13.3794");
+            host.Execute("item overlayListView 0");
+            Assert.Contains("\"Golf\" | \"Einfahrt erlaubt\"", host.Screen);
+        }
+
+        [Fact]
+        public void ZoneDetailOpensTheEditorWithWhatIsMissingUntilTheStatusIsDetermined()
         {
             var host = TestApp.StartWithDefaultVehicle();
             host.Execute("map 50.8395 4.3625");
             host.Execute("item overlayListView 0");
             Assert.Contains("== ZoneDetailActivity \"Brüssel LEZ\"", host.Screen);
-            Assert.Contains("\"Fahrzeug bearbeiten\"", host.Screen);
 
             host.Execute("item list_einfahrstatus 0");
+            Assert.Contains("[button_zulassungsland] TextView \"Zulassungsland: Bitte wählen\" bg=#FFF28C13", host.Screen);
             host.Execute("tap button_zulassungsland");
-            host.Execute($"item listview_editor_zulassungsland {host.Row("listview_editor_zulassungsland", "\"Deutschland\"")}");
+            host.Execute($"item listview_editor_zulassungsland {host.Row("listview_editor_zulassungsland", "\"Belgien\"")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("menu menu_speichern");
+            Assert.Contains("fehlen folgende Angaben zu Ihrem Fahrzeug: Kraftstoffart, Euronorm", host.Screen);
+
+            host.Execute("item list_einfahrstatus 0");
+            Assert.Contains("[button_euronorm] TextView \"Euronorm: Bitte wählen\" bg=#FFF28C13", host.Screen);
+            Assert.Contains("[button_zulassungsland] TextView \"Zulassungsland: Belgien\"\n", host.Screen);
+            host.Execute("tap button_kraftstoff");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Benzin\"")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("tap button_euronorm");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Euro 6\"")}");
             host.Execute("menu menu_zulassungsland_done");
             host.Execute("menu menu_speichern");
 
-            Assert.Contains("\"Mein Fahrzeug\" | \"Einfahrt verboten\"", host.Screen);
-            Assert.Contains("\"Registrierung bestellen\"", host.Screen);
+            Assert.Contains("\"Mein Fahrzeug\" | \"Einfahrt erlaubt\"", host.Screen);
         }
     }
 }

@@ -36,11 +36,11 @@ namespace BrimeVo.Tests
             return host;
         }
 
-        // The number of the first row of the list that shows the text.
+        // The number of the first row of the list that shows the text (in the topmost dialog, where two show that list).
         public static int Row(this AndroidHost host, string list, string text)
         {
             var lines = host.Screen.Split('\n');
-            var start = Array.FindIndex(lines, l => l.StartsWith("[" + list + "]"));
+            var start = Array.FindLastIndex(lines, l => l.StartsWith("[" + list + "]"));
             var row = lines.Skip(start + 1).TakeWhile(l => l.StartsWith("  ")).First(l => l.Contains(text));
             return int.Parse(row.Trim().Split(':')[0]);
         }

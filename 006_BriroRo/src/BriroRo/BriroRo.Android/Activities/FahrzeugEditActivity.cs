@@ -1,25 +1,41 @@
+using System;
+using System.Globalization;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
+using BrimeVo.Data.Translation;
 using BrimeVo.Droid.Shared.Extensions;
 using BrimeVo.Droid.Shared.Helpers;
+using BrimeVo.Globals;
+using BrimeVo.Helpers;
 using BrimeVo.ViewModels;
 using BrimeVo.ViewModels.Einfahrstatus;
 using BriroRo.Droid.Fragments;
+using CommonServiceLocator;
 
 namespace BriroRo.Droid.Activities
 {
     /// <summary>
-    /// Ein neues Fahrzeug anlegen oder das Fahrzeug aus dem Extra "FahrzeugId" bearbeiten.
+    /// Ein neues Fahrzeug anlegen oder das Fahrzeug aus dem Extra "FahrzeugId" bearbeiten; die Eigenschaften aus dem
+    /// Extra "FehlendeFahrzeugeigenschaften" sind markiert.
     /// </summary>
     public class FahrzeugEditActivity : AppCompatActivity, IZulassungslandDelegate
     {
         FahrzeugEditViewModel viewModel;
+        readonly CultureInfo kultur = ServiceLocator.Current.GetInstance<LanguageManager>().CurrentLanguage.Culture;
         TextView fahrzeugartButton;
+        TextView kraftstoffButton;
+        Switch hybridSwitch;
+        TextView kraftstoff2Button;
+        TextView euronormButton;
+        TextView plakettenButton;
+        TextView registrierungenButton;
         TextView sondereigenschaftenButton;
+        TextView ausnahmenButton;
         TextView zulassungslandButton;
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -38,33 +54,207 @@ namespace BriroRo.Droid.Activities
             SetContentView(Resource.Layout.activity_fahrzeug_edit);
             Title = viewModel.Fahrzeug.Name;
 
-            var nameEdit = FindViewById<EditText>(Resource.Id.edit_fahrzeugname);
-            nameEdit.Text = viewModel.Fahrzeug.Name;
-            nameEdit.Hint = viewModel.FahrzeugNamePlaceholder;
-            nameEdit.TextChanged += (s, e) => viewModel.Fahrzeug.Name = nameEdit.Text;
+            var fahrzeug = viewModel.Fahrzeug;
+            Eingabe(Resource.Id.text_fahrzeugname, viewModel.FahrzeugNameCaption, false, Resource.Id.edit_fahrzeugname, viewModel.FahrzeugNamePlaceholder, fahrzeug.Name, text => fahrzeug.Name = text);
+            Eingabe(Resource.Id.text_kennzeichen, viewModel.KennzeichenCaption, viewModel.KennzeichenFehlt, Resource.Id.edit_kennzeichen, viewModel.KennzeichenPlaceholder, fahrzeug.Kennzeichen, text => fahrzeug.Kennzeichen = text);
+            Eingabe(Resource.Id.text_erstzulassung, viewModel.ErstzulassungCaption, viewModel.ErstzulassungFehlt, Resource.Id.edit_erstzulassung, viewModel.ErstzulassungPlaceholder, fahrzeug.Erstzulassung?.ToString("d", kultur), text => fahrzeug.Erstzulassung = Datum(text));
+            Eingabe(Resource.Id.text_gewicht, viewModel.GewichtCaption, viewModel.GewichtFehlt, Resource.Id.edit_gewicht, viewModel.GewichtPlaceholder, fahrzeug.Gewicht?.ToString(), text => fahrzeug.Gewicht = Zahl(text));
+            Eingabe(Resource.Id.text_co2, viewModel.CO2Caption.Text, viewModel.CO2Fehlt, Resource.Id.edit_co2, viewModel.CO2Placeholder, fahrzeug.CO2?.ToString(), text => fahrzeug.CO2 = Zahl(text));
+            Eingabe(Resource.Id.text_standgeraeusch, viewModel.StandgeräuschCaption, viewModel.StandgeräuschFehlt, Resource.Id.edit_standgeraeusch, viewModel.StandgeräuschPlaceholder, fahrzeug.Standgeräusch?.ToString(), text => fahrzeug.Standgeräusch = Zahl(text));
+            FindViewById<TextView>(Resource.Id.text_gewicht_einheit).Text = viewModel.GewichtSuffix;
+            FindViewById<TextView>(Resource.Id.text_co2_einheit).Text = viewModel.CO2Suffix;
+            FindViewById<TextView>(Resource.Id.text_standgeraeusch_einheit).Text = viewModel.StandgeräuschSuffix;
 
-            var kennzeichenEdit = FindViewById<EditText>(Resource.Id.edit_kennzeichen);
-            kennzeichenEdit.Text = viewModel.Fahrzeug.Kennzeichen;
-            kennzeichenEdit.Hint = viewModel.KennzeichenCaption;
-            kennzeichenEdit.TextChanged += (s, e) => viewModel.Fahrzeug.Kennzeichen = kennzeichenEdit.Text;
+            fahrzeugartButton = Zeile(Resource.Id.button_fahrzeugart, viewModel.FahrzeugartFehlt, ShowFahrzeugartAuswahl);
+            kraftstoffButton = Zeile(Resource.Id.button_kraftstoff, viewModel.KraftstoffFehlt, () => ShowKraftstoffAuswahl(false));
+            kraftstoff2Button = Zeile(Resource.Id.button_kraftstoff2, false, () => ShowKraftstoffAuswahl(true));
+            euronormButton = Zeile(Resource.Id.button_euronorm, viewModel.EuronormFehlt, ShowEuronormAuswahl);
+            plakettenButton = Zeile(Resource.Id.button_plaketten, false, ShowPlakettenAuswahl);
+            registrierungenButton = Zeile(Resource.Id.button_registrierungen, false, ShowRegistrierungenAuswahl);
+            sondereigenschaftenButton = Zeile(Resource.Id.button_sondereigenschaften, false, ShowSondereigenschaftenAuswahl);
+            ausnahmenButton = Zeile(Resource.Id.button_ausnahmen, false, ShowAusnahmenAuswahl);
+            zulassungslandButton = Zeile(Resource.Id.button_zulassungsland, viewModel.ZulassungslandFehlt, ShowZulassungslandAuswahl);
 
-            fahrzeugartButton = FindViewById<TextView>(Resource.Id.button_fahrzeugart);
-            fahrzeugartButton.Click += (s, e) => ShowFahrzeugartAuswahl();
-            sondereigenschaftenButton = FindViewById<TextView>(Resource.Id.button_sondereigenschaften);
-            sondereigenschaftenButton.Click += (s, e) => ShowSondereigenschaftenAuswahl();
-            zulassungslandButton = FindViewById<TextView>(Resource.Id.button_zulassungsland);
-            zulassungslandButton.Click += (s, e) => ShowZulassungslandAuswahl();
-            foreach (var zeile in new[] { fahrzeugartButton, sondereigenschaftenButton, zulassungslandButton })
-                zeile.MakeButton();
+            hybridSwitch = FindViewById<Switch>(Resource.Id.switch_hybrid);
+            hybridSwitch.Text = viewModel.HybridfahrzeugCaption;
+            hybridSwitch.Checked = fahrzeug.Kraftstoff2 != null;
+            hybridSwitch.CheckedChange += (s, e) =>
+            {
+                if (!e.IsChecked)
+                    fahrzeug.Kraftstoff2 = null;
+                RefreshTexts();
+            };
 
             RefreshTexts();
         }
 
+        void Eingabe(int captionId, string caption, bool fehlt, int editId, string placeholder, string wert, Action<string> übernehmen)
+        {
+            var captionView = FindViewById<TextView>(captionId);
+            captionView.Text = caption;
+            Markiere(captionView, fehlt);
+
+            var edit = FindViewById<EditText>(editId);
+            edit.Text = wert;
+            edit.Hint = placeholder;
+            edit.TextChanged += (s, e) => übernehmen(edit.Text);
+        }
+
+        TextView Zeile(int id, bool fehlt, Action auswahl)
+        {
+            var zeile = FindViewById<TextView>(id);
+            zeile.MakeButton();
+            Markiere(zeile, fehlt);
+            zeile.Click += (s, e) => auswahl();
+            return zeile;
+        }
+
+        // Was dem Einfahrstatus fehlt, ist hervorgehoben.
+        static void Markiere(View view, bool fehlt)
+        {
+            if (fehlt)
+                view.SetBackgroundColor(GlobalColors.EinfahrstatusWarnung.ToAndroidColor());
+        }
+
+        static int? Zahl(string text) => int.TryParse(text, out var zahl) ? zahl : (int?)null;
+
+        DateTime? Datum(string text) => DateTime.TryParse(text, kultur, DateTimeStyles.None, out var datum) ? datum : (DateTime?)null;
+
         void RefreshTexts()
         {
+            var fahrzeug = viewModel.Fahrzeug;
             fahrzeugartButton.Text = $"{viewModel.FahrzeugartCaption}: {viewModel.Fahrzeug.Fahrzeugart?.Titel ?? viewModel.SelectionPlaceholder}";
+            kraftstoffButton.Text = $"{viewModel.KraftstoffCaption}: {fahrzeug.Kraftstoff?.Titel ?? viewModel.SelectionPlaceholder}";
+            kraftstoff2Button.Text = $"{viewModel.Kraftstoff2Caption}: {fahrzeug.Kraftstoff2?.Titel ?? viewModel.SelectionPlaceholder}";
+            euronormButton.Text = $"{viewModel.EuronormCaption}: {viewModel.EuronormValue?.Text ?? viewModel.SelectionPlaceholder}";
+            plakettenButton.Text = $"{viewModel.PlakettenCaption}: {viewModel.PlakettenValue}";
+            registrierungenButton.Text = $"{viewModel.RegistrierungenCaption}: {viewModel.RegistrierungenValue}";
             sondereigenschaftenButton.Text = $"{viewModel.SondereigenschaftenCaption}: {viewModel.SondereigenschaftenValue}";
+            ausnahmenButton.Text = $"{viewModel.AusnahmenCaption}: {viewModel.AusnahmenValue}";
             zulassungslandButton.Text = $"{viewModel.ZulassungslandCaption}: {viewModel.Fahrzeug.Zulassungsland?.Titel ?? viewModel.SelectionPlaceholder}";
+
+            // Kraftstoffe und Euronormen hängen von der Fahrzeugart ab
+            kraftstoffButton.Enabled = kraftstoff2Button.Enabled = euronormButton.Enabled = fahrzeug.Fahrzeugart != null;
+            kraftstoff2Button.Visibility = hybridSwitch.Checked ? ViewStates.Visible : ViewStates.Gone;
+        }
+
+        // Ein Auswahldialog: "tippen" bekommt den angetippten Eintrag, "fertig" übernimmt die Auswahl ins Fahrzeug.
+        void ShowListe<T>(string titel, string cancelText, string doneText, AuswahlAdapter<T> adapter, Action<T> tippen, Action fertig, View kopf = null) where T : class
+        {
+            new Dialog_AuswahlFragment
+            {
+                Titel = titel,
+                CancelText = cancelText,
+                DoneText = doneText,
+                Adapter = adapter,
+                Kopf = kopf,
+                ChoiceMode = ChoiceMode.None,
+                ItemClick = e =>
+                {
+                    tippen(adapter[e.Position]);
+                    adapter.NotifyDataSetChanged();
+                },
+                Done = () =>
+                {
+                    fertig();
+                    RefreshTexts();
+                }
+            }.Show(SupportFragmentManager, titel);
+        }
+
+        // Eine einfache Auswahl (Kraftstoff, Euronorm, Plakette einer Gruppe).
+        void ShowAuswahl<T>(ISingleSelectionSource<T> auswahl, Func<T, string> titel, Func<T, string> bild, Action fertig, View kopf = null) where T : class, IIdentifiable
+        {
+            var adapter = new AuswahlAdapter<T>(auswahl.Sections, titel, wert => wert.Id == auswahl.SelectedItem?.Id, this) { Bild = bild };
+            ShowListe(auswahl.Title, auswahl.CancelText, auswahl.DoneText, adapter, wert => auswahl.SelectedItem = wert, fertig, kopf);
+        }
+
+        void ShowKraftstoffAuswahl(bool zweiterKraftstoff)
+        {
+            var fahrzeug = viewModel.Fahrzeug;
+            var auswahl = new KraftstoffSelectionViewModel(fahrzeug.Fahrzeugart.Kraftstoffe, zweiterKraftstoff ? fahrzeug.Kraftstoff2 : fahrzeug.Kraftstoff);
+            ShowAuswahl(auswahl, k => k.Titel, k => k.Bild, () =>
+            {
+                if (zweiterKraftstoff)
+                    fahrzeug.Kraftstoff2 = auswahl.SelectedItem;
+                else
+                    fahrzeug.Kraftstoff = auswahl.SelectedItem;
+            });
+        }
+
+        void ShowEuronormAuswahl()
+        {
+            var auswahl = new EuronormSelectionViewModel(viewModel.Fahrzeug);
+            var nachrüstung = LayoutInflater.Inflate(Resource.Layout.auswahl_nachruestung, null);
+            var pm = nachrüstung.FindViewById<Switch>(Resource.Id.switch_nachruestung_pm);
+            pm.Text = auswahl.NachrüstungPMTitel;
+            pm.Checked = auswahl.NachrüstungPM;
+            pm.CheckedChange += (s, e) => auswahl.NachrüstungPM = e.IsChecked;
+            var nox = nachrüstung.FindViewById<Switch>(Resource.Id.switch_nachruestung_nox);
+            nox.TextFormatted = auswahl.NachrüstungNOxTitel.ToSpannableString();
+            nox.Checked = auswahl.NachrüstungNOx;
+            nox.CheckedChange += (s, e) => auswahl.NachrüstungNOx = e.IsChecked;
+
+            ShowAuswahl(auswahl, e => e.Titel, null, () =>
+            {
+                viewModel.Fahrzeug.Euronorm = auswahl.SelectedItem;
+                viewModel.Fahrzeug.NachrüstungPM = auswahl.NachrüstungPM;
+                viewModel.Fahrzeug.NachrüstungNOx = auswahl.NachrüstungNOx;
+            }, nachrüstung);
+        }
+
+        // Je Plakettengruppe die gewählte Plakette; eine Gruppe öffnet die Auswahl ihrer Plaketten.
+        void ShowPlakettenAuswahl()
+        {
+            var auswahl = new PlakettengruppeSelectionViewModel(viewModel.Fahrzeug);
+            PlaketteViewModel Plakette(PlakettengruppeViewModel gruppe) =>
+                auswahl.NeuGewähltePlaketten.Concat(auswahl.GewähltePlaketten).FirstOrDefault(p => p.PlakettengruppeId == gruppe.Id);
+            var adapter = new AuswahlAdapter<PlakettengruppeViewModel>(auswahl.Sections, g => $"{g.Titel}: {Plakette(g)?.Titel}", null, this) { Bild = g => Plakette(g)?.Bild };
+            ShowListe(viewModel.PlakettenCaption, viewModel.CancelText, viewModel.DoneText, adapter, gruppe =>
+            {
+                var plaketteAuswahl = new PlaketteSelectionViewModel(Plakette(gruppe), gruppe.Id);
+                ShowAuswahl(plaketteAuswahl, p => p.Titel, p => p.Bild, () =>
+                {
+                    if (plaketteAuswahl.SelectedItem != null)
+                        auswahl.SetPlakette(plaketteAuswahl.SelectedItem);
+                    adapter.NotifyDataSetChanged();
+                });
+            }, () =>
+            {
+                foreach (var plakette in auswahl.NeuGewähltePlaketten)
+                    viewModel.Fahrzeug.SetPlakette(plakette);
+            });
+        }
+
+        // Ein Schalter je Registrierung; beim Einschalten wird gefragt, bis wann sie gilt (leer: unbefristet).
+        void ShowRegistrierungenAuswahl()
+        {
+            var auswahl = new RegistrierungSelectionViewModel(viewModel.Fahrzeug);
+            Tuple<RegistrierungViewModel, DateTime?> Gewählt(RegistrierungViewModel registrierung) =>
+                auswahl.GewählteRegistrierungen.SingleOrDefault(r => r.Item1.Id == registrierung.Id);
+            var adapter = new AuswahlAdapter<RegistrierungViewModel>(auswahl.AlleRegistrierungen,
+                r => Gewählt(r)?.Item2 is DateTime bis ? $"{r.Titel} ({bis.ToString("d", kultur)})" : r.Titel,
+                r => Gewählt(r) != null, this) { Schalter = true };
+            ShowListe(viewModel.RegistrierungenCaption, auswahl.CancelText, auswahl.DoneText, adapter, registrierung =>
+            {
+                if (Gewählt(registrierung) != null)
+                {
+                    auswahl.UnsetRegistrierung(registrierung);
+                    return;
+                }
+
+                var gültigBis = new EditText(this) { Id = Resource.Id.edit_gueltigbis, Hint = kultur.DateTimeFormat.ShortDatePattern };
+                new AlertDialog.Builder(this)
+                    .SetTitle(registrierung.Titel)
+                    .SetView(gültigBis)
+                    .SetPositiveButton(auswahl.DoneText, (s, a) =>
+                    {
+                        auswahl.SetRegistrierung(registrierung, Datum(gültigBis.Text));
+                        adapter.NotifyDataSetChanged();
+                    })
+                    .SetNegativeButton(auswahl.CancelText, (IDialogInterfaceOnClickListener)null)
+                    .Show();
+            }, () => viewModel.Fahrzeug.Registrierungen = auswahl.GewählteRegistrierungen);
         }
 
         void ShowFahrzeugartAuswahl()
@@ -122,6 +312,21 @@ namespace BriroRo.Droid.Activities
                     RefreshTexts();
                 }
             }.Show(SupportFragmentManager, nameof(SondereigenschaftenSelectionViewModel));
+        }
+
+        // Ein Schalter je Zone; eine Zone des Ruhrgebiets schaltet alle seine Zonen mit.
+        void ShowAusnahmenAuswahl()
+        {
+            var auswahl = new AusnahmenSelectionViewModel(viewModel.Fahrzeug);
+            var adapter = new AuswahlAdapter<ZoneViewModel>(auswahl.AlleAusnahmen, z => z.Titel, z => auswahl.GewählteAusnahmen.Any(a => a.Id == z.Id), this) { Schalter = true };
+            // die Liste zeigt danach auch die mitgeschalteten Zeilen neu
+            ShowListe(auswahl.Title, auswahl.CancelText, auswahl.DoneText, adapter, zone =>
+            {
+                if (auswahl.GewählteAusnahmen.Any(a => a.Id == zone.Id))
+                    auswahl.UnsetAusnahme(zone, out _);
+                else
+                    auswahl.SetAusnahme(zone, out _);
+            }, () => viewModel.Fahrzeug.Ausnahmen = auswahl.GewählteAusnahmen);
         }
 
         void ShowZulassungslandAuswahl()

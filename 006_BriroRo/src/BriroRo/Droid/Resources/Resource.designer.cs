@@ -1747,6 +1747,72 @@ namespace BriroRo.Droid {
 			// aapt resource value: 0x7f0a014c
 			public const int menu_auf_karte = 2131362124;
 			
+			// aapt resource value: 0x7f0a0150
+			public const int text_kennzeichen = 2131362128;
+			
+			// aapt resource value: 0x7f0a0151
+			public const int button_kraftstoff = 2131362129;
+			
+			// aapt resource value: 0x7f0a0152
+			public const int switch_hybrid = 2131362130;
+			
+			// aapt resource value: 0x7f0a0153
+			public const int button_kraftstoff2 = 2131362131;
+			
+			// aapt resource value: 0x7f0a0154
+			public const int button_euronorm = 2131362132;
+			
+			// aapt resource value: 0x7f0a0155
+			public const int button_plaketten = 2131362133;
+			
+			// aapt resource value: 0x7f0a0156
+			public const int button_registrierungen = 2131362134;
+			
+			// aapt resource value: 0x7f0a0157
+			public const int button_ausnahmen = 2131362135;
+			
+			// aapt resource value: 0x7f0a0158
+			public const int text_erstzulassung = 2131362136;
+			
+			// aapt resource value: 0x7f0a0159
+			public const int edit_erstzulassung = 2131362137;
+			
+			// aapt resource value: 0x7f0a015a
+			public const int text_gewicht = 2131362138;
+			
+			// aapt resource value: 0x7f0a015b
+			public const int edit_gewicht = 2131362139;
+			
+			// aapt resource value: 0x7f0a015c
+			public const int text_gewicht_einheit = 2131362140;
+			
+			// aapt resource value: 0x7f0a015d
+			public const int text_co2 = 2131362141;
+			
+			// aapt resource value: 0x7f0a015e
+			public const int edit_co2 = 2131362142;
+			
+			// aapt resource value: 0x7f0a015f
+			public const int text_co2_einheit = 2131362143;
+			
+			// aapt resource value: 0x7f0a0160
+			public const int text_standgeraeusch = 2131362144;
+			
+			// aapt resource value: 0x7f0a0161
+			public const int edit_standgeraeusch = 2131362145;
+			
+			// aapt resource value: 0x7f0a0162
+			public const int text_standgeraeusch_einheit = 2131362146;
+			
+			// aapt resource value: 0x7f0a0163
+			public const int switch_nachruestung_pm = 2131362147;
+			
+			// aapt resource value: 0x7f0a0164
+			public const int switch_nachruestung_nox = 2131362148;
+			
+			// aapt resource value: 0x7f0a0165
+			public const int edit_gueltigbis = 2131362149;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1813,6 +1879,9 @@ namespace BriroRo.Droid {
 			
 			// aapt resource value: 0x7f0c0112
 			public const int row_kategorie = 2131493138;
+			
+			// aapt resource value: 0x7f0c0113
+			public const int auswahl_nachruestung = 2131493139;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
