@@ -8,18 +8,30 @@ namespace BrimeVo.Tests
     public class ScreenTests
     {
         [Fact]
-        public void OnboardingCreatesTheFirstFahrzeug()
+        public void OnboardingCreatesTheFirstFahrzeugWithItsFuelAndSticker()
         {
             var host = TestApp.Start();
 
             host.Execute("tap button_motorisiert");
             host.Execute($"item list_fahrzeugart {host.Row("list_fahrzeugart", "\"PKW\"")}");
+            host.Execute($"item list_kraftstoff {host.Row("list_kraftstoff", "\"Diesel\"")}");
+            host.Execute("tap button_weiter");
+            host.Execute($"item list_plakettengruppen {host.Row("list_plakettengruppen", "Umweltplakette:")}");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "Grüne Plakette")}");
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("tap button_zurueck");
+            host.Execute("tap button_weiter");
+            host.Execute("tap button_weiter");
             host.Execute("type edit_fahrzeugname Golf");
             host.Execute("tap button_fertig");
 
             Assert.Contains("1: image=PKW | \"Golf\" | \"Aktives Fahrzeug\"", host.Screen);
-            using var repository = new FahrzeugRepository();
-            Assert.Single(repository.GetAll());
+            Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FF2E9E45", host.Screen);
+            using (var repository = new FahrzeugRepository())
+                Assert.Single(repository.GetAll());
+            host.Execute("item fahrzeugeListView 1");
+            Assert.Contains("\"Kraftstoffart: Diesel\"", host.Screen);
+            Assert.Contains("\"Plaketten: Umweltplakette Deutschland Grüne Plakette (4)\"", host.Screen);
         }
 
         [Fact]
@@ -90,6 +102,8 @@ namespace BrimeVo.Tests
             var host = TestApp.Start();
             host.Execute("tap button_motorisiert");
             host.Execute($"item list_fahrzeugart {host.Row("list_fahrzeugart", "\"PKW\"")}");
+            host.Execute("tap button_weiter");
+            host.Execute("tap button_weiter");
             host.Execute("type edit_fahrzeugname Golf");
             host.Execute("tap button_fertig");
             Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FFD62828", host.Screen);

@@ -138,35 +138,22 @@ namespace BriroRo.Droid.Activities
             kraftstoff2Button.Visibility = hybridSwitch.Checked ? ViewStates.Visible : ViewStates.Gone;
         }
 
-        // Ein Auswahldialog: "tippen" bekommt den angetippten Eintrag, "fertig" übernimmt die Auswahl ins Fahrzeug.
-        void ShowListe<T>(string titel, string cancelText, string doneText, AuswahlAdapter<T> adapter, Action<T> tippen, Action fertig, View kopf = null) where T : class
+        void ShowListe<T>(string titel, string cancelText, string doneText, AuswahlAdapter<T> adapter, Action<T> tippen, Action fertig) where T : class
         {
-            new Dialog_AuswahlFragment
+            Dialog_AuswahlFragment.Show(this, titel, cancelText, doneText, adapter, tippen, () =>
             {
-                Titel = titel,
-                CancelText = cancelText,
-                DoneText = doneText,
-                Adapter = adapter,
-                Kopf = kopf,
-                ChoiceMode = ChoiceMode.None,
-                ItemClick = e =>
-                {
-                    tippen(adapter[e.Position]);
-                    adapter.NotifyDataSetChanged();
-                },
-                Done = () =>
-                {
-                    fertig();
-                    RefreshTexts();
-                }
-            }.Show(SupportFragmentManager, titel);
+                fertig();
+                RefreshTexts();
+            });
         }
 
-        // Eine einfache Auswahl (Kraftstoff, Euronorm, Plakette einer Gruppe).
         void ShowAuswahl<T>(ISingleSelectionSource<T> auswahl, Func<T, string> titel, Func<T, string> bild, Action fertig, View kopf = null) where T : class, IIdentifiable
         {
-            var adapter = new AuswahlAdapter<T>(auswahl.Sections, titel, wert => wert.Id == auswahl.SelectedItem?.Id, this) { Bild = bild };
-            ShowListe(auswahl.Title, auswahl.CancelText, auswahl.DoneText, adapter, wert => auswahl.SelectedItem = wert, fertig, kopf);
+            Dialog_AuswahlFragment.Show(this, auswahl, titel, bild, () =>
+            {
+                fertig();
+                RefreshTexts();
+            }, kopf);
         }
 
         void ShowKraftstoffAuswahl(bool zweiterKraftstoff)
@@ -203,23 +190,11 @@ namespace BriroRo.Droid.Activities
             }, nachrüstung);
         }
 
-        // Je Plakettengruppe die gewählte Plakette; eine Gruppe öffnet die Auswahl ihrer Plaketten.
         void ShowPlakettenAuswahl()
         {
             var auswahl = new PlakettengruppeSelectionViewModel(viewModel.Fahrzeug);
-            PlaketteViewModel Plakette(PlakettengruppeViewModel gruppe) =>
-                auswahl.NeuGewähltePlaketten.Concat(auswahl.GewähltePlaketten).FirstOrDefault(p => p.PlakettengruppeId == gruppe.Id);
-            var adapter = new AuswahlAdapter<PlakettengruppeViewModel>(auswahl.Sections, g => $"{g.Titel}: {Plakette(g)?.Titel}", null, this) { Bild = g => Plakette(g)?.Bild };
-            ShowListe(viewModel.PlakettenCaption, viewModel.CancelText, viewModel.DoneText, adapter, gruppe =>
-            {
-                var plaketteAuswahl = new PlaketteSelectionViewModel(Plakette(gruppe), gruppe.Id);
-                ShowAuswahl(plaketteAuswahl, p => p.Titel, p => p.Bild, () =>
-                {
-                    if (plaketteAuswahl.SelectedItem != null)
-                        auswahl.SetPlakette(plaketteAuswahl.SelectedItem);
-                    adapter.NotifyDataSetChanged();
-                });
-            }, () =>
+            var adapter = new PlakettengruppenAdapter(auswahl, this);
+            ShowListe(viewModel.PlakettenCaption, viewModel.CancelText, viewModel.DoneText, adapter, gruppe => adapter.ShowPlaketten(this, gruppe), () =>
             {
                 foreach (var plakette in auswahl.NeuGewähltePlaketten)
                     viewModel.Fahrzeug.SetPlakette(plakette);

@@ -5,16 +5,20 @@ using Android.Widget;
 using AndroidX.AppCompat.App;
 using BrimeVo.Droid;
 using BrimeVo.ViewModels;
+using BriroRo.Droid.Fragments;
 
 namespace BriroRo.Droid.Activities
 {
     /// <summary>
-    /// Das erste Fahrzeug beim ersten Start: motorisiert oder nicht, die Fahrzeugart, dann der Name.
+    /// Das erste Fahrzeug beim ersten Start: motorisiert oder nicht, die Fahrzeugart, bei motorisierten Fahrzeugen der
+    /// Kraftstoff und die Plaketten, dann der Name.
     /// </summary>
     public class OnboardingActivity : AppCompatActivity
     {
         readonly OnboardingViewModel viewModel = new OnboardingViewModel();
         OnboardingFahrzeugartAdapter adapter;
+        AuswahlAdapter<KraftstoffViewModel> kraftstoffAdapter;
+        PlakettengruppenAdapter plakettenAdapter;
         View[] schritte;
         int schritt;
 
@@ -22,7 +26,7 @@ namespace BriroRo.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.activity_onboarding);
-            schritte = new[] { FindViewById(Resource.Id.layout_onboarding_start), FindViewById(Resource.Id.layout_onboarding_fahrzeugart), FindViewById(Resource.Id.layout_onboarding_name) };
+            schritte = new[] { FindViewById(Resource.Id.layout_onboarding_start), FindViewById(Resource.Id.layout_onboarding_fahrzeugart), FindViewById(Resource.Id.layout_onboarding_kraftstoff), FindViewById(Resource.Id.layout_onboarding_plaketten), FindViewById(Resource.Id.layout_onboarding_name) };
 
             FindViewById<TextView>(Resource.Id.text_onboarding_titel).Text = viewModel.StartTitel;
             FindViewById<TextView>(Resource.Id.text_onboarding_untertitel).Text = viewModel.StartUntertitel;
@@ -42,8 +46,26 @@ namespace BriroRo.Droid.Activities
 
                 viewModel.FahrzeugartSelectionViewModel.Value.SelectedItem = fahrzeugart;
                 viewModel.Fahrzeug.Fahrzeugart = fahrzeugart;
-                ZeigeSchritt(2);
+                ZeigeSchritt(Nächster());
             };
+
+            FindViewById<TextView>(Resource.Id.text_kraftstoff_titel).Text = viewModel.SelectKraftstoffTitel;
+            FindViewById<ListView>(Resource.Id.list_kraftstoff).ItemClick += (s, e) =>
+            {
+                viewModel.Fahrzeug.Kraftstoff = viewModel.KraftstoffSelectionViewModel.Value.SelectedItem = kraftstoffAdapter[e.Position];
+                kraftstoffAdapter.NotifyDataSetChanged();
+            };
+            FindViewById<TextView>(Resource.Id.text_plaketten_titel).Text = viewModel.SelectPlakettenTitel;
+            FindViewById<ListView>(Resource.Id.list_plakettengruppen).ItemClick += (s, e) => plakettenAdapter.ShowPlaketten(this, plakettenAdapter[e.Position]);
+            foreach (var auswahlSchritt in new[] { schritte[2], schritte[3] })
+            {
+                var zurückButton = auswahlSchritt.FindViewById<Button>(Resource.Id.button_zurueck);
+                zurückButton.Text = viewModel.ZurückButtonText;
+                zurückButton.Click += (s, e) => OnBackPressed();
+                var weiterButton = auswahlSchritt.FindViewById<Button>(Resource.Id.button_weiter);
+                weiterButton.Text = viewModel.WeiterButtonText;
+                weiterButton.Click += (s, e) => ZeigeSchritt(Nächster());
+            }
 
             FindViewById<TextView>(Resource.Id.text_name_titel).Text = viewModel.FahrzeugNameTitel;
             var nameEdit = FindViewById<EditText>(Resource.Id.edit_fahrzeugname);
@@ -53,6 +75,9 @@ namespace BriroRo.Droid.Activities
             fertigButton.Click += (s, e) =>
             {
                 viewModel.Fahrzeug.Name = nameEdit.Text;
+                if (viewModel.Fahrzeugtyp == OnboardingFahrzeugtyp.Motorisiert)
+                    foreach (var plakette in viewModel.PlakettengruppeSelectionViewModel.Value.NeuGewähltePlaketten)
+                        viewModel.Fahrzeug.SetPlakette(plakette);
                 viewModel.Fahrzeug.CommitChanges();
                 SetResult(Result.Ok);
                 Finish();
@@ -70,8 +95,26 @@ namespace BriroRo.Droid.Activities
             ZeigeSchritt(1);
         }
 
+        // Ein unmotorisiertes Fahrzeug hat weder Kraftstoff noch Plaketten: von der Fahrzeugart geht es zum Namen.
+        int Nächster() => viewModel.Fahrzeugtyp == OnboardingFahrzeugtyp.Unmotorisiert && schritt == 1 ? 4 : schritt + 1;
+        int Vorheriger() => viewModel.Fahrzeugtyp == OnboardingFahrzeugtyp.Unmotorisiert && schritt == 4 ? 1 : schritt - 1;
+
         void ZeigeSchritt(int neuerSchritt)
         {
+            if (neuerSchritt == 2 && schritt == 1)
+            {
+                viewModel.InitializeKraftstoffSelectionViewModel();
+                var auswahl = viewModel.KraftstoffSelectionViewModel.Value;
+                kraftstoffAdapter = new AuswahlAdapter<KraftstoffViewModel>(auswahl.Sections, k => k.Titel, k => k.Id == auswahl.SelectedItem?.Id, this) { Bild = k => k.Bild };
+                FindViewById<ListView>(Resource.Id.list_kraftstoff).Adapter = kraftstoffAdapter;
+            }
+            if (neuerSchritt == 3 && plakettenAdapter == null)
+            {
+                viewModel.InitializePlakettengruppeSelectionViewModel();
+                plakettenAdapter = new PlakettengruppenAdapter(viewModel.PlakettengruppeSelectionViewModel.Value, this);
+                FindViewById<ListView>(Resource.Id.list_plakettengruppen).Adapter = plakettenAdapter;
+            }
+
             schritt = neuerSchritt;
             for (var i = 0; i < schritte.Length; i++)
                 schritte[i].Visibility = i == schritt ? ViewStates.Visible : ViewStates.Gone;
@@ -80,7 +123,7 @@ namespace BriroRo.Droid.Activities
         public override void OnBackPressed()
         {
             if (schritt > 0)
-                ZeigeSchritt(schritt - 1);
+                ZeigeSchritt(Vorheriger());
             else
                 base.OnBackPressed();
         }

@@ -1813,6 +1813,30 @@ namespace BriroRo.Droid {
 			// aapt resource value: 0x7f0a0165
 			public const int edit_gueltigbis = 2131362149;
 			
+			// aapt resource value: 0x7f0a0166
+			public const int layout_onboarding_kraftstoff = 2131362150;
+			
+			// aapt resource value: 0x7f0a0167
+			public const int layout_onboarding_plaketten = 2131362151;
+			
+			// aapt resource value: 0x7f0a0168
+			public const int text_kraftstoff_titel = 2131362152;
+			
+			// aapt resource value: 0x7f0a0169
+			public const int list_kraftstoff = 2131362153;
+			
+			// aapt resource value: 0x7f0a016a
+			public const int text_plaketten_titel = 2131362154;
+			
+			// aapt resource value: 0x7f0a016b
+			public const int list_plakettengruppen = 2131362155;
+			
+			// aapt resource value: 0x7f0a016c
+			public const int button_zurueck = 2131362156;
+			
+			// aapt resource value: 0x7f0a016d
+			public const int button_weiter = 2131362157;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

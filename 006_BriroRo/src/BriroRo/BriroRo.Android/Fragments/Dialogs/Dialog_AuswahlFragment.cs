@@ -3,6 +3,8 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
+using BrimeVo.Helpers;
+using BrimeVo.ViewModels;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace BriroRo.Droid.Fragments
@@ -50,6 +52,37 @@ namespace BriroRo.Droid.Fragments
             listView.ChoiceMode = ChoiceMode;
             listView.Adapter = Adapter;
             listView.ItemClick += (s, e) => ItemClick?.Invoke(e);
+        }
+
+        /// <summary>
+        /// Ein Auswahldialog über einem AuswahlAdapter: "tippen" bekommt den angetippten Eintrag, "fertig" übernimmt die Auswahl.
+        /// </summary>
+        public static void Show<T>(FragmentActivity activity, string titel, string cancelText, string doneText, AuswahlAdapter<T> adapter, Action<T> tippen, Action fertig, View kopf = null) where T : class
+        {
+            new Dialog_AuswahlFragment
+            {
+                Titel = titel,
+                CancelText = cancelText,
+                DoneText = doneText,
+                Adapter = adapter,
+                Kopf = kopf,
+                ChoiceMode = ChoiceMode.None,
+                ItemClick = e =>
+                {
+                    tippen(adapter[e.Position]);
+                    adapter.NotifyDataSetChanged();
+                },
+                Done = fertig
+            }.Show(activity.SupportFragmentManager, titel);
+        }
+
+        /// <summary>
+        /// Eine einfache Auswahl (Kraftstoff, Euronorm, Plakette einer Gruppe).
+        /// </summary>
+        public static void Show<T>(FragmentActivity activity, ISingleSelectionSource<T> auswahl, Func<T, string> titel, Func<T, string> bild, Action fertig, View kopf = null) where T : class, IIdentifiable
+        {
+            var adapter = new AuswahlAdapter<T>(auswahl.Sections, titel, wert => wert.Id == auswahl.SelectedItem?.Id, activity) { Bild = bild };
+            Show(activity, auswahl.Title, auswahl.CancelText, auswahl.DoneText, adapter, wert => auswahl.SelectedItem = wert, fertig, kopf);
         }
     }
 }
