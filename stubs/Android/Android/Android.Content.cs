@@ -1,6 +1,7 @@
 // Stand-in for Android.Content (Context, Intent, dialogs' listener types, shared preferences), Android.Content.PM
 // (package info from the host's settings, permissions: always granted), Android.Content.Res (strings of the app's
-// strings.xml per locale, assets, configuration), Android.Provider (the device id) and Android.Preferences.
+// strings.xml per locale, assets, configuration), Android.Net.Uri (an intent's address), Android.Provider (the device
+// id) and Android.Preferences.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -89,15 +90,19 @@ namespace Android.Content
 
     public class Intent : Java.Lang.Object
     {
+        public const string ActionView = "android.intent.action.VIEW";
+
         Bundle extras;
 
         public Intent() { }
         public Intent(string action) { Action = action; }
+        public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { ActivityType = type ?? throw new ArgumentNullException(nameof(type)); }
         public Intent(Intent o)
         {
             ActivityType = o.ActivityType;
             Action = o.Action;
+            Data = o.Data;
             Flags = o.Flags;
             if (o.extras != null) extras = new Bundle(o.extras);
         }
@@ -105,6 +110,7 @@ namespace Android.Content
         // The activity class the intent names (its ComponentName).
         public Type ActivityType { get; private set; }
         public string Action { get; set; }
+        internal Android.Net.Uri Data { get; private set; }
         public ActivityFlags Flags { get; private set; }
         public Bundle Extras => extras;
 
@@ -275,6 +281,21 @@ namespace Android.Content
             public bool Commit() { file.Apply(clear, changes); return true; }
             public void Apply() => file.Apply(clear, changes);
         }
+    }
+}
+
+namespace Android.Net
+{
+    public sealed class Uri : Java.Lang.Object
+    {
+        readonly string text;
+        Uri(string text) { this.text = text; }
+
+        public static Uri Parse(string uriString) => new Uri(uriString ?? throw new System.ArgumentNullException(nameof(uriString)));
+
+        internal string Scheme => text.IndexOf(':') is int i && i > 0 ? text.Substring(0, i) : null;
+
+        public override string ToString() => text;
     }
 }
 

@@ -220,6 +220,12 @@ namespace Android.App
 
         internal void QueueLaunch(Intent intent, Activity caller, Fragment fragment, int requestCode)
         {
+            // A web address to view goes to the device's browser, which is not here: the host prints the address.
+            if (intent?.ActivityType == null && intent?.Action == Intent.ActionView && intent.Data?.Scheme is "http" or "https")
+            {
+                Note($"the browser opens {intent.Data}");
+                return;
+            }
             if (intent?.ActivityType == null)
                 throw new ActivityNotFoundException($"No Activity found to handle {intent}");
             if (!typeof(Activity).IsAssignableFrom(intent.ActivityType))

@@ -80,6 +80,11 @@ namespace BriroRo.Droid.Activities
         void EinfahrstatusListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             var einfahrstatus = ((EinfahrstatusAdapter)einfahrstatusListView.Adapter)[e.Position];
+            if (einfahrstatus.ZusatzButtonMode == EinfahrstatusDetailButtonMode.Shop)
+            {
+                StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(einfahrstatus.Shop.ShopLinkAndroid)));
+                return;
+            }
             if (einfahrstatus.ZusatzButtonMode != EinfahrstatusDetailButtonMode.EditFahrzeug)
                 return;
 
