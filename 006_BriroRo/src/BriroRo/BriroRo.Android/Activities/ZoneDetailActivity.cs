@@ -11,12 +11,13 @@ using BrimeVo.Data.Translation;
 using BrimeVo.Droid.Shared.Extensions;
 using BrimeVo.Droid.Shared.Helpers;
 using BrimeVo.ViewModels;
+using BrimeVo.ViewModels.ModelBased;
 using CommonServiceLocator;
 
 namespace BriroRo.Droid.Activities
 {
     /// <summary>
-    /// Die Zone aus dem Extra "ZoneId": Erklärung und der Einfahrstatus der eigenen Fahrzeuge am gewählten Tag.
+    /// Die Zone aus dem Extra "ZoneId": Erklärung, der Einfahrstatus der eigenen Fahrzeuge und die Luftdaten am gewählten Tag.
     /// </summary>
     public class ZoneDetailActivity : AppCompatActivity
     {
@@ -45,8 +46,10 @@ namespace BriroRo.Droid.Activities
 
             einfahrstatusListView = FindViewById<ListView>(Resource.Id.list_einfahrstatus);
             einfahrstatusListView.ItemClick += EinfahrstatusListView_ItemClick;
+            FindViewById<TextView>(Resource.Id.text_luftdaten_copyright).Text = zone.CopyrightText;
 
             ShowEinfahrstatusAsync();
+            ShowLuftdatenAsync();
         }
 
         void SetDatum(DateTime datum)
@@ -63,6 +66,7 @@ namespace BriroRo.Droid.Activities
 
             zone.DateForEinfahrstatus = datum;
             ShowEinfahrstatusAsync();
+            ShowLuftdatenAsync();
         }
 
         async void ShowEinfahrstatusAsync()
@@ -75,6 +79,32 @@ namespace BriroRo.Droid.Activities
             var einfahrstatus = zone.Einfahrstatus;
             await Task.WhenAll(einfahrstatus.Select(e => e.DetermineEinfahrstatusAsync()));
             einfahrstatusListView.Adapter = new EinfahrstatusAdapter(this, einfahrstatus.ToArray());
+        }
+
+        async void ShowLuftdatenAsync()
+        {
+            var meldung = FindViewById<TextView>(Resource.Id.text_luftdaten_meldung);
+            var luftdaten = FindViewById<LinearLayout>(Resource.Id.layout_luftdaten);
+            luftdaten.RemoveAllViews();
+            meldung.Text = zone.LuftdatenWerdenGeladenText;
+            meldung.Visibility = ViewStates.Visible;
+
+            var result = await zone.GetLuftdatenAsync();
+            if (result.Cancelled)
+                return;
+            meldung.Text = result.Message;
+            meldung.Visibility = result.NoData ? ViewStates.Visible : ViewStates.Gone;
+            var culture = ServiceLocator.Current.GetInstance<LanguageManager>().CurrentLanguage.Culture;
+            foreach (var luftdatum in result.Data ?? Enumerable.Empty<LuftdatumViewModel>())
+            {
+                var row = LayoutInflater.Inflate(Resource.Layout.row_luftdatum, null);
+                row.FindViewById(Resource.Id.statusCircleView).Background.SetColor(luftdatum.FillColor.ToAndroidColor());
+                row.FindViewById<TextView>(Resource.Id.text_luftdatum_kurztitel).TextFormatted = luftdatum.Kurztitel.ToSpannableString();
+                row.FindViewById<TextView>(Resource.Id.text_luftdatum_titel).Text = luftdatum.Titel;
+                row.FindViewById<TextView>(Resource.Id.text_luftdatum_wert).Text = luftdatum.Wert;
+                row.FindViewById<TextView>(Resource.Id.text_luftdatum_zeit).Text = luftdatum.Timestamp.ToLocalTime().ToString("t", culture);
+                luftdaten.AddView(row);
+            }
         }
 
         void EinfahrstatusListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)

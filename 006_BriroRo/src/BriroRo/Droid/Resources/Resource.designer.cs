@@ -1747,6 +1747,27 @@ namespace BriroRo.Droid {
 			// aapt resource value: 0x7f0a014c
 			public const int menu_auf_karte = 2131362124;
 			
+			// aapt resource value: 0x7f0a0190
+			public const int text_luftdaten_meldung = 2131362192;
+			
+			// aapt resource value: 0x7f0a0191
+			public const int layout_luftdaten = 2131362193;
+			
+			// aapt resource value: 0x7f0a0192
+			public const int text_luftdaten_copyright = 2131362194;
+			
+			// aapt resource value: 0x7f0a0193
+			public const int text_luftdatum_kurztitel = 2131362195;
+			
+			// aapt resource value: 0x7f0a0194
+			public const int text_luftdatum_titel = 2131362196;
+			
+			// aapt resource value: 0x7f0a0195
+			public const int text_luftdatum_wert = 2131362197;
+			
+			// aapt resource value: 0x7f0a0196
+			public const int text_luftdatum_zeit = 2131362198;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1813,6 +1834,9 @@ namespace BriroRo.Droid {
 			
 			// aapt resource value: 0x7f0c0112
 			public const int row_kategorie = 2131493138;
+			
+			// aapt resource value: 0x7f0c0120
+			public const int row_luftdatum = 2131493152;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
