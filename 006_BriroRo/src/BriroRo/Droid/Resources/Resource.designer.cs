@@ -1836,6 +1836,7 @@ namespace BriroRo.Droid {
 			
 			// aapt resource value: 0x7f0a016d
 			public const int button_weiter = 2131362157;
+			
 			// aapt resource value: 0x7f0a0190
 			public const int text_luftdaten_meldung = 2131362192;
 			
