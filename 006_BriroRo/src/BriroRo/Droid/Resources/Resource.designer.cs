@@ -1747,6 +1747,39 @@ namespace BriroRo.Droid {
 			// aapt resource value: 0x7f0a014c
 			public const int menu_auf_karte = 2131362124;
 			
+			// aapt resource value: 0x7f0a01b0
+			public const int menu_zonen = 2131362224;
+			
+			// aapt resource value: 0x7f0a01b1
+			public const int menu_inapp_kaeufe = 2131362225;
+			
+			// aapt resource value: 0x7f0a01b2
+			public const int menu_rechtliche_hinweise = 2131362226;
+			
+			// aapt resource value: 0x7f0a01b3
+			public const int menu_about_app = 2131362227;
+			
+			// aapt resource value: 0x7f0a01b4
+			public const int menu_version = 2131362228;
+			
+			// aapt resource value: 0x7f0a01b5
+			public const int menu_fleetapp = 2131362229;
+			
+			// aapt resource value: 0x7f0a01b6
+			public const int text_inapp_status = 2131362230;
+			
+			// aapt resource value: 0x7f0a01b7
+			public const int layout_inapp_kaeufe = 2131362231;
+			
+			// aapt resource value: 0x7f0a01b8
+			public const int check_produkt = 2131362232;
+			
+			// aapt resource value: 0x7f0a01b9
+			public const int button_kaeufe_wiederherstellen = 2131362233;
+			
+			// aapt resource value: 0x7f0a01ba
+			public const int list_zonen = 2131362234;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1813,6 +1846,12 @@ namespace BriroRo.Droid {
 			
 			// aapt resource value: 0x7f0c0112
 			public const int row_kategorie = 2131493138;
+			
+			// aapt resource value: 0x7f0c0130
+			public const int activity_inapp_kaeufe = 2131493168;
+			
+			// aapt resource value: 0x7f0c0131
+			public const int activity_zone_list = 2131493169;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
