@@ -8,6 +8,7 @@ using BrimeVo.Data;
 using BrimeVo.Data.Translation;
 using BrimeVo.Droid.Helpers;
 using BrimeVo.Droid.Services;
+using BrimeVo.Droid.Shared.Extensions;
 using BrimeVo.Droid.Shared.Helpers;
 using BrimeVo.Helpers;
 using BrimeVo.Helpers.Security;
@@ -27,6 +28,7 @@ namespace BriroRo.Droid.Activities
     public class MainActivity : AppCompatActivity, IRechtlicherHinweisDelegate
     {
         private const int OnboardingRequestCode = 10;
+        private const int ZoneListRequestCode = 11;
 
         FahrzeugeListViewFragment fahrzeugeListViewFragment;
         KartenViewFragment kartenViewFragment;
@@ -113,6 +115,8 @@ namespace BriroRo.Droid.Activities
         {
             if (requestCode == OnboardingRequestCode)
                 ShowMainScreen();
+            else if (requestCode == ZoneListRequestCode)
+                RefreshFahrzeugeList();
             else
                 base.OnActivityResult(requestCode, resultCode, data);
         }
@@ -128,17 +132,48 @@ namespace BriroRo.Droid.Activities
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             MenuInflater.Inflate(Resource.Menu.menu_main, menu);
-            menu.FindItem(Resource.Id.menu_sprache).SetTitle(ServiceLocator.Current.GetInstance<LanguageManager>().GetTranslatedString("statusapp.sprachewaehlen"));
+            var mehr = new MehrViewModel();
+            menu.FindItem(Resource.Id.menu_zonen).SetTitle(new ZoneListViewModel().PageTitle);
+            menu.FindItem(Resource.Id.menu_inapp_kaeufe).SetTitle(mehr.InAppPurchasesText);
+            menu.FindItem(Resource.Id.menu_sprache).SetTitle(mehr.SpracheÄndernText);
+            menu.FindItem(Resource.Id.menu_rechtliche_hinweise).SetTitle(mehr.RechtlicheHinweiseText);
+            menu.FindItem(Resource.Id.menu_about_app).SetTitle(mehr.AboutAppText);
+            menu.FindItem(Resource.Id.menu_version).SetTitle(mehr.VersionText);
+            menu.FindItem(Resource.Id.menu_fleetapp).SetTitle(mehr.FleetappPromotionText);
             return true;
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            if (item.ItemId != Resource.Id.menu_sprache)
-                return base.OnOptionsItemSelected(item);
-
-            new Dialog_SprachauswahlFragment().Show(SupportFragmentManager, nameof(Dialog_SprachauswahlFragment));
-            return true;
+            switch (item.ItemId)
+            {
+                case Resource.Id.menu_zonen:
+                    StartActivityForResult(new Intent(this, typeof(ZoneListActivity)), ZoneListRequestCode);
+                    return true;
+                case Resource.Id.menu_inapp_kaeufe:
+                    StartActivity(new Intent(this, typeof(InAppPurchasesActivity)));
+                    return true;
+                case Resource.Id.menu_sprache:
+                    new Dialog_SprachauswahlFragment().Show(SupportFragmentManager, nameof(Dialog_SprachauswahlFragment));
+                    return true;
+                case Resource.Id.menu_rechtliche_hinweise:
+                    ShowDialogOnMap();
+                    return true;
+                case Resource.Id.menu_about_app:
+                    var about = new AboutAppViewModel();
+                    ZeigeTextseite(about.PageTitle, about.AboutAppText.ToSpannableString());
+                    return true;
+                case Resource.Id.menu_version:
+                    var version = new VersionViewModel();
+                    ZeigeTextseite(version.PageTitle, new Java.Lang.String(string.Join(Environment.NewLine, version.AppName, version.Version, version.Copyright)));
+                    return true;
+                case Resource.Id.menu_fleetapp:
+                    var fleetapp = new FleetappPromotionViewModel();
+                    ZeigeTextseite(fleetapp.PageTitle, fleetapp.PromotionText.ToSpannableString());
+                    return true;
+                default:
+                    return base.OnOptionsItemSelected(item);
+            }
         }
 
         public void RefreshFahrzeugeList()
@@ -149,10 +184,16 @@ namespace BriroRo.Droid.Activities
         public void ShowDialogOnMap()
         {
             var legal = new LegalViewModel();
+            ZeigeTextseite(legal.PageTitle, new Java.Lang.String(legal.LegalText));
+        }
+
+        // Eine Textseite des Menüs (Rechtliche Hinweise, Über die App, Info, Flotten-App) als Hinweisfenster.
+        void ZeigeTextseite(string titel, Java.Lang.ICharSequence text)
+        {
             new AlertDialog.Builder(this)
-                .SetTitle(legal.PageTitle)
-                .SetMessage(legal.LegalText)
-                .SetPositiveButton(legal.DoneText, (IDialogInterfaceOnClickListener)null)
+                .SetTitle(titel)
+                .SetMessage(text)
+                .SetPositiveButton(new LegalViewModel().DoneText, (IDialogInterfaceOnClickListener)null)
                 .Show();
         }
     }
