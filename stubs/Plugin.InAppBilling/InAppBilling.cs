@@ -1,7 +1,6 @@
 // Stand-in for the Plugin.InAppBilling package (in-app purchases through the app store), which can't be had here.
 // The store it stands for offers the products the app asks for, but knows no purchases of this user, and every
 // purchase ends unpaid: PurchaseAsync returns null, as the plugin does when the user cancels the payment.
-// Only a test's own call (InAppBillingStandIn.AddPurchase) may give it a purchase.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,11 +74,7 @@ namespace Plugin.InAppBilling
 
     public class InAppBillingStandIn : IInAppBilling
     {
-        readonly List<(ItemType Type, InAppBillingPurchase Purchase)> purchases = new List<(ItemType, InAppBillingPurchase)>();
         bool connected;
-
-        /// <summary>A test's own call: the store now knows this purchase of the user.</summary>
-        public void AddPurchase(ItemType itemType, InAppBillingPurchase purchase) => purchases.Add((itemType, purchase));
 
         public Task<bool> ConnectAsync(bool enablePendingPurchases = true)
         {
@@ -102,7 +97,7 @@ namespace Plugin.InAppBilling
         public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
         {
             EnsureConnected();
-            return Task.FromResult(purchases.Where(p => p.Type == itemType).Select(p => p.Purchase).ToList().AsEnumerable());
+            return Task.FromResult(Enumerable.Empty<InAppBillingPurchase>());
         }
 
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType)
@@ -114,10 +109,7 @@ namespace Plugin.InAppBilling
         public Task<bool> FinalizePurchaseAsync(string purchaseToken)
         {
             EnsureConnected();
-            var purchase = purchases.Select(p => p.Purchase).FirstOrDefault(p => p.PurchaseToken == purchaseToken);
-            if (purchase != null)
-                purchase.IsAcknowledged = true;
-            return Task.FromResult(purchase != null);
+            return Task.FromResult(false);
         }
 
         void EnsureConnected()

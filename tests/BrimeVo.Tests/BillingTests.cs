@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -10,8 +9,6 @@ using BrimeVo.Services;
 using BrimeVo.ViewModels;
 using CommonServiceLocator;
 using Xunit;
-using static BrimeVo.Tests.EinfahrstatusJeLand.Stammdaten;
-using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
 
 namespace BrimeVo.Tests
 {
@@ -22,25 +19,6 @@ namespace BrimeVo.Tests
         readonly AndroidSubscriptionManager abos = (AndroidSubscriptionManager)ServiceLocator.Current.GetInstance<SubscriptionManager>();
 
         [Fact]
-        public async Task CamperOnTheUnpaidAppNeedsASubscription()
-        {
-            var camper = new FahrzeugViewModel { Name = "Camper", FahrzeugartId = Wohnmobil };
-            Assert.True(camper.NeedsSubscription);
-            Assert.Equal(FahrzeugartAvailability.NeedsSubscription, new FahrzeugartSelectionViewModel().IstFahrzeugartErlaubt(Wohnmobil));
-
-            var status = await camper.Prüfe(new ZoneViewModel(601), DateTime.Today);
-            Assert.Equal(Einfahrstatus.NichtVerfügbar, status.Status);
-            Assert.Equal("Abonnement erforderlich", status.StatusBeschreibung);
-        }
-
-        [Fact]
-        public void SubscriptionPurchaseEndsUnpaidAndStoresNothing()
-        {
-            Assert.False(host.Call(() => abos.PurchaseSubscriptionAsync(host.CurrentActivity, "camper_subscription_monthly")));
-            Assert.Null(abos.GetCurrentSubscriptionStatus("camper_subscription"));
-        }
-
-        [Fact]
         public void SubscriptionStatusMakesTheCamperAvailableUntilItLapses()
         {
             var camper = new FahrzeugViewModel { Name = "Camper", FahrzeugartId = Wohnmobil };
@@ -48,6 +26,7 @@ namespace BrimeVo.Tests
 
             abos.UpdateSubscriptionStatus("camper_subscription", new SubscriptionStatus { CurrentSubscriptionTier = "camper_subscription_monthly", LastPurchaseDate = DateTime.Now, ExpiresDate = DateTime.Now.AddMilliseconds(500) });
             Assert.False(camper.NeedsSubscription);
+            Assert.False(abos.IsSubscribed("bus_subscription"));
             Assert.Equal(FahrzeugartAvailability.Allowed, new FahrzeugartSelectionViewModel().IstFahrzeugartErlaubt(Wohnmobil));
             Assert.Equal(änderungen + 1, abos.SubscriptionStatusChangeCount);
 
@@ -71,9 +50,13 @@ namespace BrimeVo.Tests
                     host.Call(async () => { await abos.CheckAllSubscriptionsOnlineAsync(); return true; });
                 Assert.Null(abos.GetCurrentSubscriptionStatus("camper_subscription"));
 
+                // the app's own check at its start, and the in-app purchases show the subscription bought
+                Android.App.AndroidHost gestartet;
                 using (new OwnServer((request, body) => (200, antwort.Replace("YOUR_RECEIPT_SALT", signatur))))
-                    host.Call(async () => { await abos.CheckAllSubscriptionsOnlineAsync(); return true; });
-                Assert.True(abos.IsSubscribed("camper_subscription"));
+                    gestartet = TestApp.StartWithDefaultVehicle();
+                gestartet.Execute("menu menu_inapp_kaeufe");
+                Assert.Contains("\"Wohnmobil (Monat)\" checked (disabled)", gestartet.Screen);
+                Assert.Contains("\"Wohnmobil (Quartal)\" unchecked", gestartet.Screen);
             }
             finally
             {
@@ -88,19 +71,5 @@ namespace BrimeVo.Tests
             Assert.False(await new AndroidPurchaseVerifier().VerifyPurchase("{\"productId\":\"address_search_001\"}", signatur, "address_search_001", "GPA.1"));
         }
 
-        [Fact]
-        public void InAppProductsAreListedInTheirSectionsAndAPurchaseEndsUnpaid()
-        {
-            var liste = new InAppPurchasesListViewModel();
-            Assert.True(host.Call(() => liste.InitializeProductsAsync()));
-
-            Assert.Equal(4, liste.ProductGroups.Count);
-            Assert.Equal(3, liste.ProductGroups[0].Products.Count);
-            Assert.Equal("additional_vehicle_001", liste.ProductGroups[1].ProductsToDisplay.Cast<InAppProductViewModel>().Single().ProductId);
-
-            Assert.False(host.Call(() => liste.PurchaseProductAsync("address_search_001")));
-            Assert.False(SettingsManager.GetInAppPurchaseStatus("address_search_001"));
-            Assert.Equal(0, host.Call(() => liste.RestorePurchasesAsync()));
-        }
     }
 }

@@ -1,6 +1,6 @@
 using System.Linq;
-using BrimeVo.Data;
-using BrimeVo.ViewModels;
+using BrimeVo.Services;
+using CommonServiceLocator;
 using Xunit;
 
 namespace BrimeVo.Tests
@@ -8,26 +8,6 @@ namespace BrimeVo.Tests
     public class MapTests
     {
         static string Karte(string screen) => string.Join("\n", screen.Split('\n').SkipWhile(l => !l.StartsWith("[map]")).TakeWhile(l => !l.StartsWith("[searchView]")));
-
-        [Fact]
-        public void MapColoursTheZonesByTheActiveFahrzeugAndChangesWithIt()
-        {
-            var host = TestApp.StartWithDefaultVehicle();
-            Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FFD62828", host.Screen);
-            Assert.Contains("marker \"Marseille ZFE\" 43.29750,5.38250 #FFD62828", host.Screen);
-
-            using (var repository = new FahrzeugRepository())
-            {
-                var fahrzeug = new FahrzeugViewModel(repository.GetActiveFahrzeug());
-                fahrzeug.SetPlakette(PlaketteRepository.Deutschland.Plakette4Grün);
-                fahrzeug.CommitChanges();
-            }
-            host.Execute("item fahrzeugeListView 1");
-            host.Execute("back");
-
-            Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FF2E9E45", host.Screen);
-            Assert.Contains("marker \"Marseille ZFE\" 43.29750,5.38250 #FFD62828", host.Screen);
-        }
 
         [Fact]
         public void TapInsideAZoneOutlineListsItAndOpensItsDetail()
@@ -56,14 +36,25 @@ namespace BrimeVo.Tests
         }
 
         [Fact]
-        public void SearchBoxOnTheUnpaidAppDoesNotSearch()
+        public void SearchBoxSearchesOnlyOnceTheAddressSearchIsPurchased()
         {
             var host = TestApp.StartWithDefaultVehicle();
+            using var server = new OwnServer((request, body) => (200, request.QueryString["q"] == "Marseille"
+                ? "{\"display_name\":\"Marseille, Frankreich\",\"lat\":43.2965,\"lng\":5.3698,\"viewport\":{\"northeast\":{\"lat\":43.391,\"lng\":5.5323},\"southwest\":{\"lat\":43.1696,\"lng\":5.2286}}}"
+                : "{}"));
             var karte = Karte(host.Screen);
 
             host.Execute("type searchView Marseille");
             host.Execute("submit searchView");
+            Assert.Equal(karte, Karte(host.Screen));
 
+            SettingsManager.SetInAppPurchaseStatus(ServiceLocator.Current.GetInstance<InAppProductsDefinition>().AddressSearch, true);
+            host.Execute("submit searchView");
+            Assert.Contains("marker \"Marseille, Frankreich\" 43.29650,5.36980", host.Screen);
+
+            host.Execute("type searchView Nirgendwo");
+            karte = Karte(host.Screen);
+            host.Execute("submit searchView");
             Assert.Equal(karte, Karte(host.Screen));
         }
     }

@@ -1,9 +1,5 @@
-using System;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Android.App;
-using Android.BillingClient.Api;
 using BrimeVo.Services;
 using Xunit;
 
@@ -47,33 +43,11 @@ namespace BrimeVo.Tests
         }
 
         [Fact]
-        public void OwnSubscriptionPurchaseShowsAsBought()
-        {
-            var jetzt = DateTimeOffset.Now.ToUnixTimeMilliseconds();
-            var antwort = $"{{\"startTimeMillis\":{jetzt},\"expiryTimeMillis\":{jetzt + 30L * 86400000},\"requestTimeMillis\":{jetzt},\"signature\":\"YOUR_RECEIPT_SALT\"}}";
-            antwort = antwort.Replace("YOUR_RECEIPT_SALT", Convert.ToHexString(SHA512.HashData(Encoding.UTF8.GetBytes(antwort))));
-            BillingStore.AddPurchase(new Purchase("{}", "", new[] { "camper_subscription_monthly" }, "token-2", jetzt, PurchaseState.Purchased, true), BillingClient.SkuType.Subs);
-            try
-            {
-                AndroidHost host;
-                using (new OwnServer((request, body) => request.Url.Query.Contains("id=99") ? (200, antwort) : (404, "")))
-                    host = TestApp.StartWithDefaultVehicle();
-                host.Execute("menu menu_inapp_kaeufe");
-
-                Assert.Contains("\"Wohnmobil (Monat)\" checked (disabled)", host.Screen);
-                Assert.Contains("\"Wohnmobil (Quartal)\" unchecked", host.Screen);
-            }
-            finally
-            {
-                BillingStore.Clear();
-            }
-        }
-
-        [Fact]
         public void ZoneOverviewLeadsThroughACountrysZonesToTheDetailAndShowsTheNewFavourite()
         {
             var host = TestApp.StartWithDefaultVehicle();
             host.Execute("menu menu_zonen");
+            Assert.Contains("3: image=BelgienAlle | \"Belgien\"\n  4: image=DeutschlandAlle | \"Deutschland\"\n  5: image=FrankreichAlle | \"Frankreich\"", host.Screen);
             Assert.Contains("1: \"Sie haben noch keine Favoriten.", host.Screen);
 
             host.Execute($"item list_zonen {host.Row("list_zonen", "\"Deutschland\"")}");

@@ -42,6 +42,7 @@ namespace BrimeVo.Tests
             host.Execute("menu menu_bearbeiten");
 
             host.Execute("type edit_fahrzeugname Taxi");
+            host.Execute("type edit_kennzeichen b-ab 123");
             host.Execute("tap button_fahrzeugart");
             host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Geländewagen\"")}");
             host.Execute("menu menu_zulassungsland_done");
@@ -51,12 +52,24 @@ namespace BrimeVo.Tests
             host.Execute("tap button_sondereigenschaften");
             host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Taxi\"")}");
             host.Execute("menu menu_zulassungsland_done");
+            host.Execute("tap button_registrierungen");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"LEZ-Registrierung Brüssel\"")}");
+            host.Execute("type edit_gueltigbis 31.12.2027");
+            host.Execute("tap positive");
+            Assert.Contains("\"LEZ-Registrierung Brüssel (31.12.2027)\" | checked", host.Screen);
+            host.Execute("menu menu_zulassungsland_done");
+            host.Execute("tap button_ausnahmen");
+            host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Berlin\"")}");
+            host.Execute("menu menu_zulassungsland_done");
             host.Execute("menu menu_speichern");
 
             Assert.Contains("== FahrzeugDetailActivity \"Taxi\"", host.Screen);
+            Assert.Contains("\"Kennzeichen: B-AB 123\"", host.Screen);
             Assert.Contains("\"Fahrzeugart: Geländewagen\"", host.Screen);
             Assert.Contains("\"Zulassungsland: Deutschland\"", host.Screen);
             Assert.Contains("\"Sondereigenschaften: Taxi\"", host.Screen);
+            Assert.Contains("\"Registrierungen: LEZ-Registrierung Brüssel\"", host.Screen);
+            Assert.Contains("\"Ausnahmegenehmigungen: Berlin\"", host.Screen);
             host.Execute("back");
             Assert.Contains("1: image=Gelaendewagen | \"Taxi\" | \"Aktives Fahrzeug\"", host.Screen);
         }
@@ -120,6 +133,7 @@ namespace BrimeVo.Tests
 
             host.Execute("back");
             Assert.Contains("marker \"Berlin\" 52.50820,13.37940 #FF2E9E45", host.Screen);
+            Assert.Contains("marker \"Marseille ZFE\" 43.29750,5.38250 #FFD62828", host.Screen);
             host.Execute("map 52.5082 13.3794");
             host.Execute("item overlayListView 0");
             Assert.Contains("\"Golf\" | \"Einfahrt erlaubt\"", host.Screen);
@@ -149,7 +163,9 @@ namespace BrimeVo.Tests
             host.Execute("menu menu_zulassungsland_done");
             host.Execute("tap button_euronorm");
             host.Execute($"item listview_auswahl {host.Row("listview_auswahl", "\"Euro 6\"")}");
+            host.Execute("tap switch_nachruestung_pm");
             host.Execute("menu menu_zulassungsland_done");
+            Assert.Contains("\"Euronorm: Euro 6 + PM-Nachrüstung\"", host.Screen);
             host.Execute("menu menu_speichern");
 
             Assert.Contains("\"Mein Fahrzeug\" | \"Einfahrt erlaubt\"", host.Screen);

@@ -37,7 +37,7 @@ namespace BrimeVo.Tests
         }
 
         [Fact]
-        public async Task ReportsAreReadPerFahrzeugartAndPreWarningsAsTheyCome()
+        public async Task ReportsAreReadPerFahrzeugart()
         {
             TestApp.StartWithDefaultVehicle();
             using var server = new OwnServer(Zonendaten);
@@ -45,9 +45,6 @@ namespace BrimeVo.Tests
             var meldungen = await new ZonenmeldungZeitlichExternalDatabase().FetchNewerThanAsync(10);
             Assert.Equal(new[] { (11, 8), (11, 13), (13, 8) }, meldungen.Select(m => (m.Typo3Id, m.FahrzeugartId)));
             Assert.Equal(Meldetag.ToUniversalTime(), meldungen[0].Timestamp);
-
-            var vorwarnung = (await new ZonenvorwarnungExternalDatabase().FetchNewerThanAsync(null)).Single();
-            Assert.Equal((21, Berlin, 1), (vorwarnung.Typo3Id, vorwarnung.ZoneId, vorwarnung.ZonenvorwarnartId));
         }
 
         [Fact]
@@ -109,35 +106,5 @@ namespace BrimeVo.Tests
             Assert.Null(neuGestartet.CurrentLogin);
         }
 
-        [Fact]
-        public async Task AirQualityIsReadAndAZoneWithoutMeasurementsHasNoData()
-        {
-            TestApp.StartWithDefaultVehicle();
-            using var server = new OwnServer((request, body) => (200, body.Contains("%5Bzone%5D=601")
-                ? $"[{{\"titel\":\"Stickstoffdioxid\",\"kurztitel\":\"NO<sub>2</sub>\",\"einheit\":\"µg/m³\",\"wert\":38.4,\"copyright\":\"UBA\",\"timestamp\":{Unix(DateTime.Today.AddHours(12))},\"status\":2}}]"
-                : "[]"));
-
-            var berlin = new LuftdatenListViewModel(Berlin);
-            Assert.Equal(FetchResult.Ok, await berlin.FetchLuftdatenAsync(DateTime.Today));
-            var messwert = berlin.Luftdaten.Single();
-            Assert.Equal(("NO2", "38.4 µg/m³", "Mäßig"), (messwert.Kurztitel.Text, messwert.Wert, messwert.StatusText));
-
-            Assert.Equal(FetchResult.NoData, await new LuftdatenListViewModel(3657).FetchLuftdatenAsync(DateTime.Today));
-        }
-
-        [Fact]
-        public async Task AddressSearchFindsKnownPlacesOnceItIsPurchased()
-        {
-            TestApp.StartWithDefaultVehicle();
-            SettingsManager.SetInAppPurchaseStatus(ServiceLocator.Current.GetInstance<InAppProductsDefinition>().AddressSearch, true);
-            using var server = new OwnServer((request, body) => (200, request.QueryString["q"] == "Marseille"
-                ? "{\"display_name\":\"Marseille, Frankreich\",\"lat\":43.2965,\"lng\":5.3698,\"viewport\":{\"northeast\":{\"lat\":43.391,\"lng\":5.5323},\"southwest\":{\"lat\":43.1696,\"lng\":5.2286}}}"
-                : "{}"));
-
-            var karte = new MapViewModel();
-            var ort = await karte.GeocodeAddressAsync("Marseille");
-            Assert.Equal(("Marseille, Frankreich", 43.2965, 5.3698), (ort.DisplayName, ort.Region.Center.Latitude, ort.Region.Center.Longitude));
-            Assert.Null(await karte.GeocodeAddressAsync("Nirgendwo"));
-        }
     }
 }

@@ -17,12 +17,16 @@ namespace BrimeVo.Tests
         // Tests never reach a real host: unless a test answers itself, the app's requests go to a closed port.
         public const string ClosedServer = "http://127.0.0.1:9";
 
-        public static AndroidHost Start(string language = "de")
+        // A folder of an earlier start is the app's data after an update: the app starts on it as a device starts it.
+        public static AndroidHost Start(string language = "de", string folder = null)
         {
-            EndPreviousApp();
-            if (Environment.GetEnvironmentVariable("BRIMEVO_SERVER") == null)
+            if (folder == null)
+            {
+                EndPreviousApp();
+                folder = Path.Combine(Path.GetTempPath(), "brimevo-tests", Guid.NewGuid().ToString("N"));
+            }
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("BRIMEVO_SERVER")))
                 Environment.SetEnvironmentVariable("BRIMEVO_SERVER", ClosedServer);
-            var folder = Path.Combine(Path.GetTempPath(), "brimevo-tests", Guid.NewGuid().ToString("N"));
             var host = new AndroidHost(folder, language);
             host.Start(typeof(MainActivity));
             return host;

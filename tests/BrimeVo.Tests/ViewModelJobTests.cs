@@ -1,15 +1,13 @@
 using System;
 using System.Linq;
 using BrimeVo.Data;
-using BrimeVo.Models;
-using BrimeVo.Services;
 using BrimeVo.ViewModels;
 using Xunit;
-using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
 
 namespace BrimeVo.Tests
 {
-    // The view-model jobs that no screen opens, through their calls on the app as its start joins it.
+    // The rules of the vehicle's choosers (fuel, stickers, registrations, exemptions, country), through their view models
+    // on the app as its start joins it.
     public class ViewModelJobTests
     {
         public ViewModelJobTests() => TestApp.StartWithDefaultVehicle();
@@ -37,20 +35,6 @@ namespace BrimeVo.Tests
             gespeichert.Kraftstoff2Id = KraftstoffRepository.Elektro;
             gespeichert = Gespeichert(gespeichert);
             Assert.Equal((KraftstoffRepository.Elektro, 0), (gespeichert.KraftstoffId, gespeichert.Kraftstoff2Id));
-        }
-
-        [Fact]
-        public void EuronormChoiceKeepsTheRetrofits()
-        {
-            var fahrzeug = Pkw();
-            var auswahl = new EuronormSelectionViewModel(fahrzeug) { NachrüstungPM = true };
-            Assert.Equal(8, auswahl.Sections.Single().Items.Count);
-
-            fahrzeug.Euronorm = auswahl.Sections.Single().Items.Single(e => e.Id == EuronormRepository.Euro4);
-            fahrzeug.NachrüstungPM = auswahl.NachrüstungPM;
-            var gespeichert = Gespeichert(fahrzeug);
-
-            Assert.Equal("Euro 4 + PM-Nachrüstung", new FahrzeugEditViewModel(gespeichert).EuronormValue.Text);
         }
 
         [Fact]
@@ -128,110 +112,5 @@ namespace BrimeVo.Tests
             Assert.Equal("Österreich", auswahl.SelectedItem.Titel);
         }
 
-        [Fact]
-        public void ZoneOverviewListsFavouritesAndTheZonesOfACountryWithTheirStatus()
-        {
-            var übersicht = new ZoneListViewModel();
-            übersicht.ReloadData();
-            Assert.Equal(0, übersicht.AddFavorit(new ZoneViewModel(604)));
-            Assert.Equal(0, übersicht.AddFavorit(new ZoneViewModel(601)));
-            Assert.Equal(new[] { "Berlin", "Köln" }, übersicht.FavoritenZonen.Select(z => z.Titel));
-            Assert.Equal(1, übersicht.RemoveFavorit(new ZoneViewModel(604)));
-
-            var deutschland = übersicht.SelectByLandIndex(übersicht.Länder.FindIndex(l => l.Id == LandRepository.Deutschland));
-            deutschland.RefreshData();
-            Assert.Equal(deutschland.Zonen.Select(z => z.Titel).OrderBy(t => t), deutschland.Zonen.Select(z => z.Titel));
-            var berlin = deutschland.Zonen.Single(z => z.Id == 601);
-            berlin.EinfahrstatusFürAktivesFahrzeug.DetermineEinfahrstatusAsync().Wait();
-            Assert.Equal(Einfahrstatus.Verboten, berlin.EinfahrstatusFürAktivesFahrzeug.Status);
-
-            using (var repository = new FahrzeugRepository())
-            {
-                var aktiv = new FahrzeugViewModel(repository.GetActiveFahrzeug());
-                aktiv.SetPlakette(PlaketteRepository.Deutschland.Plakette4Grün);
-                aktiv.CommitChanges();
-            }
-            Assert.True(deutschland.UpdateEinfahrstatusIfNeeded());
-            berlin.EinfahrstatusFürAktivesFahrzeug.DetermineEinfahrstatusAsync().Wait();
-            Assert.Equal(Einfahrstatus.Erlaubt, berlin.EinfahrstatusFürAktivesFahrzeug.Status);
-        }
-
-        [Fact]
-        public void OnboardingChoosesTheKraftstoffAndTheStickers()
-        {
-            var onboarding = new OnboardingViewModel { Fahrzeugtyp = OnboardingFahrzeugtyp.Motorisiert };
-            onboarding.Fahrzeug.Name = "Golf";
-            onboarding.Fahrzeug.FahrzeugartId = FahrzeugartRepository.M1_PKW;
-
-            onboarding.InitializeKraftstoffSelectionViewModel();
-            onboarding.Fahrzeug.Kraftstoff = onboarding.KraftstoffSelectionViewModel.Value.Sections.Single().Items.Single(k => k.Titel == "Benzin");
-            onboarding.InitializePlakettengruppeSelectionViewModel();
-            var plaketten = onboarding.PlakettengruppeSelectionViewModel.Value;
-            plaketten.SetPlakette(new PlaketteSelectionViewModel(onboarding.Fahrzeug, 1).Sections[0].Items.Single(p => p.Id == PlaketteRepository.Deutschland.Plakette4Grün));
-            plaketten.NeuGewähltePlaketten.ForEach(onboarding.Fahrzeug.SetPlakette);
-
-            var gespeichert = Gespeichert(onboarding.Fahrzeug);
-            Assert.Equal(KraftstoffRepository.Benzin, gespeichert.KraftstoffId);
-            Assert.Contains(gespeichert.Plaketten, p => p.Id == PlaketteRepository.Deutschland.Plakette4Grün);
-        }
-
-        [Fact]
-        public void FahrzeugDetailsShowStickersRegistrationsAndSpecialRoles()
-        {
-            var fahrzeug = Pkw();
-            fahrzeug.Kennzeichen = "B-AB 123";
-            fahrzeug.SetPlakette(PlaketteRepository.Deutschland.Plakette4Grün);
-            fahrzeug.Registrierungen.Add(Tuple.Create(new RegistrierungViewModel(RegistrierungRepository.BelgienAntwerpenGent), (DateTime?)null));
-            using (var repository = new SondereigenschaftRepository())
-                fahrzeug.Sondereigenschaften.Add(new SondereigenschaftViewModel(repository.GetById(SondereigenschaftRepository.Taxi)));
-
-            var details = new FahrzeugDetailViewModel(Gespeichert(fahrzeug)).Details.SelectMany(s => s).ToDictionary(d => d.Caption.Text, d => d.Value.Text);
-
-            Assert.Equal("B-AB 123", details["Kennzeichen"]);
-            Assert.Equal("PKW", details["Fahrzeugart"]);
-            Assert.Equal("Umweltplakette Deutschland Grüne Plakette (4)", details["Plaketten"]);
-            Assert.Equal("LEZ-Registrierung Antwerpen/Gent", details["Registrierungen"]);
-            Assert.Equal("Taxi", details["Sondereigenschaften"]);
-        }
-
-        [Fact]
-        public void UpgradeMigratesTheUserDatabaseOnceAndKeepsOneStickerPerGroup()
-        {
-            var pkw = new Fahrzeug { Name = "Alt", FahrzeugartId = FahrzeugartRepository.M1_PKW, KraftstoffId = 465 };
-            var camper = new Fahrzeug { Name = "Camper", FahrzeugartId = FahrzeugartRepository.M1_Wohnmobil };
-            var lkw = new Fahrzeug { Name = "Lkw", FahrzeugartId = FahrzeugartRepository.N2_Lkw };
-            using (var repository = new FahrzeugRepository())
-                repository.SaveMany(new[] { pkw, camper, lkw });
-            using (var repository = new FahrzeugPlaketteMapRepository())
-                repository.SaveMany(new[] { new FahrzeugPlaketteMap(pkw.Id, 109), new FahrzeugPlaketteMap(pkw.Id, PlaketteRepository.Deutschland.Plakette4Grün), new FahrzeugPlaketteMap(pkw.Id, PlaketteRepository.Deutschland.Plakette3Gelb) });
-            SettingsManager.UpgradeFromVersion = "2.0.1";
-
-            Assert.Equal(UpgradeResult.FahrzeugNurInFlottenapp, new UpgradeManager().HandleAppUpgrade());
-
-            using (var repository = new FahrzeugRepository())
-                Assert.Equal(new[] { "Alt", "Camper", "Mein Fahrzeug" }, repository.GetAll().Select(f => f.Name).OrderBy(n => n));
-            var alt = new FahrzeugViewModel(pkw.Id);
-            Assert.Equal((0, RegistrierungRepository.BelgienAntwerpenGent), (alt.KraftstoffId, alt.Registrierungen.Single().Item1.Id));
-            Assert.Equal(5, alt.Plaketten.Count);
-            Assert.Single(alt.Plaketten, p => p.PlakettengruppeId == 1);
-            Assert.False(new FahrzeugViewModel(camper.Id).NeedsSubscription);
-
-            Assert.Equal(UpgradeResult.Ok, new UpgradeManager().HandleAppUpgrade());
-            Assert.Equal(5, new FahrzeugViewModel(pkw.Id).Plaketten.Count);
-            Assert.Equal("2.4.0", SettingsManager.UpgradeFromVersion);
-        }
-
-        [Fact]
-        public void InfoPagesAndTheShopLinkComeFromTheAppsStrings()
-        {
-            Assert.Equal("Sprache wählen", new MehrViewModel().SpracheÄndernText);
-            Assert.StartsWith("Umweltzonen in Europa\n", new AboutAppViewModel().AboutAppText.Text);
-            Assert.Equal("Rechtliche Hinweise", new LegalViewModel().PageTitle);
-            var version = new VersionViewModel();
-            Assert.Equal(("BriroRo", "Version" + Environment.NewLine + "2.4.0"), (version.AppName, version.Version));
-            Assert.NotEmpty(new FleetappPromotionViewModel().PromotionText.Tags);
-
-            Assert.Equal("https://www.shop.example/de/umweltplakette?mtm_campaign=app&mtm_kwd=droid", new PurchaseViewModel().Shops.Single().ShopLinkAndroid);
-        }
     }
 }

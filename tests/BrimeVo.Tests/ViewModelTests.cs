@@ -1,21 +1,14 @@
-using System;
 using System.Linq;
-using System.Threading.Tasks;
 using BrimeVo.Data;
 using BrimeVo.Helpers.StringManipulation;
-using BrimeVo.Services;
 using BrimeVo.ViewModels;
 using CommonServiceLocator;
 using Xunit;
-using static BrimeVo.Tests.EinfahrstatusJeLand.Stammdaten;
-using Einfahrstatus = BrimeVo.ViewModels.Einfahrstatus.Einfahrstatus;
 
 namespace BrimeVo.Tests
 {
     public class ViewModelTests
     {
-        const int Berlin = 601;
-
         public ViewModelTests() => TestApp.StartWithDefaultVehicle();
 
         static FahrzeugViewModel Pkw(string name, int kraftstoffId = KraftstoffRepository.Benzin)
@@ -23,19 +16,6 @@ namespace BrimeVo.Tests
             var fahrzeug = new FahrzeugViewModel { Name = name, FahrzeugartId = FahrzeugartRepository.M1_PKW, KraftstoffId = kraftstoffId, EuronormId = EuronormRepository.Euro6 };
             fahrzeug.CommitChanges();
             return fahrzeug;
-        }
-
-        [Fact]
-        public async Task GermanZoneAdmitsTheGreenStickerOnly()
-        {
-            var fahrzeug = new FahrzeugViewModel { Name = "Golf", FahrzeugartId = FahrzeugartRepository.M1_PKW };
-            Assert.Equal(Einfahrstatus.Verboten, await fahrzeug.In(new ZoneViewModel(Berlin), DateTime.Today));
-
-            fahrzeug.SetPlakette(PlaketteRepository.Deutschland.Plakette4Grün);
-            Assert.Equal(Einfahrstatus.Erlaubt, await fahrzeug.In(new ZoneViewModel(Berlin), DateTime.Today));
-
-            fahrzeug.FahrzeugartId = 0;
-            Assert.Equal(Einfahrstatus.FehlendeFahrzeugeigenschaften, await fahrzeug.In(new ZoneViewModel(Berlin), DateTime.Today));
         }
 
         [Fact]
@@ -68,17 +48,6 @@ namespace BrimeVo.Tests
             Assert.Equal("Astra", filter.ApplyFilter(fahrzeuge).Single().Items.Single().Name);
             filter.ClearFilter();
             Assert.Equal(3, filter.ApplyFilter(fahrzeuge).SelectMany(s => s.Items).Count());
-        }
-
-        [Fact]
-        public void OnlyPurchasesAllowMoreThanOneFahrzeug()
-        {
-            var liste = new FahrzeugeListViewModel();
-            liste.ReloadDataIfNeeded();
-            Assert.False(liste.IsNewFahrzeugAllowed);
-
-            SettingsManager.SetInAppPurchaseStatus(ServiceLocator.Current.GetInstance<InAppProductsDefinition>().AdditionalVehicle1, true);
-            Assert.True(liste.IsNewFahrzeugAllowed);
         }
 
         [Fact]

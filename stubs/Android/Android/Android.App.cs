@@ -237,8 +237,6 @@ namespace Android.App
             public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => Button(ButtonPositive, text, Of(listener));
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(ButtonNegative, text, Of(handler));
             public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => Button(ButtonNegative, text, Of(listener));
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(ButtonNeutral, text, Of(handler));
-            public Builder SetNeutralButton(string text, IDialogInterfaceOnClickListener listener) => Button(ButtonNeutral, text, Of(listener));
 
             public AlertDialog Create() => dialog;
 

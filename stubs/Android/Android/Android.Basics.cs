@@ -106,21 +106,6 @@ namespace Android.Util
             try { return Convert.FromBase64String(s.ToString()); }
             catch (FormatException) { throw new Java.Lang.IllegalArgumentException("bad base-64"); }
         }
-
-        public static string EncodeToString(byte[] input, Base64Flags flags)
-        {
-            var s = Convert.ToBase64String(input);
-            if (flags.HasFlag(Base64Flags.UrlSafe)) s = s.Replace('+', '-').Replace('/', '_');
-            if (flags.HasFlag(Base64Flags.NoPadding)) s = s.TrimEnd('=');
-            if (!flags.HasFlag(Base64Flags.NoWrap))
-            {
-                var sb = new StringBuilder();
-                for (int i = 0; i < s.Length; i += 76)
-                    sb.Append(s, i, Math.Min(76, s.Length - i)).Append(flags.HasFlag(Base64Flags.Crlf) ? "\r\n" : "\n");
-                s = sb.ToString();
-            }
-            return s;
-        }
     }
 
     public class DisplayMetrics : Java.Lang.Object
@@ -242,6 +227,5 @@ namespace Android.Locations
             enabledOnly ? new List<string>() : new List<string> { GpsProvider, NetworkProvider, PassiveProvider };
 
         public Location GetLastKnownLocation(string provider) => null;
-        public bool IsProviderEnabled(string provider) => false;
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Android.Content (Context, Intent, dialogs' listener types, shared preferences), Android.Content.PM
 // (package info from the host's settings, permissions: always granted), Android.Content.Res (strings of the app's
 // strings.xml per locale, assets, configuration), Android.Net.Uri (an intent's address), Android.Provider (the device
-// id) and Android.Preferences.
+// id).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -313,17 +313,6 @@ namespace Android.Provider
             public static string GetString(ContentResolver resolver, string name) =>
                 name == AndroidId ? Android.App.AndroidHost.Require.AndroidId : null;
         }
-    }
-}
-
-namespace Android.Preferences
-{
-    using Android.Content;
-
-    public static class PreferenceManager
-    {
-        public static ISharedPreferences GetDefaultSharedPreferences(Context context) =>
-            context.GetSharedPreferences(context.PackageName + "_preferences", FileCreationMode.Private);
     }
 }
 

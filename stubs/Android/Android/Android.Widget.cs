@@ -1,5 +1,5 @@
 // Stand-in for Android.Widget: text and image views, compound buttons, ListView with its adapters (rows are asked
-// from the adapter in the layout pass after the UI work item, as Android does), layouts, and Toast.
+// from the adapter in the layout pass after the UI work item, as Android does), and layouts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -367,22 +367,5 @@ namespace Android.Widget
             public override void OnChanged() => list.RequestRows();
             public override void OnInvalidated() => list.RequestRows();
         }
-    }
-
-    public enum ToastLength
-    {
-        Short = 0,
-        Long = 1
-    }
-
-    public class Toast : Java.Lang.Object
-    {
-        readonly string text;
-        Toast(string text) { this.text = text; }
-
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context.Resources.GetString(resId));
-
-        public virtual void Show() => AndroidHost.Current?.ShowToast(text);
     }
 }

@@ -83,7 +83,6 @@ namespace Android.Gms.Maps
 
         public static CameraUpdate NewLatLng(LatLng latLng) => new CameraUpdate(m => (latLng, m.CameraPosition.Zoom));
         public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom) => new CameraUpdate(m => (latLng, zoom));
-        public static CameraUpdate ZoomTo(float zoom) => new CameraUpdate(m => (m.CameraPosition.Target, zoom));
 
         // Centre and zoom so that the bounds fit the map view minus its padding and `padding` px on every side.
         public static CameraUpdate NewLatLngBounds(LatLngBounds bounds, int padding) => new CameraUpdate(m =>
@@ -143,12 +142,6 @@ namespace Android.Gms.Maps
             new LatLng(Mercator.Lat(Math.Clamp(ty + (y - cy), 0, size), size), Mercator.Lon(tx + (x - cx), size));
 
         public LatLng FromScreenLocation(Point point) => FromScreen(point.X, point.Y);
-
-        public Point ToScreenLocation(LatLng location)
-        {
-            var (x, y) = ToScreen(location);
-            return new Point((int)Math.Round(x), (int)Math.Round(y));
-        }
 
         // The area inside the map's padding.
         public VisibleRegion VisibleRegion
@@ -394,7 +387,6 @@ namespace Android.Gms.Maps.Model
     public static class BitmapDescriptorFactory
     {
         public static BitmapDescriptor FromBitmap(Bitmap image) => new BitmapDescriptor(image ?? throw new ArgumentNullException(nameof(image)));
-        public static BitmapDescriptor DefaultMarker() => new BitmapDescriptor(null);
     }
 
     public class MarkerOptions : Java.Lang.Object
@@ -402,11 +394,9 @@ namespace Android.Gms.Maps.Model
         public MarkerOptions() { }
         internal LatLng Position { get; private set; }
         internal string Title { get; private set; }
-        internal string Snippet { get; private set; }
         internal BitmapDescriptor Icon { get; private set; }
         public MarkerOptions SetPosition(LatLng latlng) { Position = latlng; return this; }
         public MarkerOptions SetTitle(string title) { Title = title; return this; }
-        public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor icon) { Icon = icon; return this; }
     }
 
@@ -420,14 +410,12 @@ namespace Android.Gms.Maps.Model
             Id = id;
             Position = o.Position ?? throw new Java.Lang.IllegalArgumentException("no position is specified");
             Title = o.Title;
-            Snippet = o.Snippet;
             Icon = o.Icon;
         }
 
         public string Id { get; }
         public LatLng Position { get; set; }
         public string Title { get; set; }
-        public string Snippet { get; set; }
         public bool Visible { get; set; } = true;
         internal BitmapDescriptor Icon { get; private set; }
         public void SetIcon(BitmapDescriptor icon) => Icon = icon;

@@ -27,7 +27,6 @@ namespace Android.App
         {
             if (!started) throw new InvalidOperationException("Start the app first.");
             current = this;
-            lock (toasts) toasts.Clear();
             notes.Clear();
             Settle(quiet: false);
             var action = Parse(command);

@@ -30,7 +30,6 @@ namespace Android.App
         readonly HashSet<ListView> layoutRequests = new HashSet<ListView>();
         readonly HashSet<Activity> menuRequests = new HashSet<Activity>();
         readonly Dictionary<string, SharedPreferencesFile> preferences = new Dictionary<string, SharedPreferencesFile>();
-        readonly List<string> toasts = new List<string>();
         readonly List<string> notes = new List<string>();
         ExceptionDispatchInfo crash;
         bool exitRequested;
@@ -429,7 +428,7 @@ namespace Android.App
 
         #endregion
 
-        #region Windows, toasts, preferences
+        #region Windows, preferences
 
         internal void OpenWindow(Dialog dialog)
         {
@@ -441,11 +440,6 @@ namespace Android.App
         internal void CloseWindow(Dialog dialog)
         {
             foreach (var a in stack) a.Windows.Remove(dialog);
-        }
-
-        internal void ShowToast(string text)
-        {
-            lock (toasts) toasts.Add(text);
         }
 
         internal ISharedPreferences GetSharedPreferences(string name)

@@ -17,7 +17,7 @@ namespace Android.App
     {
         // The current activity (class, title, options menu) and its visible views in tree order, each as
         // `[id] Type "text" states`; list rows, toolbar menus and map contents indented below their view; then the open
-        // dialogs, the toasts shown since the last command and the host's notes.
+        // dialogs and the host's notes.
         public string Screen
         {
             get
@@ -37,8 +37,6 @@ namespace Android.App
                     foreach (var c in a.ContentRoot.Children) PrintTree(sb, c);
                     foreach (var w in a.Windows) PrintWindow(sb, w);
                 }
-                lock (toasts)
-                    foreach (var t in toasts) sb.Append("toast: ").AppendLine(Quote(t));
                 foreach (var n in notes) sb.Append("! ").AppendLine(n);
                 return sb.ToString().TrimEnd('\n', '\r');
             }

@@ -85,7 +85,6 @@ namespace Java.Security
             switch (algorithm?.ToUpperInvariant())
             {
                 case "SHA1WITHRSA": return new Signature(HashAlgorithmName.SHA1);
-                case "SHA256WITHRSA": return new Signature(HashAlgorithmName.SHA256);
                 default: throw new NoSuchAlgorithmException($"{algorithm} Signature not available");
             }
         }
