@@ -63,5 +63,15 @@ namespace BrimeVo.Tests
 
             Assert.Contains("[text_luftdaten_meldung] TextView \"Für diese Zone liegen keine Luftdaten vor.\"", host.Screen);
         }
+
+        [Fact]
+        public void WithNoServerReachableTheAirQualitySaysThereIsNoInternet()
+        {
+            var host = TestApp.StartWithDefaultVehicle();
+
+            OpenZone(host, "52.5100", "13.4000");
+
+            Assert.Contains("[text_luftdaten_meldung] TextView \"Keine Internetverbindung. Bitte prüfen Sie Ihre Verbindung und versuchen Sie es erneut.\"", host.Screen);
+        }
     }
 }
