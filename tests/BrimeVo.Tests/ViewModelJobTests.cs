@@ -38,6 +38,22 @@ namespace BrimeVo.Tests
         }
 
         [Fact]
+        public void ChoicesByIdSelectOneOfTheirListedItems()
+        {
+            var kraftstoffe = new KraftstoffSelectionViewModel(new[] { KraftstoffRepository.Benzin, KraftstoffRepository.Diesel }, KraftstoffRepository.Diesel);
+            Assert.Contains(kraftstoffe.SelectedItem, kraftstoffe.Sections.Single().Items);
+            var euronormen = new EuronormSelectionViewModel(new[] { EuronormRepository.Euro5, EuronormRepository.Euro6 }, EuronormRepository.Euro6, false, false);
+            Assert.Contains(euronormen.SelectedItem, euronormen.Sections.Single().Items);
+        }
+
+        [Fact]
+        public void ALoadedFahrzeugDropsAFuelItsTypeDoesNotAllow()
+        {
+            var mofa = Gespeichert(new FahrzeugViewModel { Name = "Mofa", FahrzeugartId = 1, KraftstoffId = KraftstoffRepository.Diesel });
+            Assert.Equal(0, mofa.KraftstoffId);
+        }
+
+        [Fact]
         public void StickersAreOnePerGroupWithTheDefaultAsNone()
         {
             var fahrzeug = Pkw();

@@ -35,7 +35,9 @@ namespace BrimeVo.Tests.EinfahrstatusJeLand
             Assert.Equal(Erlaubt, await Grieche("ZKN-1233", land: 54).In(kleinerRing, Mittwoch));
             Assert.Equal(Erlaubt, await Grieche("ZKN-1233").In(kleinerRing, Mittwoch.AddHours(10)));
             Assert.Equal(Erlaubt, await Grieche("ZKN-1233").In(kleinerRing, new DateTime(2022, 10, 14, 16, 0, 0)));
-            Assert.Equal(Erlaubt, await Grieche("ZKN-1233", jahr: 1990).In(großerRing, Mittwoch)); // the big ring bans no one
+            Assert.Equal(Erlaubt, await Grieche("ZKN-1232E").In(kleinerRing, Mittwoch)); // the last digit counts, not a letter after it
+            Assert.Equal(Erlaubt, await Grieche("ZKN-1233", jahr: 1990).In(großerRing, Mittwoch)); // the big ring bans old heavy domestic vehicles only
+            Assert.Equal(Verboten, await Fz(kraftstoff: 513, land: Griechenland, kg: 3000, jahr: 1990).In(großerRing, Mittwoch));
         }
 
         [Fact]

@@ -55,6 +55,7 @@ namespace BrimeVo.Tests.EinfahrstatusJeLand
         public async Task FehlendeAngabenWerdenGenannt()
         {
             Assert.Equal(Fahrzeugeigenschaft.Gewicht, await Fz(kg: null).Fehlend(ulez, Tag));
+            Assert.Equal(Fahrzeugeigenschaft.Kraftstoff, await Fz(kraftstoff: 0, euro: 4, land: Gb).Fehlend(ulez, Tag));
             Assert.Equal(Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm, await Fz(kraftstoff: 0, euro: 0).Fehlend(lez, Tag));
             Assert.Equal(Fahrzeugeigenschaft.CO2, await Fz(kraftstoff: 513).Mit(f => f.Kraftstoff2Id = 477).Fehlend(zez, Tag));
         }

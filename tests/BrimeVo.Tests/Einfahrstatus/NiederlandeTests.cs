@@ -47,6 +47,7 @@ namespace BrimeVo.Tests.EinfahrstatusJeLand
             Assert.Equal(Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Erstzulassung, await Fz(euro: 0, jahr: 0).Fehlend(utrecht, Tag));
             Assert.Equal(Fahrzeugeigenschaft.Erstzulassung, await Fz(jahr: 0).Rolle(Oldtimer).Fehlend(maasvlakte, Tag));
             Assert.Equal(Fahrzeugeigenschaft.Fahrzeugart, await Fz(art: 0).Fehlend(maasvlakte, Tag));
+            Assert.Equal(Fahrzeugeigenschaft.Kraftstoff, await Fz(art: 1, kraftstoff: 0, euro: 0, jahr: 2005).Fehlend(Zone(2615, 157), Tag)); // Den Haag asks for the fuel, not the norm
         }
 
         [Fact]

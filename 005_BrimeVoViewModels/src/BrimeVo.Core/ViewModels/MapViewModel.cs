@@ -74,7 +74,7 @@ namespace BrimeVo.ViewModels
         ConcurrentDictionary<int, MapMarker> markerCache = new ConcurrentDictionary<int, MapMarker>();
 
         // Decrypt cache
-        Dictionary<int, string> decryptedKmlDict = new Dictionary<int, string>();
+        ConcurrentDictionary<int, string> decryptedKmlDict = new ConcurrentDictionary<int, string>();
 
         public MapViewModel()
         {

@@ -42,7 +42,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                 return EinfahrstatusResult.ErlaubnisSonderrecht();
             }
 
-            return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
+            return new EinfahrstatusResult(Einfahrstatus.Verboten);
         }
         private EinfahrstatusResult CheckAthenKleinerRing(FahrzeugViewModel f, DateTime date)
         {

@@ -217,7 +217,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             }
 
             var rule = new FahrzeugRequirementValidator(f);
-            rule.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Gewicht | Fahrzeugeigenschaft.Zulassungsland);
+            rule.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Gewicht | Fahrzeugeigenschaft.Zulassungsland);
 
             if (GewichtKleinerGleichKg(f, 2500) && (IstWohnmobil(f) || IstKrankentransport(f)))
             {

@@ -35,7 +35,7 @@ namespace BrimeVo.ViewModels
 			{
 				var kraftstoffe = kraftstoffRepo.GetAll()
 					.Where(kraftstoff => kraftstoffeIdList.Contains(kraftstoff.Id))
-					.Select(kraftstoff => new KraftstoffViewModel(kraftstoff));
+					.Select(kraftstoff => new KraftstoffViewModel(kraftstoff)).ToList();
 
 				Sections = new List<Section<KraftstoffViewModel>>
 				{

@@ -41,7 +41,7 @@ namespace BrimeVo.ViewModels
 
 		public PlaketteSelectionViewModel(FahrzeugViewModel fahrzeug, int plakettengruppeId) : this(plakettengruppeId)
 		{
-			this.SelectedItem = fahrzeug.Plaketten.FirstOrDefault(p => p.PlakettengruppeId == plakettengruppeId);
+			this.SelectedItem = fahrzeug.Plaketten.FirstOrDefault(p => p.PlakettengruppeId == plakettengruppeId) ?? this.SelectedItem;
 		}
 
 		public PlaketteSelectionViewModel(PlaketteViewModel gewähltePlakette, int plakettengruppeId) : this(plakettengruppeId)

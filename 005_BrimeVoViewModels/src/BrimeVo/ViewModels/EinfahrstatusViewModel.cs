@@ -88,7 +88,8 @@ namespace BrimeVo.ViewModels
 
         public void Reset()
         {
-            doneLoading = false;
+            lock (einfahrstatusLock)
+                doneLoading = false;
         }
 
         private EinfahrstatusResult BestimmeDauerhaftenEinfahrstatus()

@@ -46,7 +46,7 @@ namespace BrimeVo.ViewModels
 
             using (var euronormRepository = new EuronormRepository())
             {
-                var euronormenViewModels = euronormRepository.GetAll().Where(euronorm => euronormenIdList.Contains(euronorm.Id)).Select(euronorm => new EuronormViewModel(euronorm));
+                var euronormenViewModels = euronormRepository.GetAll().Where(euronorm => euronormenIdList.Contains(euronorm.Id)).Select(euronorm => new EuronormViewModel(euronorm)).ToList();
                 Sections = new List<Section<EuronormViewModel>>
                 {
                     new Section<EuronormViewModel>(euronormenViewModels.ToList())

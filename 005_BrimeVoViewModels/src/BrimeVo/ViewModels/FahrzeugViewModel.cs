@@ -576,10 +576,10 @@ namespace BrimeVo.ViewModels
                 CO2 = fahrzeug.CO2;
                 Standgeräusch = fahrzeug.Standgeräusch;
                 Erstzulassung = fahrzeug.Erstzulassung;
-                FahrzeugartId = fahrzeug.FahrzeugartId; // setzt Kraftstoff/Euronorm auf null falls Unzulässig
                 KraftstoffId = fahrzeug.KraftstoffId;
                 Kraftstoff2Id = fahrzeug.Kraftstoff2Id;
                 EuronormId = fahrzeug.EuronormId;
+                FahrzeugartId = fahrzeug.FahrzeugartId; // setzt Kraftstoff/Euronorm auf null falls Unzulässig
                 ZulassungslandId = fahrzeug.ZulassungslandId;
                 AddedDate = fahrzeug.AddedDate;
                 LastModifiedDate = fahrzeug.LastModifiedDate;

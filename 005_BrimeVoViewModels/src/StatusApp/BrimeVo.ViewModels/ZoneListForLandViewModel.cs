@@ -95,6 +95,8 @@ namespace BrimeVo.ViewModels
 			{
 				land = new LandViewModel(repo.GetById(landId));
 			}
+			fahrzeugeLastSaveCount = FahrzeugRepository.SaveCount;
+			subscriptionStatusChangeCount = ServiceLocator.Current.GetInstance<SubscriptionManager>()?.SubscriptionStatusChangeCount ?? 0;
 		}
 
         /// <summary>

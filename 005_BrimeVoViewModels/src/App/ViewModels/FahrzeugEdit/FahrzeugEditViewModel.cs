@@ -109,6 +109,7 @@ namespace BrimeVo.ViewModels
             }
 
             this.fehlendeEigenschaften = fehlendeEigenschaften;
+            forceHideDeleteOption = fehlendeEigenschaften != 0;
         }
 
         public FahrzeugEditViewModel() : this(new FahrzeugViewModel())

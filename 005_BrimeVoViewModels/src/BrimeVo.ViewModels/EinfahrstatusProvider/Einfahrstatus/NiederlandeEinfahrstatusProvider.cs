@@ -246,7 +246,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
 
 			var validator = new FahrzeugRequirementValidator(f);
-			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Erstzulassung);
+			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Erstzulassung);
 
 			if ((IstL1(f) || IstL2(f)) && ZugelassenVorJahr(f, 2011) && (IstBenzin(f) || IstDiesel(f)))
 				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);

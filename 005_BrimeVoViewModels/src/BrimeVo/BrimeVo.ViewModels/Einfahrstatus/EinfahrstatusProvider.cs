@@ -134,8 +134,8 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         // Sonstiges
         protected readonly Func<FahrzeugViewModel, bool> HatDeutschesEKennzeichen = f => (f.Kennzeichen ?? string.Empty).ToUpper().EndsWith("E");
-        protected readonly Func<FahrzeugViewModel, bool> GeradesKennzeichen = f => (Convert.ToInt32(f.Kennzeichen.LastOrDefault()) & 1) == 0;
-        protected readonly Func<FahrzeugViewModel, bool> UngeradesKennzeichen = f => (Convert.ToInt32(f.Kennzeichen.LastOrDefault()) & 1) == 1;
+        protected readonly Func<FahrzeugViewModel, bool> GeradesKennzeichen = f => "02468".Contains((f.Kennzeichen ?? string.Empty).LastOrDefault(char.IsDigit));
+        protected readonly Func<FahrzeugViewModel, bool> UngeradesKennzeichen = f => "13579".Contains((f.Kennzeichen ?? string.Empty).LastOrDefault(char.IsDigit));
         protected readonly Func<FahrzeugViewModel, int, bool> StandgeräuschGrößerAlsDb = (f, db) => f.Standgeräusch > db;
     }
 }
