@@ -219,7 +219,7 @@ namespace BriroRo.Droid.Activities
                 }
 
                 var gültigBis = new EditText(this) { Id = Resource.Id.edit_gueltigbis, Hint = kultur.DateTimeFormat.ShortDatePattern };
-                new AlertDialog.Builder(this)
+                new Android.App.AlertDialog.Builder(this)
                     .SetTitle(registrierung.Titel)
                     .SetView(gültigBis)
                     .SetPositiveButton(auswahl.DoneText, (s, a) =>
@@ -257,7 +257,7 @@ namespace BriroRo.Droid.Activities
 
                     if (auswahl.SelectedItem != null)
                         ((ListView)e.Parent).SetItemChecked(adapter.GetPosition(auswahl.SelectedItem), true);
-                    new AlertDialog.Builder(this)
+                    new Android.App.AlertDialog.Builder(this)
                         .SetTitle(auswahl.FunktionNichtVerfügbarTitle)
                         .SetMessage(verfügbarkeit == FahrzeugartAvailability.NeedsSubscription ? auswahl.FahrzeugartNurMitAbonnement : auswahl.FahrzeugartNichtInVertrag)
                         .SetPositiveButton(auswahl.OkText, (IDialogInterfaceOnClickListener)null)

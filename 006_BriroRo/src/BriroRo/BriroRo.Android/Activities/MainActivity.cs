@@ -43,7 +43,12 @@ namespace BriroRo.Droid.Activities
             SetContentView(Resource.Layout.activity_main);
             Title = ServiceLocator.Current.GetInstance<LanguageManager>().GetTranslatedString("statusapp.appTitel.basic");
 
-            if (new FahrzeugeListViewModel().HasData())
+            if (savedInstanceState != null) // nach einer Konfigurationsänderung stellt Android die Fragmente selbst wieder her
+            {
+                kartenViewFragment = (KartenViewFragment)SupportFragmentManager.FindFragmentById(Resource.Id.karteContainer);
+                fahrzeugeListViewFragment = (FahrzeugeListViewFragment)SupportFragmentManager.FindFragmentById(Resource.Id.fahrzeugeContainer);
+            }
+            else if (new FahrzeugeListViewModel().HasData())
                 ShowMainScreen();
             else
                 StartActivityForResult(new Intent(this, typeof(OnboardingActivity)), OnboardingRequestCode);
@@ -165,7 +170,7 @@ namespace BriroRo.Droid.Activities
                     return true;
                 case Resource.Id.menu_version:
                     var version = new VersionViewModel();
-                    ZeigeTextseite(version.PageTitle, new Java.Lang.String(string.Join(Environment.NewLine, version.AppName, version.Version, version.Copyright)));
+                    ZeigeTextseite(version.PageTitle, new Java.Lang.String(string.Join(System.Environment.NewLine, version.AppName, version.Version, version.Copyright)));
                     return true;
                 case Resource.Id.menu_fleetapp:
                     var fleetapp = new FleetappPromotionViewModel();
@@ -190,7 +195,7 @@ namespace BriroRo.Droid.Activities
         // Eine Textseite des Menüs (Rechtliche Hinweise, Über die App, Info, Flotten-App) als Hinweisfenster.
         void ZeigeTextseite(string titel, Java.Lang.ICharSequence text)
         {
-            new AlertDialog.Builder(this)
+            new Android.App.AlertDialog.Builder(this)
                 .SetTitle(titel)
                 .SetMessage(text)
                 .SetPositiveButton(new LegalViewModel().DoneText, (IDialogInterfaceOnClickListener)null)

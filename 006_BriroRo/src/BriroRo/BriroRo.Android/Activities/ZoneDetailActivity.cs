@@ -56,7 +56,7 @@ namespace BriroRo.Droid.Activities
         {
             if (datum.Date > DateTime.Today && !zone.IsCalendarFutureAllowed)
             {
-                new AlertDialog.Builder(this)
+                new Android.App.AlertDialog.Builder(this)
                     .SetTitle(zone.CalendarFutureNotAllowedTitle)
                     .SetMessage(zone.CalendarFutureNotAllowedSubtitle)
                     .SetPositiveButton(zone.OkText, (IDialogInterfaceOnClickListener)null)

@@ -78,7 +78,7 @@ namespace BriroRo.Droid.Activities
 
             if (land != null && !land.IstZoneErlaubt(zone))
             {
-                new AlertDialog.Builder(this)
+                new Android.App.AlertDialog.Builder(this)
                     .SetTitle(land.InhaltNichtVerfügbarTitle)
                     .SetMessage(land.InhaltNichtVerfügbarMessageFleet)
                     .SetPositiveButton(land.OkText, (EventHandler<DialogClickEventArgs>)null)

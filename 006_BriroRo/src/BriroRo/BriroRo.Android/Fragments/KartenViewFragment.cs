@@ -833,12 +833,15 @@ namespace BriroRo.Droid.Fragments
                 textView.Text = zonen[position].Titel;
 
                 var statusCircleView = view.FindViewById<View>(Resource.Id.statusCircleView);
+                statusCircleView.Tag = zone.Id;
                 if (istZoneErlaubtFunc(zone))
                 {
                     imageView.Alpha = textView.Alpha = statusCircleView.Alpha = 1.0f;
                     // Ausgefüllten Kreis mit entsprechender Farbe anzeigen
 
                     zone.EinfahrstatusFürAktivesFahrzeug.DetermineEinfahrstatusAsync().ContinueWith((task) => {
+                        if ((int)statusCircleView.Tag != zone.Id)
+                            return; // die Zeile zeigt inzwischen eine andere Zone
                         var color = zone.EinfahrstatusFürAktivesFahrzeug.StatusColor.ToAndroidColor();
                         statusCircleView.Background.SetColor(color);
                     }, TaskScheduler.FromCurrentSynchronizationContext());

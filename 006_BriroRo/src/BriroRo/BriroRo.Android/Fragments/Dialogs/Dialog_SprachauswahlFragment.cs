@@ -24,7 +24,7 @@ namespace BriroRo.Droid.Fragments
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
-            base.OnCreate(savedInstanceState);
+            base.OnViewCreated(view, savedInstanceState);
             viewModel = new LanguageSelectionViewModel();
             adapter = new LanguageAdapter(viewModel, Activity);
 

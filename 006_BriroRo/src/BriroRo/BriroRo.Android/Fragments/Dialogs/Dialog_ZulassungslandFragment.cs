@@ -25,7 +25,7 @@ namespace BriroRo.Droid.Fragments
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
-            base.OnCreate(savedInstanceState);
+            base.OnViewCreated(view, savedInstanceState);
             var zulassungslandId = this.Arguments.GetInt("ZulassungslandId", 0);
 
             // Wiederherstellen bei System-initiiertem Neuanstoßen...
