@@ -33,7 +33,7 @@ namespace BrimeVo.Droid.Shared.Extensions
 
 			foreach (var tag in formattedString.Tags)
 			{
-				foreach (var span in GetSpans(tag))
+				foreach (var span in GetSpans(tag).Where(span => span != null))
 					strngBuilder.SetSpan(span, tag.StartIndex, tag.StartIndex + tag.Length, SpanTypes.ExclusiveExclusive);
 			}
 
