@@ -51,10 +51,10 @@ namespace BrimeVo.Data
                         ))
                     )
             {
-                if (response.StatusCode == HttpStatusCode.InternalServerError)
+                if (!response.IsSuccessStatusCode)
                 {
                     throw new HttpRequestException(
-                        "Fehler beim Abrufen der Header: Server hat Fehler 500 zurückgegeben.");
+                        "Fehler beim Abrufen der Header: Server hat Fehler " + (int)response.StatusCode + " zurückgegeben.");
                 }
 
                 var o = JObject.Parse(await response.Content.ReadAsStringAsync());

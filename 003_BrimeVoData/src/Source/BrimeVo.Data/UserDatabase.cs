@@ -61,12 +61,20 @@ namespace BrimeVo.Data
 
         private UserDatabase() : base(Filename)
         {
-            CreateTable(typeof(Fahrzeug));
-            CreateTable(typeof(FahrzeugPlaketteMap));
-            CreateTable(typeof(ZoneLesezeichen));
-            CreateTable(typeof(FahrzeugSondereigenschaftMap));
-            CreateTable(typeof(FahrzeugRegistrierungMap));
-            CreateTable(typeof(FahrzeugAusnahmeMap));
+            try
+            {
+                CreateTable(typeof(Fahrzeug));
+                CreateTable(typeof(FahrzeugPlaketteMap));
+                CreateTable(typeof(ZoneLesezeichen));
+                CreateTable(typeof(FahrzeugSondereigenschaftMap));
+                CreateTable(typeof(FahrzeugRegistrierungMap));
+                CreateTable(typeof(FahrzeugAusnahmeMap));
+            }
+            catch (Exception)
+            {
+                Dispose(); // die Datei wird danach gelöscht, die Verbindung darf sie nicht mehr halten
+                throw;
+            }
         }
     }
 }
