@@ -1,7 +1,7 @@
 -- =====================================================================================
 -- db_dradevel.sql – lesbare Quelle der Systemdatenbank (Asset "db_dradevel.db") der App
 -- BriroRo. Wird beim Build mit sqlite3 in obj/…/assets/db_dradevel.db übersetzt
--- (siehe 006_BriroRo/Assets.targets). Nichts Generiertes wird eingecheckt.
+-- (siehe src/BriroRo.Android/Assets.targets). Nichts Generiertes wird eingecheckt.
 --
 -- Regeln (siehe shared/gaps/seed-data.md):
 --  * Tabellen genau so, wie sqlite-net sie aus BrimeVo.Models anlegt (Spaltenreihenfolge inkl.).
