@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using BrimeVo.Models.Interfaces;
 using BrimeVo.Models;
 using BrimeVo.Data.Translation;
 

@@ -1,6 +1,5 @@
 using System;
 
-using BrimeVo.Models.Interfaces;
 using BrimeVo.Models;
 
 namespace BrimeVo.Data {

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using BrimeVo.Models;
-using BrimeVo.Helpers.EventArgs;
 using SQLite;
 using Newtonsoft.Json.Linq;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using BrimeVo.Models;
-using BrimeVo.Helpers.EventArgs;
 using Newtonsoft.Json.Linq;
 
 namespace BrimeVo.Data {

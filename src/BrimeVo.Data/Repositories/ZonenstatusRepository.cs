@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using BrimeVo.Models.Interfaces;
 
 namespace BrimeVo.Data {
 	public class ZonenstatusRepository : RepositoryBase<BrimeVo.Models.Zonenstatus> {

@@ -1,4 +1,3 @@
-using BrimeVo.Models.Interfaces;
 using BrimeVo.Models;
 
 namespace BrimeVo.Data {

@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using BrimeVo.Helpers;
 using BrimeVo.Models;
-using BrimeVo.Models.Interfaces;
 using Newtonsoft.Json.Linq;
 
 namespace BrimeVo.Data {
