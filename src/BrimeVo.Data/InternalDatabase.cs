@@ -35,7 +35,7 @@ namespace BrimeVo.Data
             if (raw.sqlite3_threadsafe() != 0)
             {
                 raw.sqlite3_shutdown();
-                raw.sqlite3_config(3);
+                raw.sqlite3_config(raw.SQLITE_CONFIG_SERIALIZED);
                 raw.sqlite3_initialize();
             }
 
