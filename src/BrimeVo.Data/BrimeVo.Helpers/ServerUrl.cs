@@ -14,8 +14,8 @@ namespace BrimeVo.Helpers
             if (string.IsNullOrEmpty(server))
                 return url;
 
-            var pfad = url.IndexOf('/', url.IndexOf("://", StringComparison.Ordinal) + 3);
-            return server.TrimEnd('/') + (pfad < 0 ? "/" : url.Substring(pfad));
+            var pfadIndex = url.IndexOf('/', url.IndexOf("://", StringComparison.Ordinal) + 3);
+            return server.TrimEnd('/') + (pfadIndex < 0 ? "/" : url.Substring(pfadIndex));
         }
     }
 }

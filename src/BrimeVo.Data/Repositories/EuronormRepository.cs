@@ -74,8 +74,8 @@ namespace BrimeVo.Data
         {
             using (var euronormLookup = new FahrzeugartEuronormMapRepository())
             {
-                var euronormenIds = euronormLookup.GetByFahrzeugart(fahrzeugartId);
-                return euronormenIds.Select(m => { return GetById(m.EuronormId); }).ToList();
+                var euronormMaps = euronormLookup.GetByFahrzeugart(fahrzeugartId);
+                return euronormMaps.Select(m => { return GetById(m.EuronormId); }).ToList();
             }
         }
 

@@ -71,14 +71,14 @@ namespace BrimeVo.Data
 		/// <returns>Das aktive Fahrzeug</returns>
 		public Fahrzeug GetActiveFahrzeug(bool skipConsistencyCheck)
 		{
-			var activeFahrzeuges = Table.Where(f => f.IsActive).ToList();
+			var activeFahrzeuge = Table.Where(f => f.IsActive).ToList();
 
 			if (skipConsistencyCheck)
-				return activeFahrzeuges.FirstOrDefault();
+				return activeFahrzeuge.FirstOrDefault();
 
-			if (activeFahrzeuges.Count > 1)
-				SaveMany(activeFahrzeuges.Skip(1).Select(f => { f.IsActive = false; return f; })); // Alle außer einem zurücksetzen
-			else if (activeFahrzeuges.Count == 0)
+			if (activeFahrzeuge.Count > 1)
+				SaveMany(activeFahrzeuge.Skip(1).Select(f => { f.IsActive = false; return f; })); // Alle außer einem zurücksetzen
+			else if (activeFahrzeuge.Count == 0)
 			{
 				var firstFahrzeug = GetFirst();
 				if (firstFahrzeug == null)
@@ -88,7 +88,7 @@ namespace BrimeVo.Data
 				Save(firstFahrzeug);
 				return firstFahrzeug;
 			}
-			return activeFahrzeuges.First();
+			return activeFahrzeuge.First();
 		}
 
 		public List<Fahrzeug> GetMeineFahrzeuge()

@@ -15,8 +15,8 @@ namespace BrimeVo.Data {
 
 		private static Lazy<BrimeVo.Models.Zonenstatus> unbekannterZonenstatus = new Lazy<BrimeVo.Models.Zonenstatus> (
 			() => {
-				using (var ztr = new ZonenstatusRepository())
-					return ztr.GetFirst ();
+				using (var repo = new ZonenstatusRepository())
+					return repo.GetFirst ();
 			}
 		);
 		public static BrimeVo.Models.Zonenstatus UnbekannterZonenstatus

@@ -56,9 +56,9 @@ namespace BrimeVo.Data {
 			int saveCount = 0;
 
 			List<int> ids = items.Select (i => i.Id).ToList ();
-			List<int> existingItems = this.Table.Select (i => i.Id).ToList ().Where (i => ids.Contains (i)).ToList ();
-			IEnumerable<T> newItems = items.Where (i => !existingItems.Contains (i.Id));
-			IEnumerable<T> itemsToUpdate = items.Where (i => existingItems.Contains (i.Id));
+			List<int> existingIds = this.Table.Select (i => i.Id).ToList ().Where (i => ids.Contains (i)).ToList ();
+			IEnumerable<T> newItems = items.Where (i => !existingIds.Contains (i.Id));
+			IEnumerable<T> itemsToUpdate = items.Where (i => existingIds.Contains (i.Id));
 
 			saveCount += this.context.Connection.InsertAll (newItems);
 			saveCount += this.context.Connection.UpdateAll (itemsToUpdate);
