@@ -13,7 +13,7 @@ namespace BrimeVo.Data
 			return Table.Where(m => m.FahrzeugId == fahrzeug.Id).ToList();
 		}
 
-		public FahrzeugRegistrierungMap GetByFahrzeugAndPlakette(Fahrzeug fahrzeug, Registrierung registrierung)
+		public FahrzeugRegistrierungMap GetByFahrzeugAndRegistrierung(Fahrzeug fahrzeug, Registrierung registrierung)
 		{
 			return Table.Where(m => m.FahrzeugId == fahrzeug.Id && m.RegistrierungId == registrierung.Id).SingleOrDefault();
 		}

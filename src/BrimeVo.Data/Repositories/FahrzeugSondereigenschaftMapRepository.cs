@@ -13,7 +13,7 @@ namespace BrimeVo.Data
 			return Table.Where(m => m.FahrzeugId == fahrzeug.Id).ToList();
 		}
 
-		public FahrzeugSondereigenschaftMap GetByFahrzeugAndPlakette(Fahrzeug fahrzeug, Sondereigenschaft sondereigenschaft)
+		public FahrzeugSondereigenschaftMap GetByFahrzeugAndSondereigenschaft(Fahrzeug fahrzeug, Sondereigenschaft sondereigenschaft)
 		{
 			return Table.Where(m => m.FahrzeugId == fahrzeug.Id && m.SondereigenschaftId == sondereigenschaft.Id).SingleOrDefault();
 		}
