@@ -30,7 +30,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 				case 1232: return CheckRotterdamStadt(fahrzeug, date);
 				case 1234: return CheckUtrecht(fahrzeug, date);
 				case 1877: return CheckMaastricht(fahrzeug, date);
-				case 2732: return date.Year < 2022 ? new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt) : CheckMaastricht(fahrzeug, date);
+				case 2732: return date.Year < 2022 ? new EinfahrstatusResult(Einfahrstatus.Erlaubt) : CheckMaastricht(fahrzeug, date);
 				default: throw new NotImplementedException("Kann Einfahrstatus nicht für unbekannte Zone " + zone.Titel + " bestimmen.");
 			}
 		}
@@ -52,26 +52,26 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			if (date.Year >= 2022 && IstDiesel(f))
 				if (IstM2(f) || IstM3(f))
 					if (Euro5UndSchlechter(f))
-						return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+						return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date >= new DateTime(2020, 11, 1))
 			{
 				if (IstM(f) || IstN(f))
 					if (IstDiesel(f) && Euro3UndSchlechter(f))
-						return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+						return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 				if (date >= new DateTime(2022, 1, 1))
 					if ((IstM2(f) || IstM3(f) || IstN2(f) || IstN3(f)) && IstDiesel(f) && Euro5UndSchlechter(f))
-						return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+						return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 			}
 
 			validator.AssureOrFail(Fahrzeugeigenschaft.Erstzulassung);
 			if (IstDiesel(f))
 				if ((IstM1(f) && IstTaxi(f) && ZugelassenVorJahr(f, 2009) || ((IstM2(f) || IstM3(f)) && ZugelassenVorJahr(f, 2005)) || (IstN1(f) && ZugelassenVorJahr(f, 2000)) || ((IstN2(f) || IstN3(f)) && Euro3UndSchlechter(f))))
-					return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+					return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckAmsterdamStadt(FahrzeugViewModel f)
@@ -80,8 +80,8 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Erstzulassung);
 
 			if (IstL1(f) && ZugelassenVorJahr(f, 2011) && !IstElektro(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckArnheim(FahrzeugViewModel f, DateTime date)
@@ -90,19 +90,19 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 			
 			if (date.Year >= 2022 && IstDiesel(f) && (IstN2(f) || IstN3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date >= new DateTime(2020, 10, 29))
 			{
 				if (IstBehindertenfahrzeug(f))
 					return EinfahrstatusResult.ErlaubnisSonderrecht();
 				if (IstDiesel(f) && (IstM1(f) || IstN(f)) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-					return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+					return new EinfahrstatusResult(Einfahrstatus.Verboten);
 			}
 			if (IstDiesel(f) && ((IstM1(f) && ZugelassenVorJahr(f, 2005) && !NachrüstungPM(f)) || ((IstN2(f) || IstN3(f)) && (Euro3(f) && !NachrüstungPM(f) || Euro2UndSchlechter(f)))))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckEindhoven(FahrzeugViewModel f, DateTime date)
@@ -111,10 +111,10 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstM2(f) || IstM3(f)) && Euro5UndSchlechter(f)) 
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date.Year >= 2021 && (IstM2(f) || IstM3(f)) && IstDiesel(f) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 			return CheckZonenbündel1(f, date);
 		}
 
@@ -124,10 +124,10 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstM2(f) || IstM3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date >= new DateTime(2021, 7, 1) && (IstM1(f) || IstN(f)) && IstDiesel(f) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 			return CheckZonenbündel1(f, date);
 		}
 
@@ -137,7 +137,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstM2(f) || IstM3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			return CheckZonenbündel1(f, date);
 		}
@@ -148,14 +148,14 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstN2(f) || IstN3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date.Year < 2022)
 			{
 				if (IstDiesel(f) && (IstN2(f) || IstN3(f)) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-					return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+					return new EinfahrstatusResult(Einfahrstatus.Verboten);
 			}
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckGroningen(FahrzeugViewModel f, DateTime time)
@@ -164,8 +164,8 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Kraftstoff);
 			
 			if ((time.Hour < 5 || time.Hour >= 12) && !IstElektro(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckRotterdamMaasvlakte(FahrzeugViewModel f, DateTime date)
@@ -189,18 +189,18 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Erstzulassung);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstN2(f) || IstN3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date >= new DateTime(2020, 1, 1))
 			{
 				if (IstDiesel(f))
 					if ((IstN2(f) || IstN3(f)) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-						return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+						return new EinfahrstatusResult(Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 			}
 			if (IstDiesel(f) && !OldtimerÄlterAlsJahre(f, 40, date) && ((IstPkw(f) || IstGeländewagen(f) || IstWohnmobil(f) || IstN1(f)) && ZugelassenVorJahr(f, 2001) && !NachrüstungPM(f) || ((IstN2(f) || IstN3(f)) && (Euro3(f) && !NachrüstungPM(f) || Euro2UndSchlechter(f)))))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckUtrecht(FahrzeugViewModel f, DateTime date)
@@ -209,22 +209,22 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Erstzulassung);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstM2(f) || IstM3(f) || IstN2(f) || IstN3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (date >= new DateTime(2021, 4, 1))
 			{
 				if (IstDiesel(f) && (IstM1(f) || IstN(f)) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-					return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+					return new EinfahrstatusResult(Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 			}
 			if (date >= new DateTime(2020, 1, 1))
 			{
 				if ((IstL1(f) || IstL2(f) || IstL3(f) || IstL4(f) || IstL5(f)) && !IstElektro(f) && !IstWasserstoff(f))
-					return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+					return new EinfahrstatusResult(Einfahrstatus.Verboten);
 			}
 			if (IstDiesel(f) && (((IstM1(f) || IstN1(f)) && ZugelassenVorJahr(f, 2001) && !NachrüstungPM(f)) || ((IstN2(f) || IstN3(f)) && (Euro3(f) && !NachrüstungPM(f) || Euro2UndSchlechter(f)))))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckMaastricht(FahrzeugViewModel f, DateTime date)
@@ -233,24 +233,24 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 
 			if (date.Year >= 2022 && IstDiesel(f) && (IstN2(f) || IstN3(f)) && Euro5UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
 			if (IstDiesel(f) && (IstN2(f) || IstN3(f)) && ((Euro3(f) && !NachrüstungPM(f)) || Euro2UndSchlechter(f)))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckDenHaagStadt(FahrzeugViewModel f, DateTime date)
 		{
 			if (date < new DateTime(2020, 12, 1))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 
 			var validator = new FahrzeugRequirementValidator(f);
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Erstzulassung);
 
 			if ((IstL1(f) || IstL2(f)) && ZugelassenVorJahr(f, 2011) && (IstBenzin(f) || IstDiesel(f)))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 	}
 }

@@ -24,7 +24,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
 			if (IstElektro(f) || IstWasserstoff(f) || IstErdgas(f) || IstLPG(f))
 				return EinfahrstatusResult.ErlaubnisSonderrecht();
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckOslo(FahrzeugViewModel f)
@@ -37,7 +37,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
 			if (!IstDiesel(f) || IstWasserstoff(f) || IstElektro(f))
 				return EinfahrstatusResult.ErlaubnisSonderrecht();
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 	}
 }

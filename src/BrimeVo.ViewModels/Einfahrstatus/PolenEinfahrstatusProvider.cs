@@ -24,20 +24,20 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
 		private EinfahrstatusResult CheckKrakau(FahrzeugViewModel f, DateTime date)
 		{
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 
 		private EinfahrstatusResult CheckWarschau(FahrzeugViewModel f, DateTime date)
 		{
 			if (date < new DateTime(2024, 1, 1))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 
 			var validator = new FahrzeugRequirementValidator(f);
 			validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Euronorm);
 
 			if (IstM1(f) && Euro3UndSchlechter(f))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 	}
 }

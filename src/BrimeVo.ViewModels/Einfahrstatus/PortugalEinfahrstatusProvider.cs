@@ -22,10 +22,10 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			if (IstKrankenwagen(f) || IstFeuerwehr(f) || IstPolizei(f) || OldtimerÄlterAlsJahre(f, 30, date) || IstBehindertenfahrzeug(f) || IstMilitär(f))
 				return EinfahrstatusResult.ErlaubnisSonderrecht();
 			if (date.DayOfWeek == DayOfWeek.Sunday || date.Hour < 7 || date.Hour >= 21)
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 			if ((IstM(f) || IstN(f)) && (IstDiesel(f) || IstBenzin(f)) && (euronormCheck(f) && !NachrüstungPM(f)))
-				return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Verboten);
-			return new EinfahrstatusResult(Globals.Models.Einfahrstatus.Erlaubt);
+				return new EinfahrstatusResult(Einfahrstatus.Verboten);
+			return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 		}
 	}
 }
