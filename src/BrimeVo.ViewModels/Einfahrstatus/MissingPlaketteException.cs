@@ -1,5 +1,4 @@
 using System;
-using BrimeVo.Globals.Extensions;
 
 namespace BrimeVo.ViewModels.Einfahrstatus
 {

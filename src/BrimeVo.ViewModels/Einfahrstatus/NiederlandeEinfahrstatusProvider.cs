@@ -1,4 +1,3 @@
-using BrimeVo.Globals.Extensions;
 using System;
 using System.Linq;
 
