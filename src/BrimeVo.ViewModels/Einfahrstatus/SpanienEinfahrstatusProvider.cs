@@ -13,10 +13,10 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         {
             EinfahrstatusResult result;
             var shop = new ShopViewModel();
-            var warnungKeinePlakette = !KeinePlakette(fahrzeug);
+            var hatPlakette = !KeinePlakette(fahrzeug);
             if (FälltUnterGenerelleAusnahmen(fahrzeug))
             {
-                result = EinfahrstatusResult.ErlaubnisSonderrechtPlakette(warnungKeinePlakette); result.Shop = shop; return result;
+                result = EinfahrstatusResult.ErlaubnisSonderrechtPlakette(hatPlakette); result.Shop = shop; return result;
             }
             switch (zone.Id)
             {
@@ -103,16 +103,16 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private EinfahrstatusResult CheckZonenbündel1(FahrzeugViewModel f, DateTime date, int zoneId)
         {
-            var warnungKeinePlakette = !KeinePlakette(f);
+            var hatPlakette = !KeinePlakette(f);
             if (date < new DateTime(2023, 1, 1) && zoneId == 10963) return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             if (date < new DateTime(2022, 1, 1))
             {
                 if (!ZugelassenInLand(f, 65)) return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 
-                return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+                return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
             }
             if (zoneId == 1176 || zoneId == 1174)
-                if (IstBehindertenfahrzeug(f)) return EinfahrstatusResult.ErlaubnisSonderrechtPlakette(warnungKeinePlakette);
+                if (IstBehindertenfahrzeug(f)) return EinfahrstatusResult.ErlaubnisSonderrechtPlakette(hatPlakette);
 
 
             var validator = new FahrzeugRequirementValidator(f);
@@ -136,7 +136,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             {
                 if (ZugelassenInLand(f, 65))
                 {
-                    if (!warnungKeinePlakette) return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, true);
+                    if (!hatPlakette) return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
                 }
 
                 else
@@ -150,32 +150,32 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private EinfahrstatusResult CheckZonenbündel2(FahrzeugViewModel f)
         {
-            var warnungKeinePlakette = !KeinePlakette(f);
+            var hatPlakette = !KeinePlakette(f);
             if (IstÖpnv(f) || IstPolizei(f) || IstFeuerwehr(f) || IstKrankenwagen(f) || IstMilitär(f) || IstMüllwagen(f) ||
                 IstKehrmaschine(f) || IstBagger(f) || IstMobilerKran(f) || IstBehindertenfahrzeug(f) || IstLeichenwagen(f))
-                return EinfahrstatusResult.ErlaubnisSonderrechtPlakette(warnungKeinePlakette);
-            return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+                return EinfahrstatusResult.ErlaubnisSonderrechtPlakette(hatPlakette);
+            return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
         }
 
         private EinfahrstatusResult CheckBarcelona(FahrzeugViewModel f, DateTime date)
         {
-            var warnungKeinePlakette = !KeinePlakette(f);
-            var warnungKeineRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 146);
+            var hatPlakette = !KeinePlakette(f);
+            var hatRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 146);
 
             if (date >= new DateTime(2020, 1, 1))
             {
                 if (IstBehindertenfahrzeug(f) || IstFeuerwehr(f) || IstPolizei(f) || IstKrankenwagen(f) || IstMilitär(f) ||
                     IstLeichenwagen(f) || IstKrankentransport(f))
                 {
-                    if (ZugelassenInLand(f, 65) && warnungKeinePlakette) return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
-                    if (!warnungKeineRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(warnungKeineRegistrierung, true);
-                    return EinfahrstatusResult.ErlaubnisRegistrierung(warnungKeineRegistrierung, true);
+                    if (ZugelassenInLand(f, 65) && hatPlakette) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
+                    if (!hatRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(hatRegistrierung, true);
+                    return EinfahrstatusResult.ErlaubnisRegistrierung(hatRegistrierung, true);
                 }
 
                 if (ZugelassenInLand(f, 65))
                 {
-                    if (!warnungKeinePlakette) return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, true);
-                    return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+                    if (!hatPlakette) return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
+                    return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
                 }
 
                 new FahrzeugRequirementValidator(f).AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
@@ -190,32 +190,32 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                     if (IstDiesel(f) || IstBenzin(f)) if (!IstHybrid(f) && Euro3UndSchlechter(f)) return new EinfahrstatusResult(Einfahrstatus.Verboten);
                 }
 
-                if (!warnungKeineRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(warnungKeineRegistrierung, true);
-                return EinfahrstatusResult.ErlaubnisRegistrierung(warnungKeineRegistrierung, true);
+                if (!hatRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(hatRegistrierung, true);
+                return EinfahrstatusResult.ErlaubnisRegistrierung(hatRegistrierung, true);
             }
 
-            if (!ZugelassenInLand(f, 65)) return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, false);
-            return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+            if (!ZugelassenInLand(f, 65)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, false);
+            return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
         }
 
         private EinfahrstatusResult CheckMadridCentro(FahrzeugViewModel f, DateTime date)
         {
-            var warnungKeinePlakette = !KeinePlakette(f);
+            var hatPlakette = !KeinePlakette(f);
             if (date >= new DateTime(2021, 9, 22))
             {
-                if (IstBehindertenfahrzeug(f)) return EinfahrstatusResult.ErlaubnisSonderrechtPlakette(warnungKeinePlakette);
+                if (IstBehindertenfahrzeug(f)) return EinfahrstatusResult.ErlaubnisSonderrechtPlakette(hatPlakette);
                 var validator = new FahrzeugRequirementValidator(f);
                 validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Zulassungsland);
                 if (IstL(f) || IstM(f) || IstN(f))
                 {
                     if (ZugelassenInLand(f, 65))
                     {
-                        if (Plakette0(f)) return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
-                        if (PlaketteEcoOderBesser(f) && IstM1(f)) return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+                        if (Plakette0(f)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
+                        if (PlaketteEcoOderBesser(f) && IstM1(f)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
                         if (PlaketteBOderBesser(f) && IstL(f) && date.TimeOfDay >= new TimeSpan(7, 0, 0) && date.TimeOfDay < new TimeSpan(22, 0, 0))
-                            return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+                            return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
 
-                        return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, true);
+                        return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
                     }
 
                     validator.AssureOrFail(Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
@@ -226,14 +226,14 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             }
             else
             {
-                if (!ZugelassenInLand(f, 65)) return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, false);
+                if (!ZugelassenInLand(f, 65)) return EinfahrstatusResult.VerbotPlakette(hatPlakette, false);
 
                 if (date >= new DateTime(2018, 11, 1))
                     if (KeinePlakette(f))
-                        return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, true);
+                        return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
             }
 
-            return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+            return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
         }
 
         private EinfahrstatusResult CheckPalma(FahrzeugViewModel f, DateTime date)
@@ -260,20 +260,20 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             var validator = new FahrzeugRequirementValidator(f);
             validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Zulassungsland);
 
-            var warnungKeinePlakette = !KeinePlakette(f);
+            var hatPlakette = !KeinePlakette(f);
             if (ZugelassenInLand(f, 65))
             {
-                if (warnungKeinePlakette) return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
-                return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, true);
+                if (hatPlakette) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
+                return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
             }
 
-            if (zoneId == 10863) if (IstN2(f) || IstN3(f)) if (date < new DateTime(2026, 5, 1)) return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+            if (zoneId == 10863) if (IstN2(f) || IstN3(f)) if (date < new DateTime(2026, 5, 1)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
             validator.AssureOrFail(Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
             if (IstL(f) && Euro1UndSchlechter(f) ||
                 ((IstM1(f) || IstN1(f)) && !IstHybrid(f) && ((IstDiesel(f) && Euro3UndSchlechter(f)) || (IstBenzin(f) && Euro2UndSchlechter(f)))) ||
                 ((IstM2(f) || IstM3(f) || IstN2(f) || IstN3(f)) && (IstDiesel(f) || IstBenzin(f)) && Euro3UndSchlechter(f)))
-                return EinfahrstatusResult.VerbotPlakette(warnungKeinePlakette, true);
-            return EinfahrstatusResult.ErlaubnisPlakette(warnungKeinePlakette, true);
+                return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
+            return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
         }
     }
 }
