@@ -157,8 +157,8 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             }
             catch (System.InvalidOperationException e)
             {
-                var t = ServiceLocator.Current.GetInstance<ICrashLog>();
-                t.TrackError(e, new Dictionary<string, string> {
+                var crashLog = ServiceLocator.Current.GetInstance<ICrashLog>();
+                crashLog.TrackError(e, new Dictionary<string, string> {
                     { "ID", "6LDYxXodUHAU2hGheI7h" },
                     { "Fahrzeug", f.ToString() },
                     { "Plaketten", string.Join(",", f.Plaketten.Select(p => p.Id)) }
