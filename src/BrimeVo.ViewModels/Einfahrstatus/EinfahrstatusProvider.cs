@@ -14,7 +14,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             using (var meldungenRepository = new ZonenmeldungZeitlichRepository())
             using (var zonenstatusRepository = new ZonenstatusRepository())
             {
-                var parentZoneId = zoneRepository.GetById(zoneId)?.ElternzoneId ?? null;
+                var parentZoneId = zoneRepository.GetById(zoneId)?.ElternzoneId;
 
                 if (parentZoneId == null)
                 {

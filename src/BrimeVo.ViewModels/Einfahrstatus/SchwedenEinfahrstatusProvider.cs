@@ -38,8 +38,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                     | Fahrzeugeigenschaft.Erstzulassung | Fahrzeugeigenschaft.Gewicht);
                 if (Euro6UndBesser(f) || IstElektro(f) || IstWasserstoff(f) || (IstErdgas(f) && !IstHybrid(f) && date.Year < 2026)) return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
                 var eDatum = f.Erstzulassung.Value.Day <= 1 && f.Erstzulassung.Value.Month <= 1 ? f.Erstzulassung.Value : new DateTime(f.Erstzulassung.Value.Year + 1, 1, 1);
-                var e = eDatum;
-                var years = date.Year - e.Year;
+                var years = date.Year - eDatum.Year;
                 if (IstM2(f) || IstM3(f) || IstN2(f) || IstN3(f)) if (GewichtGrößerGleichKg(f, 3500) && years >= 8) return new EinfahrstatusResult(Einfahrstatus.Verboten);
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }
