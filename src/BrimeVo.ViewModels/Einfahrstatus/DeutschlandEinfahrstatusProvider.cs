@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrimeVo.Data;
 using BrimeVo.Helpers;
 using CommonServiceLocator;
 using System.Collections.Generic;
@@ -115,13 +116,13 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             try
             {
                 int[] plakettenIds = new int[] {
-          1,
-          2,
-          3,
-          22, // keine Plakette
+          PlaketteRepository.Deutschland.Plakette4Grün,
+          PlaketteRepository.Deutschland.Plakette3Gelb,
+          PlaketteRepository.Deutschland.Plakette2Rot,
+          PlaketteRepository.Deutschland.PlaketteKeine,
         };
                 int? plakette = f.Plaketten.Where(p => plakettenIds.Contains(p.Id)).Select(p => (int?)p.Id).SingleOrDefault();
-                return plakette ?? 22; // keine Plakette
+                return plakette ?? PlaketteRepository.Deutschland.PlaketteKeine;
             }
             catch (InvalidOperationException e)
             {
@@ -132,28 +133,28 @@ namespace BrimeVo.ViewModels.Einfahrstatus
           {"Fahrzeug", f.ToString()},
           {"Plaketten", String.Join(",", f.Plaketten.Select(p => p.Id))}
         });
-                return 22;
+                return PlaketteRepository.Deutschland.PlaketteKeine;
             }
         }
         private bool KeinePlakette(FahrzeugViewModel f)
         {
-            return PlaketteDesFahrzeugs(f) == 22;
+            return PlaketteDesFahrzeugs(f) == PlaketteRepository.Deutschland.PlaketteKeine;
         }
         private bool Plakette2OderSchlechter(FahrzeugViewModel f)
         {
-            int[] plaketten = new int[] { 3, 22 };
+            int[] plaketten = new int[] { PlaketteRepository.Deutschland.Plakette2Rot, PlaketteRepository.Deutschland.PlaketteKeine };
             int plakette = PlaketteDesFahrzeugs(f);
             return plaketten.Contains(plakette);
         }
         private bool Plakette3OderSchlechter(FahrzeugViewModel f)
         {
-            int[] plaketten = new int[] { 2, 3, 22 };
+            int[] plaketten = new int[] { PlaketteRepository.Deutschland.Plakette3Gelb, PlaketteRepository.Deutschland.Plakette2Rot, PlaketteRepository.Deutschland.PlaketteKeine };
             int plakette = PlaketteDesFahrzeugs(f);
             return plaketten.Contains(plakette);
         }
         private bool HatEPlakette(FahrzeugViewModel f)
         {
-            return f.Plaketten.Any(p => p.Id == 389); // e-Plakette
+            return f.Plaketten.Any(p => p.Id == PlaketteRepository.Deutschland.EPlakette);
         }
         private bool Critair3OderBesser(FahrzeugViewModel f)
         {

@@ -1,3 +1,4 @@
+using BrimeVo.Data;
 using BrimeVo.Helpers;
 using BrimeVo.Helpers.Extensions;
 using BrimeVo.Globals;
@@ -146,14 +147,14 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         {
             try
             {
-                var plakettenIds = new[] { 12, 13, 14, 15, 16, 17, 21 };
+                var plakettenIds = new[] { PlaketteRepository.Frankreich.CritairEGrün, PlaketteRepository.Frankreich.Critair1Violett, PlaketteRepository.Frankreich.Critair2Gelb, PlaketteRepository.Frankreich.Critair3Orange, PlaketteRepository.Frankreich.Critair4Braun, PlaketteRepository.Frankreich.Critair5Grau, PlaketteRepository.Frankreich.CritairKeine };
 
                 int? result = f.Plaketten
                     .Where(p => plakettenIds.Contains(p.Id))
                     .Select(p => (int?)p.Id)
                     .SingleOrDefault();
 
-                return result ?? 21;
+                return result ?? PlaketteRepository.Frankreich.CritairKeine;
             }
             catch (System.InvalidOperationException e)
             {
@@ -163,25 +164,25 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                     { "Fahrzeug", f.ToString() },
                     { "Plaketten", string.Join(",", f.Plaketten.Select(p => p.Id)) }
                 });
-                return 21;
+                return PlaketteRepository.Frankreich.CritairKeine;
             }
         }
 
         private bool KeinePlakette(FahrzeugViewModel f)
         {
-            return PlaketteDesFahrzeugs(f) == 21;
+            return PlaketteDesFahrzeugs(f) == PlaketteRepository.Frankreich.CritairKeine;
         }
 
         private bool Plakette5OderSchlechter(FahrzeugViewModel f)
         {
-            var plaketten = new[] { 17, 21 };
+            var plaketten = new[] { PlaketteRepository.Frankreich.Critair5Grau, PlaketteRepository.Frankreich.CritairKeine };
             var plakette = PlaketteDesFahrzeugs(f);
 
             return plaketten.Contains(plakette);
         }
         private bool Plakette4OderSchlechter(FahrzeugViewModel f)
         {
-            var plaketten = new[] { 16, 17, 21 };
+            var plaketten = new[] { PlaketteRepository.Frankreich.Critair4Braun, PlaketteRepository.Frankreich.Critair5Grau, PlaketteRepository.Frankreich.CritairKeine };
             var plakette = PlaketteDesFahrzeugs(f);
 
             return plaketten.Contains(plakette);
@@ -189,7 +190,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private bool Plakette3OderSchlechter(FahrzeugViewModel f)
         {
-            var plaketten = new[] { 15, 16, 17, 21 };
+            var plaketten = new[] { PlaketteRepository.Frankreich.Critair3Orange, PlaketteRepository.Frankreich.Critair4Braun, PlaketteRepository.Frankreich.Critair5Grau, PlaketteRepository.Frankreich.CritairKeine };
             var plakette = PlaketteDesFahrzeugs(f);
 
             return plaketten.Contains(plakette);
@@ -197,7 +198,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         public bool Plakette3OderBesser(FahrzeugViewModel f)
         {
-            var plaketten = new[] { 15, 14, 13, 12 };
+            var plaketten = new[] { PlaketteRepository.Frankreich.Critair3Orange, PlaketteRepository.Frankreich.Critair2Gelb, PlaketteRepository.Frankreich.Critair1Violett, PlaketteRepository.Frankreich.CritairEGrün };
             var plakette = PlaketteDesFahrzeugs(f);
 
             return plaketten.Contains(plakette);
@@ -205,7 +206,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private bool Plakette2OderSchlechter(FahrzeugViewModel f)
         {
-            var plaketten = new[] { 14, 15, 16, 17, 21 };
+            var plaketten = new[] { PlaketteRepository.Frankreich.Critair2Gelb, PlaketteRepository.Frankreich.Critair3Orange, PlaketteRepository.Frankreich.Critair4Braun, PlaketteRepository.Frankreich.Critair5Grau, PlaketteRepository.Frankreich.CritairKeine };
             var plakette = PlaketteDesFahrzeugs(f);
 
             return plaketten.Contains(plakette);
@@ -213,7 +214,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private bool Plakette1OderSchlechter(FahrzeugViewModel f)
         {
-            var plaketten = new[] { 13, 14, 15, 16, 17, 21 };
+            var plaketten = new[] { PlaketteRepository.Frankreich.Critair1Violett, PlaketteRepository.Frankreich.Critair2Gelb, PlaketteRepository.Frankreich.Critair3Orange, PlaketteRepository.Frankreich.Critair4Braun, PlaketteRepository.Frankreich.Critair5Grau, PlaketteRepository.Frankreich.CritairKeine };
             var plakette = PlaketteDesFahrzeugs(f);
 
             return plaketten.Contains(plakette);
@@ -527,7 +528,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
             new FahrzeugRequirementValidator(f).AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Gewicht);
 
-            if (GewichtGrößerGleichKg(f, 3500) && !(IstWohnmobil(f) && PlaketteDesFahrzeugs(f) == 12))
+            if (GewichtGrößerGleichKg(f, 3500) && !(IstWohnmobil(f) && PlaketteDesFahrzeugs(f) == PlaketteRepository.Frankreich.CritairEGrün))
                 return new EinfahrstatusResult(Einfahrstatus.Verboten);
 
             if (date.DayOfWeek != DayOfWeek.Saturday && date.DayOfWeek != DayOfWeek.Sunday && !IstFeiertagFR(date) && date.TimeOfDay >= new TimeSpan(8, 0, 0) && date.TimeOfDay < bisUhrzeit)

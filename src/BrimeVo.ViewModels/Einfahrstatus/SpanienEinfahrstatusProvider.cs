@@ -1,4 +1,5 @@
 using CommonServiceLocator;
+using BrimeVo.Data;
 using BrimeVo.Helpers;
 using BrimeVo.Models;
 using System;
@@ -61,9 +62,9 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         {
             try
             {
-                var plakettenIds = new[] { 333, 332, 331, 330, 329 };
+                var plakettenIds = new[] { PlaketteRepository.Spanien.Plakette0, PlaketteRepository.Spanien.PlaketteEco, PlaketteRepository.Spanien.PlaketteC, PlaketteRepository.Spanien.PlaketteB, PlaketteRepository.Spanien.PlaketteKeine };
                 var actualPlakette = f.Plaketten.Where(p => plakettenIds.Contains(p.Id)).Select(p => (int?)p.Id).SingleOrDefault();
-                return actualPlakette ?? 329;
+                return actualPlakette ?? PlaketteRepository.Spanien.PlaketteKeine;
             }
             catch (InvalidOperationException ex)
             {
@@ -73,30 +74,30 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                     { "ID", "P3jEzJf5bOJ11Gz5FwLD" }, { "Fahrzeug", f.ToString() },
                     { "Plaketten", string.Join(",", f.Plaketten.Select(p => p.Id)) }
                 });
-                return 329;
+                return PlaketteRepository.Spanien.PlaketteKeine;
             }
         }
 
         private bool KeinePlakette(FahrzeugViewModel f)
         {
-            return PlaketteDesFahrzeugs(f) == 329;
+            return PlaketteDesFahrzeugs(f) == PlaketteRepository.Spanien.PlaketteKeine;
         }
 
         private bool Plakette0(FahrzeugViewModel f)
         {
-            return PlaketteDesFahrzeugs(f) == 333;
+            return PlaketteDesFahrzeugs(f) == PlaketteRepository.Spanien.Plakette0;
         }
 
         private bool PlaketteEcoOderBesser(FahrzeugViewModel f)
         {
-            var plaketteOderBesser = new[] { 332, 333 };
+            var plaketteOderBesser = new[] { PlaketteRepository.Spanien.PlaketteEco, PlaketteRepository.Spanien.Plakette0 };
             var plakette = PlaketteDesFahrzeugs(f);
             return plaketteOderBesser.Contains(plakette);
         }
 
         private bool PlaketteBOderBesser(FahrzeugViewModel f)
         {
-            var plaketteOderBesser = new[] { 330, 331, 332, 333 };
+            var plaketteOderBesser = new[] { PlaketteRepository.Spanien.PlaketteB, PlaketteRepository.Spanien.PlaketteC, PlaketteRepository.Spanien.PlaketteEco, PlaketteRepository.Spanien.Plakette0 };
             var plakette = PlaketteDesFahrzeugs(f);
             return plaketteOderBesser.Contains(plakette);
         }
