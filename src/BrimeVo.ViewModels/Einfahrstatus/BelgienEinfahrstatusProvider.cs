@@ -1,3 +1,4 @@
+using BrimeVo.Data;
 using BrimeVo.Data.Translation;
 using BrimeVo.Globals;
 using BrimeVo.ViewModels;
@@ -38,7 +39,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 		{
 			FahrzeugRequirementValidator requirements = new FahrzeugRequirementValidator(f);
 
-			bool registrierung = f.Registrierungen.Any(r => r.Item1.Id == 1);
+			bool registrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.BelgienAntwerpenGent);
 
 			if (IstMilitär(f) || IstFeuerwehr(f) || IstKrankenwagen(f) || IstPolizei(f) || IstKrankentransport(f) || IstMobilerKran(f))
 			{
@@ -176,7 +177,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 		{
 			FahrzeugRequirementValidator requirements = new FahrzeugRequirementValidator(f);
 
-			bool registrierung = f.Registrierungen.Any(r => r.Item1.Id == 2);
+			bool registrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.BelgienBrüssel);
 
 			if (IstMilitär(f) || IstFeuerwehr(f) || IstKrankenwagen(f) || IstPolizei(f) || IstKrankentransport(f))
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrimeVo.Data;
 
 namespace BrimeVo.ViewModels.Einfahrstatus
 {
@@ -15,7 +16,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         private EinfahrstatusResult CheckDänischeZonen(FahrzeugViewModel f, DateTime date)
         {
             new FahrzeugRequirementValidator(f).AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm | Fahrzeugeigenschaft.Erstzulassung);
-            bool hatDortEinePlakette = f.Registrierungen.Any(r => r.Item1.Id == 155);
+            bool hatDortEinePlakette = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.Dänemark);
 
             if (!IstDiesel(f))
             {

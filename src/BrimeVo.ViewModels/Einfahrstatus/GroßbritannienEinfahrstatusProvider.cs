@@ -164,7 +164,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         // London LEZ
         private EinfahrstatusResult CheckLondonLEZ(FahrzeugViewModel f)
         {
-            bool istSonderrechtRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 83);
+            bool istSonderrechtRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.GroßbritannienLondonLEZ);
 
             if (IstMilitär(f) || IstBagger(f) || IstMobilerKran(f))
             {
@@ -209,7 +209,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             {
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }
-            bool istSonderrechtRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 85);
+            bool istSonderrechtRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.GroßbritannienLondonULEZ);
 
             if (IstMilitär(f) || IstBagger(f) || IstMobilerKran(f))
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrimeVo.Data;
 
 namespace BrimeVo.ViewModels.Einfahrstatus
 {
@@ -169,7 +170,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
 		private EinfahrstatusResult CheckRotterdamMaasvlakte(FahrzeugViewModel f, DateTime date)
 		{
-			bool hatRotterdamPlakette = f.Registrierungen.Any(r => r.Item1.Id == 119);
+			bool hatRotterdamPlakette = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.NiederlandeRotterdamMaasvlakte);
 
 			if (FälltUnterGenerelleAusnahmen(f, date))
 				return EinfahrstatusResult.ErlaubnisSonderrechtRegistrierung(hatRotterdamPlakette);

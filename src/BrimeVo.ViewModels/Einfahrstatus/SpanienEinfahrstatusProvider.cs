@@ -161,7 +161,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
         private EinfahrstatusResult CheckBarcelona(FahrzeugViewModel f, DateTime date)
         {
             var hatPlakette = !KeinePlakette(f);
-            var hatRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 146);
+            var hatRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.SpanienBarcelona);
 
             if (date >= new DateTime(2020, 1, 1))
             {

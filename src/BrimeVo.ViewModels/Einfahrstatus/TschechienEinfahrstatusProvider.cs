@@ -1,3 +1,4 @@
+using BrimeVo.Data;
 using BrimeVo.Models;
 using System;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private EinfahrstatusResult CheckPrag1(FahrzeugViewModel f)
         {
-            var hasRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 101);
+            var hasRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.TschechienPrag1);
 
             new FahrzeugRequirementValidator(f).AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Gewicht);
             if (GewichtGrößerGleichKg(f, 3500)) if (IstN2(f) || IstN3(f) || IstM2(f) || IstM3(f)) if (!hasRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(hasRegistrierung, true);
@@ -28,7 +29,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
         private EinfahrstatusResult CheckPrag2(FahrzeugViewModel f)
         {
-            var hasRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == 110);
+            var hasRegistrierung = f.Registrierungen.Any(r => r.Item1.Id == RegistrierungRepository.TschechienPrag2);
 
             new FahrzeugRequirementValidator(f).AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Gewicht);
             if (GewichtGrößerGleichKg(f, 6000)) if (IstN2(f) || IstN3(f)) if (!hasRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(hasRegistrierung, true);
