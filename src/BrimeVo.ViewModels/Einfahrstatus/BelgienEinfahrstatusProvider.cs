@@ -53,7 +53,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 				return EinfahrstatusResult.ErlaubnisSonderrechtRegistrierung(registrierung);
 			}
 
-			if (ZugelassenInLand(f, 20) || (ZugelassenInLand(f, 157) && !niederländerBrauchenRegistrierung))
+			if (ZugelassenInLand(f, LandRepository.Belgien) || (ZugelassenInLand(f, LandRepository.Niederlande) && !niederländerBrauchenRegistrierung))
 			{
 				requirements.AssureOrFail(Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 
@@ -187,7 +187,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 			if (IstOldtimer(f))
 			{
 				requirements.AssureOrFail(Fahrzeugeigenschaft.Erstzulassung | Fahrzeugeigenschaft.Zulassungsland);
-				if (ZugelassenInLand(f, 20) && OldtimerÄlterAlsJahre(f, 30, date))
+				if (ZugelassenInLand(f, LandRepository.Belgien) && OldtimerÄlterAlsJahre(f, 30, date))
 				{
 					return EinfahrstatusResult.ErlaubnisSonderrechtRegistrierung(registrierung);
 				}
@@ -200,7 +200,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 				return EinfahrstatusResult.ErlaubnisSonderrechtRegistrierung(registrierung);
 			}
 
-			if (ZugelassenInLand(f, 20) || (ZugelassenInLand(f, 157) && date >= new DateTime(2019, 6, 21)))
+			if (ZugelassenInLand(f, LandRepository.Belgien) || (ZugelassenInLand(f, LandRepository.Niederlande) && date >= new DateTime(2019, 6, 21)))
 			{
 				requirements.AssureOrFail(Fahrzeugeigenschaft.Kraftstoff | Fahrzeugeigenschaft.Euronorm);
 

@@ -407,7 +407,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             requirements.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Zulassungsland);
 
             if ((IstM(f) || IstN(f))) {
-                if (ZugelassenInLand(f, 54)) // Deutschland
+                if (ZugelassenInLand(f, LandRepository.Deutschland))
                 {
                     requirements.AssureOrFail(Fahrzeugeigenschaft.Kennzeichen);
                     if (HatDeutschesEKennzeichen(f))
@@ -464,7 +464,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             FahrzeugRequirementValidator requirements = new FahrzeugRequirementValidator(f);
             requirements.AssureOrFail(Fahrzeugeigenschaft.Zulassungsland);
 
-            if (ZugelassenInLand(f, 54)) // Deutschland
+            if (ZugelassenInLand(f, LandRepository.Deutschland))
             {
                 requirements.AssureOrFail(Fahrzeugeigenschaft.Kennzeichen);
                 if (HatDeutschesEKennzeichen(f))

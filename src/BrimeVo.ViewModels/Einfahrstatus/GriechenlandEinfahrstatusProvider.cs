@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using BrimeVo.Data;
 
 namespace BrimeVo.ViewModels.Einfahrstatus
 {
@@ -35,7 +36,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             new FahrzeugRequirementValidator(f)
                     .AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Erstzulassung | Fahrzeugeigenschaft.Gewicht | Fahrzeugeigenschaft.Zulassungsland);
 
-            if (ZugelassenInOderNachJahr(f, date.Year - 23) || !ZugelassenInLand(f, 85) ||
+            if (ZugelassenInOderNachJahr(f, date.Year - 23) || !ZugelassenInLand(f, LandRepository.Griechenland) ||
                 (!IstM(f) && !IstN(f)) ||
                 GewichtKleinerGleichKg(f, 2500))
             {
@@ -78,7 +79,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             {
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }
-            if (!ZugelassenInLand(f, 85))
+            if (!ZugelassenInLand(f, LandRepository.Griechenland))
             {
                 return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             }

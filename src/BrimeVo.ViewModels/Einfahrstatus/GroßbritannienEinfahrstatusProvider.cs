@@ -188,7 +188,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
 
             if (IstDiesel(f))
             {
-                if(!ZugelassenInLand(f, 74) || (GewichtKleinerGleichKg(f, 3500) && Euro2UndSchlechter(f)) || Euro3UndSchlechter(f))
+                if(!ZugelassenInLand(f, LandRepository.Großbritannien) || (GewichtKleinerGleichKg(f, 3500) && Euro2UndSchlechter(f)) || Euro3UndSchlechter(f))
                 {
                     if (!istSonderrechtRegistrierung && (IstPkw(f) && (IstLeichenwagen(f) || IstKrankentransport(f) || IstFeuerwehr(f) || IstPolizei(f) || IstMotorisiertePferdekutsche(f))
                                 || IstGeländewagen(f) || IstWohnmobil(f) || IstM2(f) || IstM3(f) || IstN(f)))
@@ -224,7 +224,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                 return EinfahrstatusResult.ErlaubnisSonderrechtRegistrierung(istSonderrechtRegistrierung);
             }
 
-            if (ZugelassenInLand(f, 74))
+            if (ZugelassenInLand(f, LandRepository.Großbritannien))
             {
                 if (!((IstL(f) && Euro2UndSchlechter(f)) ||
                     ((IstM(f) || IstN(f)) && ((IstDiesel(f) && Euro5UndSchlechter(f)) || (IstBenzin(f) && Euro3UndSchlechter(f))))))

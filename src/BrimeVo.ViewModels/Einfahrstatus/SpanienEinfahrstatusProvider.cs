@@ -108,7 +108,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             if (date < new DateTime(2023, 1, 1) && zoneId == 10963) return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
             if (date < new DateTime(2022, 1, 1))
             {
-                if (!ZugelassenInLand(f, 65)) return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
+                if (!ZugelassenInLand(f, LandRepository.Spanien)) return new EinfahrstatusResult(Einfahrstatus.Erlaubt);
 
                 return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
             }
@@ -135,7 +135,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             }
             if (pflichtenDesFahrzeugs)
             {
-                if (ZugelassenInLand(f, 65))
+                if (ZugelassenInLand(f, LandRepository.Spanien))
                 {
                     if (!hatPlakette) return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
                 }
@@ -168,12 +168,12 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                 if (IstBehindertenfahrzeug(f) || IstFeuerwehr(f) || IstPolizei(f) || IstKrankenwagen(f) || IstMilitär(f) ||
                     IstLeichenwagen(f) || IstKrankentransport(f))
                 {
-                    if (ZugelassenInLand(f, 65) && hatPlakette) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
+                    if (ZugelassenInLand(f, LandRepository.Spanien) && hatPlakette) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
                     if (!hatRegistrierung) return EinfahrstatusResult.VerbotRegistrierung(hatRegistrierung, true);
                     return EinfahrstatusResult.ErlaubnisRegistrierung(hatRegistrierung, true);
                 }
 
-                if (ZugelassenInLand(f, 65))
+                if (ZugelassenInLand(f, LandRepository.Spanien))
                 {
                     if (!hatPlakette) return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
                     return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
@@ -195,7 +195,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                 return EinfahrstatusResult.ErlaubnisRegistrierung(hatRegistrierung, true);
             }
 
-            if (!ZugelassenInLand(f, 65)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, false);
+            if (!ZugelassenInLand(f, LandRepository.Spanien)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, false);
             return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
         }
 
@@ -209,7 +209,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
                 validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Zulassungsland);
                 if (IstL(f) || IstM(f) || IstN(f))
                 {
-                    if (ZugelassenInLand(f, 65))
+                    if (ZugelassenInLand(f, LandRepository.Spanien))
                     {
                         if (Plakette0(f)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
                         if (PlaketteEcoOderBesser(f) && IstM1(f)) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
@@ -227,7 +227,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             }
             else
             {
-                if (!ZugelassenInLand(f, 65)) return EinfahrstatusResult.VerbotPlakette(hatPlakette, false);
+                if (!ZugelassenInLand(f, LandRepository.Spanien)) return EinfahrstatusResult.VerbotPlakette(hatPlakette, false);
 
                 if (date >= new DateTime(2018, 11, 1))
                     if (KeinePlakette(f))
@@ -262,7 +262,7 @@ namespace BrimeVo.ViewModels.Einfahrstatus
             validator.AssureOrFail(Fahrzeugeigenschaft.Fahrzeugart | Fahrzeugeigenschaft.Zulassungsland);
 
             var hatPlakette = !KeinePlakette(f);
-            if (ZugelassenInLand(f, 65))
+            if (ZugelassenInLand(f, LandRepository.Spanien))
             {
                 if (hatPlakette) return EinfahrstatusResult.ErlaubnisPlakette(hatPlakette, true);
                 return EinfahrstatusResult.VerbotPlakette(hatPlakette, true);
