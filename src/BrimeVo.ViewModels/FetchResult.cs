@@ -9,11 +9,3 @@ namespace BrimeVo.ViewModels
         InvalidData
     }
 }
-
-namespace BrimeVo.Services.Luftdaten
-{
-    // LuftdatenListViewModel importiert diesen Namespace; keiner seiner Typen wird von ihm verwendet.
-    internal interface ILuftdatenNamespace
-    {
-    }
-}

@@ -5,11 +5,9 @@ using System.Threading.Tasks;
 using BrimeVo.Data;
 using BrimeVo.Data.Translation;
 using BrimeVo.Models;
-using BrimeVo.Helpers.Comparers;
 using BrimeVo.Services;
 using CommonServiceLocator;
 using BrimeVo.Helpers;
-using BrimeVo.ViewModels.Comparers;
 using Plugin.InAppBilling;
 using InAppPurchases = BrimeVo.Services.InAppProductsDefinition;
 

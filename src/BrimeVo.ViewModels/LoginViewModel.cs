@@ -6,7 +6,6 @@ using BrimeVo.Models;
 using BrimeVo.Services;
 using CommonServiceLocator;
 using BrimeVo.Helpers;
-using BrimeVo.Helpers.Comparers;
 using BrimeVo.Helpers.StringManipulation;
 
 namespace BrimeVo.ViewModels

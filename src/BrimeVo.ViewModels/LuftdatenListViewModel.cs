@@ -1,7 +1,6 @@
 using BrimeVo.Data.Translation;
 using BrimeVo.Helpers.Extensions;
 using BrimeVo.Models;
-using BrimeVo.Services.Luftdaten;
 using BrimeVo.ViewModels.ModelBased;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BrimeVo.Data;
 using BrimeVo.Models;
-using BrimeVo.Helpers.Comparers;
 using CommonServiceLocator;
 using BrimeVo.Services;
 using BrimeVo.Data.Translation;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BrimeVo.Data;
-using BrimeVo.Helpers.Comparers;
-using BrimeVo.ViewModels.Comparers;
 using CommonServiceLocator;
 using BrimeVo.Services;
 using BrimeVo.Data.Translation;

@@ -1,7 +1,0 @@
-namespace BrimeVo.Globals.Extensions
-{
-    // Einige Provider importieren diesen Namespace; keiner seiner Typen wird von ihnen verwendet.
-    internal interface IGlobalsExtensionsNamespace
-    {
-    }
-}

@@ -1,7 +1,0 @@
-namespace BrimeVo.ViewModels.Comparers
-{
-	// Einige View-Models importieren diesen Namespace; keiner seiner Typen wird von ihnen verwendet.
-	internal interface IViewModelComparersNamespace
-	{
-	}
-}
