@@ -357,14 +357,14 @@ namespace BrimeVo.ViewModels
                     if (obj.Count <= 0)
                         return null;
 
-                    var overlayId = obj["display_name"]?.Value<string>();
+                    var displayName = obj["display_name"]?.Value<string>();
 
                     var centerPosition = new Position(obj["lat"]?.Value<double>() ?? 0, obj["lng"]?.Value<double>() ?? 0);
                     var span = new Span((obj["viewport"]?["northeast"]?["lat"]?.Value<double>() ?? 0) - (obj["viewport"]?["southwest"]?["lat"]?.Value<double>() ?? 0),
                                         (obj["viewport"]?["northeast"]?["lng"]?.Value<double>() ?? 0) - (obj["viewport"]?["southwest"]?["lng"]?.Value<double>() ?? 0));
                     var region = new Region(centerPosition, span);
 
-                    return new GeocodingResult(overlayId, region);
+                    return new GeocodingResult(displayName, region);
                 }
             }
             catch (WebException)

@@ -159,8 +159,8 @@ namespace BrimeVo.ViewModels
                         }
                         else
                         {
-                            var standardPlakettenGruppe = plakettenRepo.GetDefaultByGruppe(plakettengruppe.Key);
-                            ersatzPlaketten.Add(standardPlakettenGruppe);
+                            var standardPlakette = plakettenRepo.GetDefaultByGruppe(plakettengruppe.Key);
+                            ersatzPlaketten.Add(standardPlakette);
                         }
                     }
 
