@@ -21,8 +21,7 @@ namespace BrimeVo.ViewModels
             var info5 = lm.GetTranslatedString("statusapp.aboutapp.5");
             var info6 = lm.GetTranslatedString("statusapp.aboutapp.6");
 
-            var availableInfos = FormattedString.Parse(string.Join(Environment.NewLine + Environment.NewLine, title1, title2, title3, title4, info5, info6));
-            AboutAppText = availableInfos;
+            AboutAppText = FormattedString.Parse(string.Join(Environment.NewLine + Environment.NewLine, title1, title2, title3, title4, info5, info6));
         }
     }
 }

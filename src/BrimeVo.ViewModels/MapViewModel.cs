@@ -322,9 +322,7 @@ namespace BrimeVo.ViewModels
 
                         var decryptedBytes = await cipher.DecryptAsync(encryptedBytes);
 
-                        var kmlContent = Encoding.UTF8.GetString(decryptedBytes);
-
-                        return kmlContent;
+                        return Encoding.UTF8.GetString(decryptedBytes);
                     }
                     catch (CryptographicException exc)
                     {
