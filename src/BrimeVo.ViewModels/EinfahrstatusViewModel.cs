@@ -114,39 +114,39 @@ namespace BrimeVo.ViewModels
         {
             switch (landId)
             {
-                case 20:
+                case LandRepository.Belgien:
                     return new BelgienEinfahrstatusProvider();
-                case 56:
+                case LandRepository.Dänemark:
                     return new DänemarkEinfahrstatusProvider();
-                case 54:
+                case LandRepository.Deutschland:
                     return new DeutschlandEinfahrstatusProvider();
-                case 67:
+                case LandRepository.Finnland:
                     return new FinnlandEinfahrstatusProvider();
-                case 72:
+                case LandRepository.Frankreich:
                     return new FrankreichEinfahrstatusProvider();
-                case 85:
+                case LandRepository.Griechenland:
                     return new GriechenlandEinfahrstatusProvider();
-                case 74:
+                case LandRepository.Großbritannien:
                     return new GroßbritannienEinfahrstatusProvider();
-                case 157:
+                case LandRepository.Niederlande:
                     return new NiederlandeEinfahrstatusProvider();
-                case 158:
+                case LandRepository.Norwegen:
                     return new NorwegenEinfahrstatusProvider();
-                case 13:
+                case LandRepository.Österreich:
                     return new ÖsterreichEinfahrstatusProvider();
                 case 170:
                     return new PolenEinfahrstatusProvider();
-                case 174:
+                case LandRepository.Portugal:
                     return new PortugalEinfahrstatusProvider();
-                case 186:
+                case LandRepository.Schweden:
                     return new SchwedenEinfahrstatusProvider();
-                case 41:
+                case LandRepository.Schweiz:
                     return new SchweizEinfahrstatusProvider();
-                case 65:
+                case LandRepository.Spanien:
                     return new SpanienEinfahrstatusProvider();
-                case 53:
+                case LandRepository.Tschechien:
                     return new TschechienEinfahrstatusProvider();
-                case 95:
+                case LandRepository.Ungarn:
                     return new UngarnEinfahrstatusProvider();
                 default:
                     throw new NotImplementedException(

@@ -39,39 +39,39 @@ namespace BrimeVo.ViewModels
             {
                 switch (this.Id)
                 {
-                    case 20: // Belgien
+                    case LandRepository.Belgien:
                         return "🇧🇪";
-                    case 54: // Deutschland
+                    case LandRepository.Deutschland:
                         return "🇩🇪";
-                    case 56: // Dänemark
+                    case LandRepository.Dänemark:
                         return "🇩🇰";
-                    case 67: // Finnland
+                    case LandRepository.Finnland:
                         return "🇫🇮";
-                    case 72: // Frankreich
+                    case LandRepository.Frankreich:
                         return "🇫🇷";
-                    case 85: // Griechenland
+                    case LandRepository.Griechenland:
                         return "🇬🇷";
-                    case 74: // Großbritannien
+                    case LandRepository.Großbritannien:
                         return "🇬🇧";
-                    case 157: // Niederlande
+                    case LandRepository.Niederlande:
                         return "🇳🇱";
-                    case 158: // Norwegen
+                    case LandRepository.Norwegen:
                         return "🇳🇴";
                     case 170: // Polen
                         return "🇵🇱";
-                    case 174: // Portugal
+                    case LandRepository.Portugal:
                         return "🇵🇹";
-                    case 186: // Schweden
+                    case LandRepository.Schweden:
                         return "🇸🇪";
-                    case 41: // Schweiz
+                    case LandRepository.Schweiz:
                         return "🇨🇭";
-                    case 65: // Spanien
+                    case LandRepository.Spanien:
                         return "🇪🇸";
-                    case 53: // Tschechische Republik
+                    case LandRepository.Tschechien:
                         return "🇨🇿";
-                    case 95: // Ungarn
+                    case LandRepository.Ungarn:
                         return "🇭🇺";
-                    case 13: // Österreich
+                    case LandRepository.Österreich:
                         return "🇦🇹";
                     default:
                         return "?";
