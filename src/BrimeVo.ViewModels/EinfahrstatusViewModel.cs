@@ -78,7 +78,7 @@ namespace BrimeVo.ViewModels
 
         private bool IstUnmotorisiert()
         {
-            return new [] {154, 155, 158, 157, 156}.Contains(Fahrzeug.FahrzeugartId);
+            return new [] {FahrzeugartRepository.Fußgänger, FahrzeugartRepository.Fahrrad, FahrzeugartRepository.Pferd, FahrzeugartRepository.Skateboard, FahrzeugartRepository.Tretroller}.Contains(Fahrzeug.FahrzeugartId);
         }
 
         private bool HatAusnahmegenehmigung()

@@ -678,7 +678,7 @@ namespace BrimeVo.ViewModels
             {
                 Name = languageManager.GetTranslatedString("statusapp.defaultfahrzeug.name"),
                 IsActive = true,
-                FahrzeugartId = 8
+                FahrzeugartId = FahrzeugartRepository.M1_PKW
             };
             fahrzeug.CommitChanges();
             yield return fahrzeug;
