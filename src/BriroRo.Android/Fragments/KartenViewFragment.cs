@@ -15,7 +15,6 @@ using Com.Google.Maps.Android;
 using FFImageLoading.Views;
 using BrimeVo.Data.Translation;
 using BrimeVo.Droid.Shared.Activities;
-using BrimeVo.Droid.Shared.Adapters;
 using BrimeVo.Droid.Shared.Extensions;
 using BrimeVo.Droid.Shared.Helpers;
 using BrimeVo.Droid.Shared.Views;
