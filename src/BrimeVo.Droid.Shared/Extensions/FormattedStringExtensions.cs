@@ -26,22 +26,22 @@ namespace BrimeVo.Droid.Shared.Extensions
 			if (formattedString == null)
 				return null;
 
-			var strngBuilder = new SpannableStringBuilder();
+			var stringBuilder = new SpannableStringBuilder();
 			var normalizedText = formattedString.Text.Replace("\u2028", Environment.NewLine);
 
-			strngBuilder.Append(normalizedText);
+			stringBuilder.Append(normalizedText);
 
 			foreach (var tag in formattedString.Tags)
 			{
 				foreach (var span in GetSpans(tag).Where(span => span != null))
-					strngBuilder.SetSpan(span, tag.StartIndex, tag.StartIndex + tag.Length, SpanTypes.ExclusiveExclusive);
+					stringBuilder.SetSpan(span, tag.StartIndex, tag.StartIndex + tag.Length, SpanTypes.ExclusiveExclusive);
 			}
 
-			strngBuilder.SetSpan(new ParagraphSpacingStyle(formattedString.Text), 0, formattedString.Text.Length, SpanTypes.ExclusiveExclusive);
+			stringBuilder.SetSpan(new ParagraphSpacingStyle(formattedString.Text), 0, formattedString.Text.Length, SpanTypes.ExclusiveExclusive);
 
-			BetterLinkify.AddLinks(strngBuilder, MatchOptions.All);
+			BetterLinkify.AddLinks(stringBuilder, MatchOptions.All);
 			
-			return strngBuilder;
+			return stringBuilder;
 		}
 
 		static IEnumerable<CharacterStyle> GetSpans(Tag tag)
