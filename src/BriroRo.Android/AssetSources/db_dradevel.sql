@@ -3,7 +3,7 @@
 -- BriroRo. Wird beim Build mit sqlite3 in obj/…/assets/db_dradevel.db übersetzt
 -- (siehe src/BriroRo.Android/Assets.targets). Nichts Generiertes wird eingecheckt.
 --
--- Regeln (siehe shared/gaps/seed-data.md):
+-- Regeln:
 --  * Tabellen genau so, wie sqlite-net sie aus BrimeVo.Models anlegt (Spaltenreihenfolge inkl.).
 --  * DateTime und TimeSpan als .NET-Ticks (bigint), bool als 0/1.
 --  * Sprachen der App: 1 = Deutsch (Fallback), 2 = English. Jede Übersetzungstabelle hat
