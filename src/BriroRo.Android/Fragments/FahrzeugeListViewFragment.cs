@@ -73,7 +73,7 @@ namespace BriroRo.Droid.Fragments
             if (!item.IsHeader && item.Wert.Id.HasValue)
             {
                 var intent = new Intent(Activity, typeof(FahrzeugDetailActivity));
-                intent.PutExtra("FahrzeugId", item.Wert.Id.Value);
+                intent.PutExtra(IntentManager.FahrzeugId, item.Wert.Id.Value);
                 StartActivityForResult(intent, FahrzeugDetailRequestCode);
             }
         }

@@ -712,7 +712,7 @@ namespace BriroRo.Droid.Fragments
                 else // else
                 {
                     var intent = new Intent(Activity, typeof(ZoneDetailActivity));
-                    intent.PutExtra("ZoneId", zone.Id);
+                    intent.PutExtra(IntentManager.ZoneId, zone.Id);
                     StartActivityForResult(intent, ZoneDetailRequestCode);
                 }
             }

@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
+using BrimeVo.Droid.Shared.Helpers;
 using BrimeVo.ViewModels;
 using BriroRo.Droid.Activities;
 using System.Linq;
@@ -26,7 +27,7 @@ namespace BriroRo.Droid.Fragments
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            var zulassungslandId = this.Arguments.GetInt("ZulassungslandId", 0);
+            var zulassungslandId = this.Arguments.GetInt(IntentManager.ZulassungslandId, 0);
 
             // Wiederherstellen bei System-initiiertem Neuanstoßen...
             if (savedInstanceState != null)
