@@ -362,8 +362,8 @@ namespace BriroRo.Droid.Fragments
 
                     var sw = new LatLng(region.Center.Latitude - region.Span.LatitudeDelta / 2.0f, region.Center.Longitude - region.Span.LongitudeDelta / 2.0f);
                     var ne = new LatLng(region.Center.Latitude + region.Span.LatitudeDelta / 2.0f, region.Center.Longitude + region.Span.LongitudeDelta / 2.0f);
-                    var zoneatRegion = new LatLngBounds(sw, ne);
-                    googleMap.MoveCamera(CameraUpdateFactory.NewLatLngBounds(zoneatRegion, 0));
+                    var zoneAtRegion = new LatLngBounds(sw, ne);
+                    googleMap.MoveCamera(CameraUpdateFactory.NewLatLngBounds(zoneAtRegion, 0));
 
                     // Ladessymbol ausblenden
                     SetMapLoading(false);
@@ -504,10 +504,10 @@ namespace BriroRo.Droid.Fragments
 
         bool IsPointInCircle(LatLng point, Circle circle)
         {
-            var radiusOfEarthInKilometre = 111;
-            var latitudeDistance = System.Math.Cos(System.Math.PI * circle.Center.Latitude / 180.0) * radiusOfEarthInKilometre;
-            var longitudeDistance = System.Math.Abs(circle.Center.Longitude - point.Longitude) * latitudeDistance;
-            var latDistance = System.Math.Abs(circle.Center.Latitude - point.Latitude) * radiusOfEarthInKilometre;
+            var kilometresPerDegree = 111;
+            var kilometresPerLongitudeDegree = System.Math.Cos(System.Math.PI * circle.Center.Latitude / 180.0) * kilometresPerDegree;
+            var longitudeDistance = System.Math.Abs(circle.Center.Longitude - point.Longitude) * kilometresPerLongitudeDegree;
+            var latDistance = System.Math.Abs(circle.Center.Latitude - point.Latitude) * kilometresPerDegree;
             var distance = System.Math.Sqrt(longitudeDistance * longitudeDistance + latDistance * latDistance);
             return (distance <= circle.Radius / 1000.0);
         }
@@ -537,17 +537,17 @@ namespace BriroRo.Droid.Fragments
             SetMapLoading(true);
 
             var projection = googleMap.Projection;
-            var led = projection.VisibleRegion.LatLngBounds;
+            var bounds = projection.VisibleRegion.LatLngBounds;
 
-            double southLat = led.Southwest.Latitude;
-            double northLat = led.Northeast.Latitude;
+            double southLat = bounds.Southwest.Latitude;
+            double northLat = bounds.Northeast.Latitude;
 
-            double westLon = led.Southwest.Longitude;
-            double eastLon = led.Northeast.Longitude;
+            double westLon = bounds.Southwest.Longitude;
+            double eastLon = bounds.Northeast.Longitude;
 
             // Plus Höhe (LED-Display) in Grad
 
-            double latDegreePerPixel = ((led.Northeast.Latitude - led.Southwest.Latitude) / (mapView.Height - mapPaddingBottom - mapPaddingTop));
+            double latDegreePerPixel = ((bounds.Northeast.Latitude - bounds.Southwest.Latitude) / (mapView.Height - mapPaddingBottom - mapPaddingTop));
             double latOffsetBottomDegrees = mapPaddingBottom * latDegreePerPixel;
             double latOffsetTopDegrees = mapPaddingTop * latDegreePerPixel;
 

@@ -46,9 +46,9 @@ namespace BriroRo.Droid.Fragments
 
             länderAdapter = new ZulassungslandAdapter(viewModel, Activity);
 
-            var listview_zulassungsland = view.FindViewById<ListView>(Resource.Id.listview_editor_zulassungsland);
-            listview_zulassungsland.Adapter = länderAdapter;
-            listview_zulassungsland.ItemClick += ZulassungslandListView_ItemClick;
+            var zulassungslandListView = view.FindViewById<ListView>(Resource.Id.listview_editor_zulassungsland);
+            zulassungslandListView.Adapter = länderAdapter;
+            zulassungslandListView.ItemClick += ZulassungslandListView_ItemClick;
 
             // Sobald der Suchtext angepasst wird, soll die Liste angepasst werden.
             var searchView = view.FindViewById<SearchView>(Resource.Id.searchview);
