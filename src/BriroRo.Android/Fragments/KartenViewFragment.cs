@@ -699,7 +699,7 @@ namespace BriroRo.Droid.Fragments
             {
                 var zone = adapter[e.Position];
 
-                if (!viewModel.IstZoneErlaubt(zone)) // if
+                if (!viewModel.IstZoneErlaubt(zone))
                 {
                     var builder = new AlertDialog.Builder(Activity);
                     AlertDialog alert;
@@ -709,7 +709,7 @@ namespace BriroRo.Droid.Fragments
                     alert.SetMessage(viewModel.InhaltNichtVerfügbarMessageFleet);
                     alert.Show();
                 }
-                else // else
+                else
                 {
                     var intent = new Intent(Activity, typeof(ZoneDetailActivity));
                     intent.PutExtra(IntentManager.ZoneId, zone.Id);
