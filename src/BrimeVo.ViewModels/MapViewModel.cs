@@ -276,7 +276,7 @@ namespace BrimeVo.ViewModels
                 color = zone.EinfahrstatusFürAktivesFahrzeug.StatusColor;
             }
 
-            var retunVal = new List<IMapOverlay>();
+            var polygons = new List<IMapOverlay>();
             foreach (var ele in placemarkElements)
             {
                 var outerBoundaryStr = ele.Elements().Where(e => e.Name.LocalName == "outerBoundaryIs").Elements().Where(e => e.Name.LocalName == "LinearRing").Elements().Where(e => e.Name.LocalName == "coordinates").Select(f => f.Value).First().Split(' ');
@@ -294,10 +294,10 @@ namespace BrimeVo.ViewModels
 
                 var mapPolygon = new MapPolygon() { Color = color.WithTransparency(80, 40), StrokeWidth = 1.5f, StrokeColor = color, Coordinates = outerBoundaryPositions, Holes = innerHoles, Title = zone.Titel, ZoneId = zone.Id };
                 
-                retunVal.Add(mapPolygon);
+                polygons.Add(mapPolygon);
             }
 
-            return retunVal;
+            return polygons;
         }
 
         async Task<string> DecryptKmlAsync(ZoneViewModel zone)
