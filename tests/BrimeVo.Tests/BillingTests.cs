@@ -24,13 +24,15 @@ namespace BrimeVo.Tests
             var camper = new FahrzeugViewModel { Name = "Camper", FahrzeugartId = Wohnmobil };
             var änderungen = abos.SubscriptionStatusChangeCount;
 
-            abos.UpdateSubscriptionStatus("camper_subscription", new SubscriptionStatus { CurrentSubscriptionTier = "camper_subscription_monthly", LastPurchaseDate = DateTime.Now, ExpiresDate = DateTime.Now.AddMilliseconds(500) });
+            var ablauf = DateTime.Now.AddMilliseconds(1500);
+            abos.UpdateSubscriptionStatus("camper_subscription", new SubscriptionStatus { CurrentSubscriptionTier = "camper_subscription_monthly", LastPurchaseDate = DateTime.Now, ExpiresDate = ablauf });
             Assert.False(camper.NeedsSubscription);
             Assert.False(abos.IsSubscribed("bus_subscription"));
             Assert.Equal(FahrzeugartAvailability.Allowed, new FahrzeugartSelectionViewModel().IstFahrzeugartErlaubt(Wohnmobil));
             Assert.Equal(änderungen + 1, abos.SubscriptionStatusChangeCount);
 
-            System.Threading.Thread.Sleep(600);
+            while (DateTime.Now <= ablauf)
+                System.Threading.Thread.Sleep(50);
             abos.CheckForExpiredSubscriptions();
             Assert.True(abos.GetCurrentSubscriptionStatus("camper_subscription").HasExpired);
             Assert.True(camper.NeedsSubscription);

@@ -175,13 +175,13 @@ namespace Android.App
                             throw new TimeoutException($"The app kept the UI thread busy for more than {IdleTimeout.TotalSeconds} s.");
                         continue;
                     }
-                    bool waiting = ctx.OutstandingOperations > 0 && !HasOpenDialog;
+                    bool waiting = ctx.OutstandingOperations > 0 && !HasOpenDialog || ctx.BackgroundTasks > 0;
                     if (!quiet && lastWork == TimeSpan.Zero && !waiting) break;
                     if (clock.Elapsed - lastWork >= QuietPeriod && ctx.SinceLastPost >= QuietPeriod && !waiting) break;
                     if (clock.Elapsed > IdleTimeout)
                     {
                         if (waiting)
-                            throw new TimeoutException($"The app did not become idle within {IdleTimeout.TotalSeconds} s: {ctx.OutstandingOperations} async operation(s) still running.");
+                            throw new TimeoutException($"The app did not become idle within {IdleTimeout.TotalSeconds} s: {ctx.OutstandingOperations + ctx.BackgroundTasks} async operation(s) still running.");
                         break;
                     }
                     ctx.WaitForWork(10);
