@@ -138,8 +138,8 @@ namespace Android.App
 
         bool HasOpenDialog => CurrentActivity?.Windows.Count > 0;
 
-        // Runs the UI thread's queue until the app is idle: nothing queued, no async-void operation running (unless it
-        // waits for the user in an open dialog), and nothing posted for QuietPeriod (unless `quiet` is false and no
+        // Runs the UI thread's queue until the app is idle: nothing queued, no async method it started running (unless it
+        // waits for the user in an open dialog), no task it handed to the pool running, and nothing posted for QuietPeriod (unless `quiet` is false and no
         // work was queued). Rethrows what the app threw.
         void Settle(bool quiet = true)
         {
@@ -175,13 +175,13 @@ namespace Android.App
                             throw new TimeoutException($"The app kept the UI thread busy for more than {IdleTimeout.TotalSeconds} s.");
                         continue;
                     }
-                    bool waiting = ctx.OutstandingOperations > 0 && !HasOpenDialog || ctx.BackgroundTasks > 0;
+                    bool waiting = ctx.OutstandingOperations + ctx.AsyncMethods > 0 && !HasOpenDialog || ctx.BackgroundTasks > 0;
                     if (!quiet && lastWork == TimeSpan.Zero && !waiting) break;
                     if (clock.Elapsed - lastWork >= QuietPeriod && ctx.SinceLastPost >= QuietPeriod && !waiting) break;
                     if (clock.Elapsed > IdleTimeout)
                     {
                         if (waiting)
-                            throw new TimeoutException($"The app did not become idle within {IdleTimeout.TotalSeconds} s: {ctx.OutstandingOperations + ctx.BackgroundTasks} async operation(s) still running.");
+                            throw new TimeoutException($"The app did not become idle within {IdleTimeout.TotalSeconds} s: {ctx.OutstandingOperations + ctx.AsyncMethods + ctx.BackgroundTasks} async operation(s) still running.");
                         break;
                     }
                     ctx.WaitForWork(10);

@@ -1,7 +1,8 @@
 // Part of the Android host stand-in: the UI thread's message queue. Work posted to it (await continuations,
 // RunOnUiThread, the host's own lifecycle steps) runs when the host pumps, on the thread that calls Start/Execute.
-// It also counts the tasks that the UI thread hands to the thread pool (Task.Run …) until they end: like Android's test
-// runner, which waits for the AsyncTask pool, the host is not idle while such work runs.
+// It also counts the tasks that the UI thread hands to the thread pool (Task.Run …) and the async methods it starts
+// (an HTTP request awaited by the app …) until they end: like Android's test runner, which waits for the AsyncTask
+// pool, the host is not idle while such work runs.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -16,6 +17,7 @@ namespace Android.Hosting
         readonly AutoResetEvent signal = new AutoResetEvent(false);
         int outstanding;
         int backgroundTasks;
+        int asyncMethods;
         long lastPost = Stopwatch.GetTimestamp();
         volatile bool dead;
 
@@ -24,6 +26,7 @@ namespace Android.Hosting
 
         public int OutstandingOperations => Volatile.Read(ref outstanding);
         public int BackgroundTasks => Volatile.Read(ref backgroundTasks);
+        public int AsyncMethods => Volatile.Read(ref asyncMethods);
         public TimeSpan SinceLastPost => Stopwatch.GetElapsedTime(Interlocked.Read(ref lastPost));
 
         public override void Post(SendOrPostCallback d, object state)
@@ -72,26 +75,29 @@ namespace Android.Hosting
 
         sealed class UiThreadTasks : EventListener
         {
-            const int TaskScheduled = 7, TaskCompleted = 9;
-            readonly ConcurrentDictionary<int, HostSyncContext> running = new ConcurrentDictionary<int, HostSyncContext>();
+            const int TaskScheduled = 7, TaskCompleted = 9, AsyncMethodBegin = 14, AsyncMethodEnd = 15;
+            readonly ConcurrentDictionary<int, (HostSyncContext Owner, bool AsyncMethod)> running = new ConcurrentDictionary<int, (HostSyncContext, bool)>();
 
             protected override void OnEventSourceCreated(EventSource source)
             {
                 if (source.Name == "System.Threading.Tasks.TplEventSource")
-                    EnableEvents(source, EventLevel.Informational, (EventKeywords)0x42); // Tasks, TaskStops
+                    EnableEvents(source, EventLevel.Informational, (EventKeywords)0x4A); // Tasks, AsyncCausalityOperation, TaskStops
             }
 
             protected override void OnEventWritten(EventWrittenEventArgs e)
             {
-                if (e.EventId == TaskScheduled && SynchronizationContext.Current is HostSyncContext ctx && Thread.CurrentThread == ctx.PumpThread)
+                bool asyncMethod = e.EventId == AsyncMethodBegin && ((string)e.Payload[e.PayloadNames.IndexOf("OperationName")]).StartsWith("Async:");
+                if ((e.EventId == TaskScheduled || asyncMethod) && SynchronizationContext.Current is HostSyncContext ctx && Thread.CurrentThread == ctx.PumpThread)
                 {
-                    if (running.TryAdd((int)e.Payload[e.PayloadNames.IndexOf("TaskID")], ctx))
-                        Interlocked.Increment(ref ctx.backgroundTasks);
+                    if (running.TryAdd((int)e.Payload[e.PayloadNames.IndexOf("TaskID")], (ctx, asyncMethod)))
+                        Interlocked.Increment(ref asyncMethod ? ref ctx.asyncMethods : ref ctx.backgroundTasks);
                 }
-                else if (e.EventId == TaskCompleted && running.TryRemove((int)e.Payload[e.PayloadNames.IndexOf("TaskID")], out var owner))
+                else if ((e.EventId == TaskCompleted || e.EventId == AsyncMethodEnd) && running.TryRemove((int)e.Payload[e.PayloadNames.IndexOf("TaskID")], out var task))
                 {
-                    Interlocked.Decrement(ref owner.backgroundTasks);
-                    owner.signal.Set();
+                    Interlocked.Decrement(ref task.AsyncMethod ? ref task.Owner.asyncMethods : ref task.Owner.backgroundTasks);
+                    // The task's continuations are posted right after this event: the quiet period starts again.
+                    Interlocked.Exchange(ref task.Owner.lastPost, Stopwatch.GetTimestamp());
+                    task.Owner.signal.Set();
                 }
             }
         }
