@@ -139,8 +139,8 @@ namespace Android.App
         bool HasOpenDialog => CurrentActivity?.Windows.Count > 0;
 
         // Runs the UI thread's queue until the app is idle: nothing queued, no async method it started running (unless it
-        // waits for the user in an open dialog), no task it handed to the pool running, and nothing posted for QuietPeriod (unless `quiet` is false and no
-        // work was queued). Rethrows what the app threw.
+        // waits for the user in an open dialog), no task it handed to the pool running, and nothing posted for
+        // QuietPeriod (unless `quiet` is false and no work was queued). Rethrows what the app threw.
         void Settle(bool quiet = true)
         {
             var previous = SynchronizationContext.Current;
